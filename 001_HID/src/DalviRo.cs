@@ -721,7 +721,7 @@ namespace HID
                             // Settings byte j of profile i is sent to device address j + 0x100 +
                             // 0x700 * i. Example: profile 2, j = 0x10 gives 0x10 + 0x100 + 0xE00 =
                             // 0xF10, sent as low byte 0x10 and high byte 0x0F.
-                            R = Functions.SetFeature(new byte[] { 12, 222, (byte)((j + MacroLehgth + 1792 * i) % 0x100), (byte)((j + MacroLehgth + 1792 * i) / 0x100), WriteTemp[i][j], 0x00 }, HIDDEVICE, 2053, delay);
+                            Functions.SetFeature(new byte[] { 12, 222, (byte)((j + MacroLehgth + 1792 * i) % 0x100), (byte)((j + MacroLehgth + 1792 * i) / 0x100), WriteTemp[i][j], 0x00 }, HIDDEVICE, 2053, delay);
                             ProgressValue = (count * 100) / WriteCount;
                         }
                         else
@@ -743,7 +743,7 @@ namespace HID
                             // Macro bytes start at buffer offset 0x700, but on the device they
                             // start at 0x3000 with 0xA00 (2560) bytes per profile. Example:
                             // profile 1, j = 0x705 gives 0x05 + 0x3000 + 0xA00 = 0x3A05.
-                            R = Functions.SetFeature(new byte[] { 12, 222, (byte)((j - 1792 * 1 + 0x3000 + 2560 * i) % 0x100), (byte)((j - 1792 * 1 + 0x3000 + 2560 * i) / 0x100), WriteTemp[i][j], 0x00 }, HIDDEVICE, 2053, delay);
+                            Functions.SetFeature(new byte[] { 12, 222, (byte)((j - 1792 * 1 + 0x3000 + 2560 * i) % 0x100), (byte)((j - 1792 * 1 + 0x3000 + 2560 * i) / 0x100), WriteTemp[i][j], 0x00 }, HIDDEVICE, 2053, delay);
                             ProgressValue = (count * 100) / WriteCount;
                         }
                         else
@@ -905,7 +905,7 @@ namespace HID
                     if (!mousemove)
                     {
                         count = count + 1;
-                        R = Functions.SetFeature(new byte[] { 12, 222, (byte)((j + MacroLehgth + 1792 * i) % 0x100), (byte)((j + MacroLehgth + 1792 * i) / 0x100), WriteTemp[i][j], 0x00 }, HIDDEVICE, 2053, delay);
+                        Functions.SetFeature(new byte[] { 12, 222, (byte)((j + MacroLehgth + 1792 * i) % 0x100), (byte)((j + MacroLehgth + 1792 * i) / 0x100), WriteTemp[i][j], 0x00 }, HIDDEVICE, 2053, delay);
                         ProgressValue = (count * 100) / WriteCount;
                     }
                     else
@@ -947,7 +947,7 @@ namespace HID
                         if (!mousemove)
                         {
                             count++;
-                            R = Functions.SetFeature(new byte[] { 12, 222, (byte)((j - 1792 * 1 + 12288 + 2560 * i) % 0x100), (byte)((j - 1792 * 1 + 12288 + 2560 * i) / 0x100), WriteTemp[i][j], 0x00 }, HIDDEVICE, 2053, delay);
+                            Functions.SetFeature(new byte[] { 12, 222, (byte)((j - 1792 * 1 + 12288 + 2560 * i) % 0x100), (byte)((j - 1792 * 1 + 12288 + 2560 * i) / 0x100), WriteTemp[i][j], 0x00 }, HIDDEVICE, 2053, delay);
                             ProgressValue = (count * 100) / WriteCount;
                         }
                         else
@@ -1753,7 +1753,7 @@ namespace HID
             SendData[3] = Convert.ToByte(Checksum);
 
             byte[] R = new byte[17];
-            R = Functions.SetFeature(SendData, HIDDEVICE, (uint)SendData.Length, 17);
+            Functions.SetFeature(SendData, HIDDEVICE, (uint)SendData.Length, 17);
         }
 
         public static bool SetLEDMode(string HIDDEVICE, string Latch, string Mode, byte[][] ProfileData, byte NowProfile, byte[] RGB)

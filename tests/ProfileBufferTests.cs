@@ -1,0 +1,52 @@
+using HID;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Edits of a profile buffer read back through the same protocol class.
+    /// </summary>
+    public class ProfileBufferTests
+    {
+        static string[] L = Language.LanguageArray[0];
+
+        static byte[][] Profiles()
+        {
+            byte[][] Data = new byte[5][];
+            for (int i = 0; i < 5; i++) Data[i] = new byte[ElbeDex.ProfileSize];
+            return Data;
+        }
+
+        [Fact]
+        public void ElbeDexLedColourReadsBack()
+        {
+            byte[][] Data = Profiles();
+            ElbeDex.SetLEDMode(null, L[74], L[78], Data, 1, new byte[] { 10, 20, 30 });
+            ElbeDex.SetLEDColor(null, L[74], L[78], Data, 1, new byte[] { 40, 50, 60 });
+            string[] Setting = ElbeDex.GetLEDSetting(Data, 1);
+            Assert.Equal(L[78], Setting[4]);
+            Assert.Equal(new[] { "40", "50", "60" }, new[] { Setting[0x13], Setting[0x14], Setting[0x15] });
+        }
+
+        [Fact]
+        public void DalviRoDpiLevelsReadBack()
+        {
+            byte[][] Data = Profiles();
+            DalviRo.SetDPIONOFF(2, false, Data, 0);
+            DalviRo.SetDPIValue(3, 0x20, Data, 0);
+            bool[] OnOff = DalviRo.GetDPIONOFF(Data, 0);
+            Assert.False(OnOff[2]);
+            Assert.Equal(0x20, DalviRo.GetDPIValue(3, Data, 0)[3]);
+        }
+
+        [Fact]
+        public void PredatorButtonAssignmentReadsBack()
+        {
+            byte[][] Data = Profiles();
+            PredatorCestus500.SetButton("B1", "singlekey", L[64], L[11], Data, 0, "", "");
+            string[][] Keys = PredatorCestus500.LoadKey(Data, 0, Language.Lan);
+            Assert.Equal(L[11], Keys[0][0]);
+            Assert.Equal(L[64], Keys[0][1]);
+        }
+    }
+}
