@@ -36,7 +36,7 @@ namespace HID
             T[31] = "Play/Pause"; T[32] = "Stop"; T[33] = "Next Track"; T[34] = "Previous Track";
             T[41] = "Rename"; T[43] = "Delete";
             T[62] = "Keyboard Function"; T[64] = "Mouse Function"; T[66] = "Macro"; T[67] = "Application";
-            T[72] = "All LED"; T[73] = "Zone 1 Logo"; T[74] = "Zone 2 Game Controller"; T[75] = "Zone 3 Wheel";
+            T[72] = "All LED"; T[73] = "Zone 2 Game Controller"; T[74] = "Zone 1 Logo"; T[75] = "Zone 3 Wheel";
             T[78] = "BasicMode"; T[79] = "Breath"; T[80] = "Color Cycle Fixed"; T[81] = "Color Cycle Monochrome";
             T[82] = "Color Cycle Monochrome CCW"; T[83] = "Color Cycle Rainbow";
             T[85] = "Flash Mode Fixed"; T[86] = "Flash Mode Rainbow";
