@@ -48,5 +48,17 @@ namespace Tests
             Assert.Equal(L[11], Keys[0][0]);
             Assert.Equal(L[64], Keys[0][1]);
         }
+
+        [Fact]
+        public void DefaultProfilesGiveWorkingButtonsDpiAndLighting()
+        {
+            byte[][] Data = Profiles();
+            for (int p = 0; p < 5; p++) Data[p] = System.IO.File.ReadAllBytes("../../../../002_ElbeDex/Resources/DefaultP" + (p + 1) + ".bin");
+            string[][] Keys = ElbeDex.LoadKey(Data, 4, Language.Lan);
+            Assert.Equal(new[] { L[10], L[11], L[13] }, new[] { Keys[0][0], Keys[1][0], Keys[2][0] });
+            Assert.All(ElbeDex.GetDPIONOFF(Data, 4), Assert.True);
+            Assert.Equal(L[78], ElbeDex.GetLEDSetting(Data, 4)[1]);
+            Assert.Equal(L[207] + "5", ElbeDex.GetProfileName(Data)[4]);
+        }
     }
 }

@@ -216,14 +216,6 @@ namespace HID
         }
 
         /// <summary>
-        /// Lays the picture at Image over Mask.
-        /// </summary>
-        public static void BackGround(Panel Mask, Uri Image)
-        {
-            Mask.Background = new ImageBrush(new BitmapImage(Image));
-        }
-
-        /// <summary>
         /// Fills the user swatches from the colours WriteUserColor saved; a slot without one is
         /// disabled.
         /// </summary>

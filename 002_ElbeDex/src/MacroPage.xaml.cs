@@ -495,7 +495,7 @@ namespace ElbeDex
                         if (Bingo)
                         {
                             HID.ElbeDex.WriteAllProifleData(Define.HIDDEVICE, Define.HIDDEVICE, ref Define.ProfileData, ref Define.ProfileOLDData);
-                            Functions.BackGround(Mask, new Uri("pack://application:,,,/ElbeDex;component/Resources/MaskBG.png", UriKind.Absolute));
+                            SetBackground.BackGround(Mask, new Uri("pack://application:,,,/ElbeDex;component/Resources/MaskBG.png", UriKind.Absolute));
                             Write.Start();
                         }
                     }
@@ -1047,7 +1047,7 @@ namespace ElbeDex
                     if (Bingo)
                     {
                         HID.ElbeDex.WriteAllMacroData(Define.HIDDEVICE, Define.HIDDEVICE, ref Define.ProfileData, ref Define.ProfileOLDData);
-                        Functions.BackGround(Mask, new Uri("pack://application:,,,/ElbeDex;component/Resources/MaskBG.png", UriKind.Absolute));
+                        SetBackground.BackGround(Mask, new Uri("pack://application:,,,/ElbeDex;component/Resources/MaskBG.png", UriKind.Absolute));
                         Write.Start();
                     }
                 }
@@ -1121,7 +1121,7 @@ namespace ElbeDex
                     if (Bingo)
                     {
                         HID.ElbeDex.WriteAllMacroData(Define.HIDDEVICE, Define.HIDDEVICE, ref Define.ProfileData, ref Define.ProfileOLDData);
-                        Functions.BackGround(Mask, new Uri("pack://application:,,,/ElbeDex;component/Resources/MaskBG.png", UriKind.Absolute));
+                        SetBackground.BackGround(Mask, new Uri("pack://application:,,,/ElbeDex;component/Resources/MaskBG.png", UriKind.Absolute));
                         Write.Start();
                     }
                 }
@@ -1225,7 +1225,7 @@ namespace ElbeDex
             if (Bingo)
             {
                 HID.ElbeDex.WriteAllMacroData(Define.HIDDEVICE, Define.HIDDEVICE, ref Define.ProfileData, ref Define.ProfileOLDData);
-                Functions.BackGround(Mask, new Uri("pack://application:,,,/ElbeDex;component/Resources/MaskBG.png", UriKind.Absolute));
+                SetBackground.BackGround(Mask, new Uri("pack://application:,,,/ElbeDex;component/Resources/MaskBG.png", UriKind.Absolute));
                 Write.Start();
             }
         }

@@ -511,7 +511,7 @@ namespace ElbeDex
             Button Bu = ((Button)sender);
             // Mask gets its image before the modal ShowDialog call and loses it right after, since
             // ShowDialog blocks until the dialog closes.
-            Functions.BackGround(Mask, new Uri("pack://application:,,,/ElbeDex;component/Resources/MaskBG.png"));
+            SetBackground.BackGround(Mask, new Uri("pack://application:,,,/ElbeDex;component/Resources/MaskBG.png"));
             ButtonPage = new ButtonAssignment(Bu.Name, ButtonData);
             ButtonPage.Owner = Application.Current.MainWindow;
             ButtonPage.ShowDialog();
@@ -995,7 +995,7 @@ namespace ElbeDex
                 }
             }
 
-            Functions.BackGround(Mask, new Uri("pack://application:,,,/ElbeDex;component/Resources/MaskBG.png"));
+            SetBackground.BackGround(Mask, new Uri("pack://application:,,,/ElbeDex;component/Resources/MaskBG.png"));
             ColorSelect CP;
             // A null COLOR makes the dialog start at 00 AE C7.
             if (COLOR == null)
@@ -1059,7 +1059,7 @@ namespace ElbeDex
 
             SolidColorBrush COLOR = RB.Background as SolidColorBrush;
             SenColorSelect CP = new SenColorSelect(COLOR.Color.R, COLOR.Color.G, COLOR.Color.B);
-            Functions.BackGround(Mask, new Uri("pack://application:,,,/ElbeDex;component/Resources/MaskBG.png"));
+            SetBackground.BackGround(Mask, new Uri("pack://application:,,,/ElbeDex;component/Resources/MaskBG.png"));
             CP.Owner = Application.Current.MainWindow;
             CP.ShowDialog();
             Mask.Background = null;
@@ -1130,7 +1130,7 @@ namespace ElbeDex
         /// </summary>
         private void LiftOffDistance(object sender, RoutedEventArgs e)
         {
-            Functions.BackGround(Mask, new Uri("pack://application:,,,/ElbeDex;component/Resources/MaskBG.png"));
+            SetBackground.BackGround(Mask, new Uri("pack://application:,,,/ElbeDex;component/Resources/MaskBG.png"));
             new CalbrationAuto()
             {
                 Owner = Application.Current.MainWindow
@@ -1189,7 +1189,7 @@ namespace ElbeDex
         private void Calbration(object sender, RoutedEventArgs e)
         {
             HID.ElbeDex.EnterCalibrationMode(Define.HIDDEVICE, Define.HIDDEVICE);
-            Functions.BackGround(Mask, new Uri("pack://application:,,,/ElbeDex;component/Resources/MaskBG.png"));
+            SetBackground.BackGround(Mask, new Uri("pack://application:,,,/ElbeDex;component/Resources/MaskBG.png"));
             this.CalbrationPage = new CalbrationManual();
             this.CalbrationPage.Owner = Application.Current.MainWindow;
             this.CalbrationPage.ShowDialog();
@@ -1310,7 +1310,7 @@ namespace ElbeDex
                             {
                                 // The handler returns whether or not the message shows, skipping
                                 // the final LoadAllProfileApp.
-                                MessageDialog Msg = new MessageDialog("The application has been sync. to other profile.", true);
+                                MessageDialog2 Msg = new MessageDialog2("", "The application has been sync. to other profile.", true);
                                 Msg.Owner = Application.Current.MainWindow;
                                 try
                                 {
@@ -1337,7 +1337,7 @@ namespace ElbeDex
                         {
                             if (strTmp[xxx] == strFolder[1])
                             {
-                                MessageDialog Msg = new MessageDialog("The application has been sync. to other profile.", true);
+                                MessageDialog2 Msg = new MessageDialog2("", "The application has been sync. to other profile.", true);
                                 Msg.Owner = Application.Current.MainWindow;
                                 try
                                 {

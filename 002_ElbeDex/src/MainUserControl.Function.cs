@@ -784,7 +784,7 @@ namespace ElbeDex
                 APPLYEN(false);
                 return;
             }
-            Functions.BackGround(Mask, new Uri("pack://application:,,,/ElbeDex;component/Resources/MaskBG.png", UriKind.Absolute));
+            SetBackground.BackGround(Mask, new Uri("pack://application:,,,/ElbeDex;component/Resources/MaskBG.png", UriKind.Absolute));
             Write.Start();
             APPLYEN(false);
         }
@@ -981,7 +981,7 @@ namespace ElbeDex
                                 this.ProfileList.SetWriteCallBack(new ProfileControl.WriteCallBack(ProfileWriteCallBack));
                                 this.ProfileList.CheckNowProfile(true);
                                 HID.ElbeDex.WriteRestoreData(Define.HIDDEVICE, Define.ProfileDefaultData, Define.ProfileData, Define.ProfileOLDData);
-                                Functions.BackGround(Mask, new Uri("pack://application:,,,/ElbeDex;component/Resources/MaskBG.png", UriKind.Absolute));
+                                SetBackground.BackGround(Mask, new Uri("pack://application:,,,/ElbeDex;component/Resources/MaskBG.png", UriKind.Absolute));
                                 BTab.IsChecked = true;
                                 ProfileList.GetProfileName();
                                 LoadButtonPage();
