@@ -187,12 +187,12 @@ namespace DalviRo
         /// <summary>
         /// Replaces any earlier callback, so only one is held.
         /// </summary>
-        internal void SetCallBack(CallBack C)
+        public void SetCallBack(CallBack C)
         {
             CB = null;
             CB += C;
         }
-        internal void SetWriteCallBack(WriteCallBack C)
+        public void SetWriteCallBack(WriteCallBack C)
         {
             WCB = null;
             WCB += C;
