@@ -69,11 +69,12 @@ namespace Tests
             byte[][] Old = new byte[5][];
             for (int p = 0; p < 5; p++) Old[p] = (byte[])Data[p].Clone();
             ElbeDex.SetButton("B2", "singlekey", L[62], "A", Data, 1, "1E", "");
-            ElbeDex.SetPollingRate("500", Data, 4);
+            ElbeDex.SetPollingRate("Hz500", Data, 4);
             int Commits = Mouse.Commits;
             ElbeDex.WriteAllProifleData(Path, Path, ref Data, ref Old);
             WaitFor(() => ElbeDex.ProgressValue >= 100 && Mouse.Commits > Commits);
             byte[][] Back = ElbeDex.ReadAllProifleData(Path, Path, ref Now, ref OnOff);
+            Assert.Equal(2, Back[4][0]);
             Assert.Equal(Data[4][..0x700], Back[4][..0x700]);
             string[][] Keys = ElbeDex.LoadKey(Back, 1, Language.Lan);
             Assert.Equal(new[] { "A", L[62], "1E" }, new[] { Keys[1][0], Keys[1][1], Keys[1][3] });
@@ -127,6 +128,7 @@ namespace Tests
             Assert.False(Mouse.LedDemo);
             DalviRo.EnableLEDDemoMode(Path, 1);
             Assert.True(Mouse.LedDemo);
+            Assert.Equal(9, Functions.GetFirmwareVer(Path));
         }
 
         [Fact]

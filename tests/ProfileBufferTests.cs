@@ -29,6 +29,52 @@ namespace Tests
         }
 
         [Fact]
+        public void ElbeDexBreathBrightnessAndSpeedReadBack()
+        {
+            byte[][] Data = Profiles();
+            ElbeDex.SetLEDMode(null, L[72], L[79], Data, 0, new byte[] { 1, 2, 3 });
+            ElbeDex.SetLEDBrightness(null, L[72], L[79], 60, Data, 0);
+            ElbeDex.SetLEDSpeed(null, L[72], L[79], 3, Data, 0);
+            string[] Setting = ElbeDex.GetLEDSetting(Data, 0);
+            Assert.Equal(new[] { L[79], "60", "3" }, Setting[1..4]);
+        }
+
+        [Fact]
+        public void ElbeDexSensitivityLevelsReadBack()
+        {
+            byte[][] Data = Profiles();
+            ElbeDex.SetDPIValue(4, 0x140, Data, 0);
+            ElbeDex.SetDPIONOFF(1, true, Data, 0);
+            Assert.Equal(new byte[] { 0x40, 1, 0x40, 1 }, ElbeDex.GetDPIValue(4, Data, 0)[0x10..0x14]);
+            Assert.Equal(new[] { false, true }, ElbeDex.GetDPIONOFF(Data, 0)[..2]);
+        }
+
+        [Fact]
+        public void ElbeDexPollingRateAndCalibrationReadBack()
+        {
+            byte[][] Data = Profiles();
+            Assert.False(ElbeDex.SetPollingRate("500", Data, 0));
+            Assert.True(ElbeDex.SetPollingRate("Hz250", Data, 0));
+            Assert.Equal(4, Data[0][0]);
+            ElbeDex.SetCalMan("H3mm", Data, 0);
+            Assert.Equal(1, ElbeDex.GetCalbration(Data, 0)[0]);
+            ElbeDex.SetCalPreset(1, Data, 0);
+            Assert.Equal(new byte[] { 2, 1 }, ElbeDex.GetCalbration(Data, 0));
+            ElbeDex.SetManualCalbration(Data, 0, new byte[] { 0x30, 0x28 });
+            Assert.Equal(new byte[] { 2, 0xFF }, ElbeDex.GetCalbration(Data, 0));
+        }
+
+        [Fact]
+        public void ProfileNamesReadBack()
+        {
+            byte[][] Data = Profiles();
+            ElbeDex.SetProfileName("Work", Data, 2);
+            DalviRo.SetProfileName("Game", Data, 1);
+            Assert.Equal("Work", ElbeDex.GetProfileName(Data)[2]);
+            Assert.Equal("Game", DalviRo.GetProfileName(Data)[1]);
+        }
+
+        [Fact]
         public void DalviRoDpiLevelsReadBack()
         {
             byte[][] Data = Profiles();
