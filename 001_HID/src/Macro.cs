@@ -167,7 +167,9 @@ namespace HID
             if (K == null) return new Macrox();
             Event.Button = K.Name;
             Event.Kcode = string.Format("{0:X2}", K.Scan);
-            Event.Delay = First ? "0" : Clock.ElapsedMilliseconds.ToString();
+            // Outside a recording (the clock stopped) an event has no delay and is not kept.
+            Event.Delay = First || !Clock.IsRunning ? "0" : Clock.ElapsedMilliseconds.ToString();
+            if (!Clock.IsRunning) return Event;
             First = false;
             Clock.Restart();
             MacroList.Add(Event);
