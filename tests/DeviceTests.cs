@@ -149,6 +149,17 @@ namespace Tests
         }
 
         [Fact]
+        public void FirmwareBlocksAreAcknowledged()
+        {
+            byte[] Block = new byte[2053];
+            Block[0] = 0x0A; Block[1] = 0x10; Block[4] = 0x30; Block[3] = 0xD0;
+            Functions.SetFeature(new byte[] { 0x0c, 0xc4, 0x05, 0x00, 0x00 }, Path, 2053, -1);
+            Assert.True(Functions.SetFeature(Block, Path, 2053, -1));
+            Assert.Equal(0xB0, Functions.GetFeature(12, Path, 2053)[1]);
+            Assert.Equal(0x30, Mouse.Firmware[0][0]);
+        }
+
+        [Fact]
         public void MissingDeviceFailsTheWrite()
         {
             Assert.False(Functions.SetFeature(new byte[] { 0x0C, 0xDE, 0x12, 0, 1 }, "missing", 0x805, 0));
