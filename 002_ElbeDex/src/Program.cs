@@ -46,7 +46,7 @@ namespace ElbeDex
                 return;
             }
             Control = new MainUserControl();
-            Control.SetDevicePath(Mouse.DevicePath, Mouse.ReleaseNumberBcd, Changed => Title = Changed ? "ElbeDex *" : "ElbeDex");
+            Control.SetDevicePath(Mouse.DevicePath.ToLower(), Mouse.ReleaseNumberBcd, Changed => Title = Changed ? "ElbeDex *" : "ElbeDex");
             Content = Control;
             new Thread(ReadReports) { IsBackground = true }.Start();
             SourceInitialized += (s, e) => ListenRawInput();
