@@ -334,35 +334,35 @@ namespace ElbeDex
 
             if (Sl.Name == "DPI1Slider")
             {
-                // The slider value is cast to byte before it goes to both calls, so the fraction
-                // of a dragged position is dropped.
-                HID.ElbeDex.SetDPIValue(0, (byte)Sl.Value, Define.ProfileData, Define.NowProfile);
-                HID.ElbeDex.GetDPICon(DPI1Con, (byte)Sl.Value);
+                // The slider value is cast to int before it goes to both calls, so the fraction
+                // of a dragged position is dropped and levels above 255 keep their high byte.
+                HID.ElbeDex.SetDPIValue(0, (int)Sl.Value, Define.ProfileData, Define.NowProfile);
+                HID.ElbeDex.GetDPICon(DPI1Con, (int)Sl.Value);
             }
             else if (Sl.Name == "DPI2Slider")
             {
-                HID.ElbeDex.SetDPIValue(1, (byte)Sl.Value, Define.ProfileData, Define.NowProfile);
-                HID.ElbeDex.GetDPICon(DPI2Con, (byte)Sl.Value);
+                HID.ElbeDex.SetDPIValue(1, (int)Sl.Value, Define.ProfileData, Define.NowProfile);
+                HID.ElbeDex.GetDPICon(DPI2Con, (int)Sl.Value);
             }
             else if (Sl.Name == "DPI3Slider")
             {
-                HID.ElbeDex.SetDPIValue(2, (byte)Sl.Value, Define.ProfileData, Define.NowProfile);
-                HID.ElbeDex.GetDPICon(DPI3Con, (byte)Sl.Value);
+                HID.ElbeDex.SetDPIValue(2, (int)Sl.Value, Define.ProfileData, Define.NowProfile);
+                HID.ElbeDex.GetDPICon(DPI3Con, (int)Sl.Value);
             }
             else if (Sl.Name == "DPI4Slider")
             {
-                HID.ElbeDex.SetDPIValue(3, (byte)Sl.Value, Define.ProfileData, Define.NowProfile);
-                HID.ElbeDex.GetDPICon(DPI4Con, (byte)Sl.Value);
+                HID.ElbeDex.SetDPIValue(3, (int)Sl.Value, Define.ProfileData, Define.NowProfile);
+                HID.ElbeDex.GetDPICon(DPI4Con, (int)Sl.Value);
             }
             else if (Sl.Name == "DPI5Slider")
             {
-                HID.ElbeDex.SetDPIValue(4, (byte)Sl.Value, Define.ProfileData, Define.NowProfile);
-                HID.ElbeDex.GetDPICon(DPI5Con, (byte)Sl.Value);
+                HID.ElbeDex.SetDPIValue(4, (int)Sl.Value, Define.ProfileData, Define.NowProfile);
+                HID.ElbeDex.GetDPICon(DPI5Con, (int)Sl.Value);
             }
             else if (Sl.Name == "DPI6Slider")
             {
-                HID.ElbeDex.SetDPIValue(5, (byte)Sl.Value, Define.ProfileData, Define.NowProfile);
-                HID.ElbeDex.GetDPICon(DPI6Con, (byte)Sl.Value);
+                HID.ElbeDex.SetDPIValue(5, (int)Sl.Value, Define.ProfileData, Define.NowProfile);
+                HID.ElbeDex.GetDPICon(DPI6Con, (int)Sl.Value);
             }
 
             APPLYEN(true);
