@@ -36,7 +36,30 @@ namespace Tests
             ElbeDex.SetLEDBrightness(null, L[72], L[79], 60, Data, 0);
             ElbeDex.SetLEDSpeed(null, L[72], L[79], 3, Data, 0);
             string[] Setting = ElbeDex.GetLEDSetting(Data, 0);
-            Assert.Equal(new[] { L[79], "60", "3" }, Setting[1..4]);
+            Assert.Equal(new[] { L[72], L[79], "60", "3" }, Setting[0..4]);
+            DalviRo.SetLEDMode(null, L[72], L[79], Data, 1, new byte[] { 1, 2, 3 });
+            Assert.Equal(new[] { L[72], L[79] }, DalviRo.GetLEDSetting(Data, 1)[0..2]);
+        }
+
+        [Fact]
+        public void ElbeDexWheelEffectsKeepToTheWheel()
+        {
+            byte[][] Data = Profiles();
+            ElbeDex.SetLEDMode(null, L[73], L[79], Data, 0, new byte[] { 0, 174, 199 });
+            Assert.Equal(new[] { "0", "174", "199" }, ElbeDex.GetLEDSetting(Data, 0)[0x1C..0x1F]);
+            ElbeDex.SetLEDMode(null, L[73], L[85], Data, 0, new byte[] { 1, 2, 3 });
+            Assert.Equal(new byte[] { 7, 0 }, new[] { Data[0][0xD1], Data[0][0x72] });
+        }
+
+        [Fact]
+        public void MacroAssignedToButtonFillsItsSlot()
+        {
+            byte[][] Data = Profiles();
+            System.IO.File.WriteAllLines("Fire.pmac", new[] { "Key down,A,,Key down,30,False" });
+            ElbeDex.SetMacroMethed("B1", "singlekey", "Fire.pmac", Data, 0);
+            Assert.Equal(new byte[] { 1, 0, 3, 1, 0, 8, (byte)'F' }, Data[0][0x700..0x707]);
+            PredatorCestus500.SetButton("B2", "singlekey", L[66], "", Data, 1, "", "Fire.pmac");
+            Assert.Equal("Fire", PredatorCestus500.LoadKey(Data, 1, Language.Lan)[1][0]);
         }
 
         [Fact]

@@ -1514,7 +1514,7 @@ namespace HID
                                 break;
                             case 0x80://R-W
                                 sab = Macro.GetKeyData(0x77);
-                                Key[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(0x78, sab[0]));
+                                Key[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(0x77, sab[0]));
                                 Key[i][0] = sab[0];
                                 break;
                         }
@@ -1676,7 +1676,7 @@ namespace HID
             MSend = loadmacrofile(MacroFileName, Mode);
             for (int i = 0; i < MSend.Length; i++)
             {
-                ProfileData[NowProfile][0x0700 + MacroLehgth * Butt] = MSend[0];
+                ProfileData[NowProfile][0x0700 + MacroLehgth * Butt + i] = MSend[i];
             }
         }
 
@@ -1791,7 +1791,7 @@ namespace HID
                     }
                     else
                     {
-                        BOX = 0x2;
+                        BOX = 0x82;
                     }
                 }
                 else if (Mode == Language.LanguageArray[0][82])
@@ -1904,7 +1904,7 @@ namespace HID
                     }
                     else if (Mode == Language.LanguageArray[0][85])
                     {
-                        ProfileData[NowProfile][0x66] = 0x07;
+                        ProfileData[NowProfile][0x00c5] = 0x07;
                         BOX = 0x09;
                         for (int i = 0; i < ((ColorPattern.Length) / 3); i++)
                         {
@@ -1915,7 +1915,7 @@ namespace HID
                     }
                     else if (Mode == Language.LanguageArray[0][86])
                     {
-                        ProfileData[NowProfile][0x66] = 0x07;
+                        ProfileData[NowProfile][0x00c5] = 0x07;
                         BOX = 0x0a;
                         for (int i = 0; i < ((ColorPattern.Length) / 3); i++)
                         {
@@ -3466,7 +3466,7 @@ namespace HID
         public static void CheckDPIRevert(byte[][] ProfileOLDData, byte[][] ProfileData, byte NowProfile, Button X)
         {
             X.IsEnabled = false;
-            for (int i = 0x0f; i < (DPILED6ColorB); i++)
+            for (int i = 0x0f; i <= (DPILED6ColorB); i++)
             {
 
                 if (ProfileData[NowProfile][i] != ProfileOLDData[NowProfile][i])
@@ -3478,7 +3478,7 @@ namespace HID
 
         public static void ResetDPI(byte[][] ProfileDeafultData, byte[][] ProfileData, byte NowProfile)
         {
-            for (int i = 0x0f; i < (DPILED6ColorB); i++)
+            for (int i = 0x0f; i <= (DPILED6ColorB); i++)
             {
                 ProfileData[NowProfile][i] = ProfileDeafultData[NowProfile][i];
             }
@@ -3538,7 +3538,7 @@ namespace HID
         public static void ResetCalbration(byte[][] ProfileDeafultData, byte[][] ProfileData, byte NowProfile)
         {
             ProfileData[NowProfile][0x07] = ProfileDeafultData[NowProfile][0x07];
-            for (int i = CalTimeOutLow; i <= SQ; i++)
+            for (int i = CalPreset; i <= SQ; i++)
             {
                 ProfileData[NowProfile][i] = ProfileDeafultData[NowProfile][i];
             }
@@ -3680,7 +3680,7 @@ namespace HID
                     ProfileData[NowProfile][0x9a] = 0x01;
                     for (int j = 0; j < 10; j++)
                     {
-                        ProfileData[NowProfile][0xF9] = 0x01;
+                        ProfileData[NowProfile][0xF9 + j * SideLEDSize] = 0x01;
                     }
                     if (RGB[0] == 0 && RGB[1] == 174 && RGB[2] == 199)
                     {
@@ -3878,8 +3878,8 @@ namespace HID
                     if (RGB[0] == 0 && RGB[1] == 174 && RGB[2] == 199)
                     {
                         ProfileData[NowProfile][SideLED_BR_Color] = 0x00;//Radom
-                        ProfileData[NowProfile][0xFC] = 0xff;//Radom
-                        ProfileData[NowProfile][0xFD] = 0xd8;//Radom
+                        ProfileData[NowProfile][0xFC] = 0x18;//Radom
+                        ProfileData[NowProfile][0xFD] = 0x0e;//Radom
 
                         ProfileData[NowProfile][0xFF] = 0x00;//Radom
                         ProfileData[NowProfile][0x100] = 0x50;//Radom

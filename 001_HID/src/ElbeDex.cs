@@ -545,7 +545,7 @@ namespace HID
             RawdataList.Add((byte)(0x3));
             RawdataList.Add((byte)(0));
             RawdataList.Add((byte)(0));
-            RawdataList.Add((byte)(40));
+            RawdataList.Add((byte)(0));
             for (int j = 0; 40 > j; j++)
             {
                 RawdataList.Add((byte)(0));
@@ -1902,7 +1902,7 @@ namespace HID
                                 break;
                             case 0x80:
                                 ScanCodeData = Macro.GetKeyData(0x77);
-                                LoadKey[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(0x78, ScanCodeData[0]));
+                                LoadKey[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(0x77, ScanCodeData[0]));
                                 LoadKey[i][0] = ScanCodeData[0];
                                 break;
                         }
@@ -2053,7 +2053,7 @@ namespace HID
             byte[] Data = loadmacrofile(MacroFileName, Mode);
             for (int i_Data = 0; Data.Length > i_Data; i_Data++)
             {
-                ProfileData[NowProfile][0x700 + MacroLehgth * ButtonName] = Data[0];
+                ProfileData[NowProfile][0x700 + MacroLehgth * ButtonName + i_Data] = Data[i_Data];
             }
         }
         /// <summary>
@@ -2146,9 +2146,9 @@ namespace HID
                 {
                     if (Mode == Language.LanguageArray[0][78])
                     {
-                        // The default colour is stored with its own mode code (0x84 or 0x82
-                        // instead of 0x81 or 0x02), so a later read can tell the default from the
-                        // same colour chosen by hand.
+                        // The default colour is stored with its own mode code (0x84 instead of
+                        // 0x81), so a later read can tell the default from the same colour chosen
+                        // by hand. Breathing is 0x82 either way.
                         if (RGB[0] == C_CMCOLOR_R && RGB[1] == C_CMCOLOR_G && RGB[2] == C_CMCOLOR_B)
                         {
                             j = 0x84;
@@ -2158,7 +2158,7 @@ namespace HID
                             j = 0x81;
                         }
                     }
-                    else if (Mode == Language.LanguageArray[0][79]) { if (RGB[0] == C_CMCOLOR_R && RGB[1] == C_CMCOLOR_G && RGB[2] == C_CMCOLOR_B) { j = 0x82; } else { j = 0x02; } }
+                    else if (Mode == Language.LanguageArray[0][79]) { if (RGB[0] == C_CMCOLOR_R && RGB[1] == C_CMCOLOR_G && RGB[2] == C_CMCOLOR_B) { j = 0x82; } else { j = 0x82; } }
                     else if (Mode == Language.LanguageArray[0][82]) j = 0x83;
                     else if (Mode == "Rainbow Direction Counterclockwise") j = 0x86;
                     else if (Mode == Language.LanguageArray[0][83]) j = 0x85;
@@ -2184,7 +2184,7 @@ namespace HID
                     ProfileData[NowProfile][0xA6] = 0x01;
                     if (RGB[0] == C_CMCOLOR_R && RGB[1] == C_CMCOLOR_G && RGB[2] == C_CMCOLOR_B)
                     {
-                        ProfileData[NowProfile][WHEELLED_BR_Color] = 0x0; ProfileData[NowProfile][0xA9] = C_CMCOLOR_LOGO_G; ProfileData[NowProfile][0xAA] = C_CMCOLOR_LOGO_B;
+                        ProfileData[NowProfile][WHEELLED_BR_Color] = 0x0; ProfileData[NowProfile][0xA9] = C_CMCOLOR_WHEEL_G; ProfileData[NowProfile][0xAA] = C_CMCOLOR_WHEEL_B;
                         ProfileData[NowProfile][ALLLED_BR_Color] = 0x0; ProfileData[NowProfile][0x51D] = C_CMCOLOR_G; ProfileData[NowProfile][0x51E] = C_CMCOLOR_B;
                     }
                     else { ProfileData[NowProfile][WHEELLED_BR_Color] = RGB[0]; ProfileData[NowProfile][0xA9] = RGB[1]; ProfileData[NowProfile][0xAA] = RGB[2];
@@ -2192,8 +2192,8 @@ namespace HID
                     }
                 }
                 else if (Mode == Language.LanguageArray[0][82]) { j = 0x03; ProfileData[NowProfile][0xD1] = 0x7; for (int i = 0; ColorPattern.Length / 3 > i; i++) { ProfileData[NowProfile][WHEELLED_SP_Color + i * 4] = ColorPattern[i * 3]; ProfileData[NowProfile][0xD4 + i * 4] = ColorPattern[1 + i * 3]; ProfileData[NowProfile][0xD5 + i * 4] = ColorPattern[2 + i * 3]; } }
-                else if (Mode == Language.LanguageArray[0][85]) { ProfileData[NowProfile][114] = 0x7; for (int i = 0; ColorPattern.Length / 3 > i; i++) { ProfileData[NowProfile][WHEELLED_SP_Color + i * 4] = ColorPattern[i * 3]; ProfileData[NowProfile][0xD4 + i * 4] = ColorPattern[1 + i * 3]; ProfileData[NowProfile][0xD5 + i * 4] = ColorPattern[2 + i * 3]; } j = 0x9; }
-                else if (Mode == Language.LanguageArray[0][86]) { ProfileData[NowProfile][114] = 0x7; for (int i = 0; ColorPattern.Length / 3 > i; i++) { ProfileData[NowProfile][WHEELLED_SP_Color + i * 4] = ColorPattern[i * 3]; ProfileData[NowProfile][0xD4 + i * 4] = ColorPattern[1 + i * 3]; ProfileData[NowProfile][0xD5 + i * 4] = ColorPattern[2 + i * 3]; } j = 0xA; }
+                else if (Mode == Language.LanguageArray[0][85]) { ProfileData[NowProfile][0xD1] = 0x7; for (int i = 0; ColorPattern.Length / 3 > i; i++) { ProfileData[NowProfile][WHEELLED_SP_Color + i * 4] = ColorPattern[i * 3]; ProfileData[NowProfile][0xD4 + i * 4] = ColorPattern[1 + i * 3]; ProfileData[NowProfile][0xD5 + i * 4] = ColorPattern[2 + i * 3]; } j = 0x9; }
+                else if (Mode == Language.LanguageArray[0][86]) { ProfileData[NowProfile][0xD1] = 0x7; for (int i = 0; ColorPattern.Length / 3 > i; i++) { ProfileData[NowProfile][WHEELLED_SP_Color + i * 4] = ColorPattern[i * 3]; ProfileData[NowProfile][0xD4 + i * 4] = ColorPattern[1 + i * 3]; ProfileData[NowProfile][0xD5 + i * 4] = ColorPattern[2 + i * 3]; } j = 0xA; }
                 else if (Mode == Language.LanguageArray[0][83]) { ProfileData[NowProfile][0xD1] = 0x7; for (int i = 0; ColorPattern.Length / 3 > i; i++) { ProfileData[NowProfile][WHEELLED_SP_Color + i * 4] = ColorPattern[i * 3]; ProfileData[NowProfile][0xD4 + i * 4] = ColorPattern[1 + i * 3]; ProfileData[NowProfile][0xD5 + i * 4] = ColorPattern[2 + i * 3]; } j = 0x03; }
                 else if (Mode == Language.LanguageArray[0][80]) { ProfileData[NowProfile][0xD1] = 0x7; for (int i = 0; ColorPattern.Length / 3 > i; i++) { ProfileData[NowProfile][WHEELLED_SP_Color + i * 4] = ColorPattern[i * 3]; ProfileData[NowProfile][0xD4 + i * 4] = ColorPattern[1 + i * 3]; ProfileData[NowProfile][0xD5 + i * 4] = ColorPattern[2 + i * 3]; } j = 0x03; }
                 else if (Mode == Language.LanguageArray[0][81]) { ProfileData[NowProfile][0xD1] = 0x7; for (int i = 0; ColorPattern.Length / 3 > i; i++) { ProfileData[NowProfile][WHEELLED_SP_Color + i * 4] = ColorPattern[i * 3]; ProfileData[NowProfile][0xD4 + i * 4] = ColorPattern[1 + i * 3]; ProfileData[NowProfile][0xD5 + i * 4] = ColorPattern[2 + i * 3]; } j = 0x03; }
@@ -3020,7 +3020,7 @@ namespace HID
         public static void ResetCalbration(byte[][] ProfileDeafultData, byte[][] ProfileData, byte NowProfile)
         {
             ProfileData[NowProfile][LiftoffMethed] = ProfileDeafultData[NowProfile][LiftoffMethed];
-            for (int i_ProfileData = CalTimeOutLow; SQ >= i_ProfileData; i_ProfileData++)
+            for (int i_ProfileData = CalPreset; SQ >= i_ProfileData; i_ProfileData++)
             {
                 ProfileData[NowProfile][i_ProfileData] = ProfileDeafultData[NowProfile][i_ProfileData];
             }
@@ -3142,7 +3142,7 @@ namespace HID
                     ProfileData[NowProfile][ALLLEDMethed] = 0x82; ProfileData[NowProfile][WHEELLEDMethed] = 0x2; ProfileData[NowProfile][LOGOLEDMethed] = 0x2; ProfileData[NowProfile][SideLEDMethed] = 0x2; ProfileData[NowProfile][0x51A] = 0x1;
                     ProfileData[NowProfile][0x47] = 0x1;
                     ProfileData[NowProfile][0xA6] = 0x1;
-                    for (int i = 0; 10 > i; i++) { ProfileData[NowProfile][0x105] = 0x1; }
+                    for (int i = 0; 10 > i; i++) { ProfileData[NowProfile][0x105 + i * SideLEDSize] = 0x1; }
                     if (RGB[0] == C_CMCOLOR_R && RGB[1] == C_CMCOLOR_G && RGB[2] == C_CMCOLOR_B)
                     {
                         ProfileData[NowProfile][LOGOLED_BR_Color] = 0x0; ProfileData[NowProfile][0x4A] = C_CMCOLOR_LOGO_G; ProfileData[NowProfile][0x4B] = C_CMCOLOR_LOGO_B;

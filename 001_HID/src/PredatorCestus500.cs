@@ -1202,7 +1202,7 @@ namespace HID
             int HexNum = ProfileData[NowProfile][(0x705 + (0x100 * Button))];
             byte[] ReturnData = new byte[HexNum];
             for (int i = 0; HexNum > i; i++)
-                ReturnData[i] = ProfileData[NowProfile][(0x700 + (0x100 * Button) + 1 + i+4)];
+                ReturnData[i] = ProfileData[NowProfile][(0x700 + (0x100 * Button) + 1 + i+5)];
             return System.Text.Encoding.Unicode.GetString(ReturnData);
         }
 
@@ -1340,7 +1340,7 @@ namespace HID
                                 break;
                             case 0x80:
                                 SpecialCode = Macro.GetKeyData(0x77);
-                                TempString[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(0x78, SpecialCode[0]));
+                                TempString[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(0x77, SpecialCode[0]));
                                 TempString[i][0] = SpecialCode[0];
                                 break;
                         }
@@ -1487,7 +1487,7 @@ namespace HID
             byte[] DaTa = PredatorCestus500.loadmacrofile(MacroFileName, Mode);
             for (int i = 0; DaTa.Length > i; i++)
             {
-                ProfileData[NowProfile][(0x700 + (0x100 * ButtonTemp))] = DaTa[0];
+                ProfileData[NowProfile][(0x700 + (0x100 * ButtonTemp) + i)] = DaTa[i];
             }
         }
 
@@ -1578,8 +1578,7 @@ namespace HID
                     if (Mode == Language.LanguageArray[0][78])
                     {
                         // 00 AE C7 is treated as the default colour. It selects effect code 4
-                        // instead of 1 (0x80 on breathing) and stores per-zone preset bytes
-                        // instead of the raw RGB.
+                        // instead of 1 and stores per-zone preset bytes instead of the raw RGB.
                         if ((RGB[0] == 0x00) && (RGB[1] == 0xae) && (RGB[2] == 0xc7))
                             LimitWheelandLOGOValue = 0x84;
                         else
@@ -1590,7 +1589,7 @@ namespace HID
                         if ((RGB[0] == 0x00) && (RGB[1] == 0xae) && (RGB[2] == 0xc7))
                             LimitWheelandLOGOValue = 0x82;
                         else
-                            LimitWheelandLOGOValue = 0x02;
+                            LimitWheelandLOGOValue = 0x82;
                     }
                     else if (Mode == Language.LanguageArray[0][82])
                     {
@@ -1691,7 +1690,7 @@ namespace HID
                     }
                     else if (Mode == Language.LanguageArray[0][85])
                     {
-                        ProfileData[NowProfile][0x66] = 0x07;
+                        ProfileData[NowProfile][0xC5] = 0x07;
                         RGBInd = 0x9;
                         for (int i = 0; (ColorPattern.Length / 3) > i; i++)
                         {
@@ -1702,7 +1701,7 @@ namespace HID
                     }
                     else if (Mode == Language.LanguageArray[0][86])
                     {
-                        ProfileData[NowProfile][0x66] = 0x07;
+                        ProfileData[NowProfile][0xC5] = 0x07;
                         RGBInd = 0xA;
                         for (int i = 0; (ColorPattern.Length / 3) > i; i++)
                         {
@@ -2819,7 +2818,7 @@ namespace HID
         public static void CheckDPIRevert(byte[][] ProfileOLDData, byte[][] ProfileData, byte NowProfile, Button X)
         {
             X.IsEnabled = false;
-            for (int i = 0x0F; 0x2E > i; i++)
+            for (int i = 0x0F; 0x2E >= i; i++)
             {
                 if (ProfileData[NowProfile][i] != ProfileOLDData[NowProfile][i])
                 {
@@ -2830,7 +2829,7 @@ namespace HID
 
         public static void ResetDPI(byte[][] ProfileDeafultData, byte[][] ProfileData, byte NowProfile)
         {
-            for (int i = 0x0F; 0x2E > i; i++)
+            for (int i = 0x0F; 0x2E >= i; i++)
             {
                 ProfileData[NowProfile][i] = ProfileDeafultData[NowProfile][i];
             }
@@ -2886,7 +2885,7 @@ namespace HID
         public static void ResetCalbration(byte[][] ProfileDeafultData, byte[][] ProfileData, byte NowProfile)
         {
                 ProfileData[NowProfile][0x07] = ProfileDeafultData[NowProfile][0x07];
-            for (int i = 0x648; 0x64f > i; i++)
+            for (int i = 0x647; 0x64f > i; i++)
             {
                 ProfileData[NowProfile][i] = ProfileDeafultData[NowProfile][i];
             }
@@ -3029,11 +3028,11 @@ namespace HID
                     if ((RGB[0] == 0x00) && (RGB[1] == 0xae) && (RGB[2] == 0xc7))
                     {
                         ProfileData[NowProfile][0x3D] = 0x00;
-                        ProfileData[NowProfile][0x3E] = 0x30;
-                        ProfileData[NowProfile][0x3F] = 0x1C;
+                        ProfileData[NowProfile][0x3E] = 0x58;
+                        ProfileData[NowProfile][0x3F] = 0x38;
                         ProfileData[NowProfile][0x9C] = 0x00;
-                        ProfileData[NowProfile][0x9D] = 0x58;
-                        ProfileData[NowProfile][0x9E] = 0x38;
+                        ProfileData[NowProfile][0x9D] = 0x30;
+                        ProfileData[NowProfile][0x9E] = 0x1C;
                         ProfileData[NowProfile][0xFB] = 0x00;
                         ProfileData[NowProfile][0xFC] = 0x18;
                         ProfileData[NowProfile][0xFD] = 0x0e;
@@ -3096,8 +3095,8 @@ namespace HID
                     {
                         ProfileData[NowProfile][0x8F] = 0x04;
                         ProfileData[NowProfile][0x91] = 0x00;
-                        ProfileData[NowProfile][0x92] = 0x58;
-                        ProfileData[NowProfile][0x93] = 0x38;
+                        ProfileData[NowProfile][0x92] = 0x30;
+                        ProfileData[NowProfile][0x93] = 0x1C;
                     }
                     else
                     {
@@ -3113,8 +3112,8 @@ namespace HID
                     {
                         ProfileData[NowProfile][0x30] = 0x04;
                         ProfileData[NowProfile][0x32] = 0x00;
-                        ProfileData[NowProfile][0x33] = 0x30;
-                        ProfileData[NowProfile][0x34] = 0x1C;
+                        ProfileData[NowProfile][0x33] = 0x58;
+                        ProfileData[NowProfile][0x34] = 0x38;
                     }
                     else
                     {
@@ -3155,8 +3154,8 @@ namespace HID
                     if ((RGB[0] == 0x00) && (RGB[1] == 0xae) && (RGB[2] == 0xc7))
                     {
                         ProfileData[NowProfile][0x9C] = 0x00;
-                        ProfileData[NowProfile][0x9D] = 0x58;
-                        ProfileData[NowProfile][0x9E] = 0x38;
+                        ProfileData[NowProfile][0x9D] = 0x30;
+                        ProfileData[NowProfile][0x9E] = 0x1C;
                     }
                     else
                     {
@@ -3170,8 +3169,8 @@ namespace HID
                     if ((RGB[0] == 0x00) && (RGB[1] == 0xae) && (RGB[2] == 0xc7))
                     {
                         ProfileData[NowProfile][0x3D] = 0x00;
-                        ProfileData[NowProfile][0x3E] = 0x30;
-                        ProfileData[NowProfile][0x3F] = 0x1C;
+                        ProfileData[NowProfile][0x3E] = 0x58;
+                        ProfileData[NowProfile][0x3F] = 0x38;
                     }
                     else
                     {
@@ -3185,8 +3184,8 @@ namespace HID
                     if ((RGB[0] == 0x00) && (RGB[1] == 0xae) && (RGB[2] == 0xc7))
                     {
                         ProfileData[NowProfile][0xFB] = 0x00;
-                        ProfileData[NowProfile][0xFC] = 0xff;
-                        ProfileData[NowProfile][0xFD] = 0xd8;
+                        ProfileData[NowProfile][0xFC] = 0x18;
+                        ProfileData[NowProfile][0xFD] = 0x0e;
                         ProfileData[NowProfile][0xFF] = 0x00;
                         ProfileData[NowProfile][0x100] = 0x50;
                         ProfileData[NowProfile][0x101] = 0x48;
