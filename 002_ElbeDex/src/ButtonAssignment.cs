@@ -379,7 +379,8 @@ namespace ElbeDex
 			}
 
 			var Getapp = HID.ElbeDex.SelectLinkFile(true);
-			// An empty path leaves the previous choice shown, yet Open and OK are still enabled.
+			// An empty path leaves the previous choice shown; Open and OK are enabled only when
+			// there is a choice.
 			if(Getapp[0] != "")
 			{
 				AppName.Text      = Getapp[1];
@@ -387,8 +388,11 @@ namespace ElbeDex
 				AppAdd.Background = Functions.LoadIcon(Getapp[0]);
 			}
 
-			Open.Visibility = Visibility.Visible;
-			OK.IsEnabled    = true;
+			if(ApplicaText.Text != "")
+			{
+				Open.Visibility = Visibility.Visible;
+				OK.IsEnabled    = true;
+			}
 		}
 
 		private void OpenApp(object sender, System.Windows.RoutedEventArgs e)
@@ -425,6 +429,8 @@ namespace ElbeDex
 			}
 			catch(System.SystemException)
 			{
+				M       = null;
+				Opacity = 1;
 				return;
 			}
 

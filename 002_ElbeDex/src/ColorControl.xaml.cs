@@ -117,7 +117,7 @@ namespace ElbeDex
             // The rendered bar is captured because its gradient exists only as a brush. The centre
             // column avoids the stroke at the edges.
             BitmapSource BitSrc_ = BitmapFunction.ConvertToBitmapSource(bar);
-            ColorBitmap = null;
+            ColorBitmap.Dispose();
             ColorBitmap = BitmapFunction.GetBitmap(BitSrc_);
 
             System.Drawing.Color c =
@@ -158,7 +158,7 @@ namespace ElbeDex
                 gsc.Add(new System.Windows.Media.GradientStop(System.Windows.Media.Color.FromArgb(255, 255, 255, 255), 1.0 / 100));
                 // The row is P.Y, and the pixel's three bytes start at 3 * P.X.
                 gsc.Add(new System.Windows.Media.GradientStop(System.Windows.Media.Color.FromArgb(255, RGBArray[(int)P.Y][(3 * (int)P.X)], RGBArray[(int)P.Y][(1 + 3 * (int)P.X)], RGBArray[(int)P.Y][(2 + 3 * (int)P.X)]), 50.0 / 100 - 1.0 / 200));
-                gsc.Add(new System.Windows.Media.GradientStop(System.Windows.Media.Color.FromArgb(255, RGBArray[(int)P.Y][(3 * (int)P.X)], RGBArray[(int)P.Y][(1 + 3 * (int)P.X)], RGBArray[(int)P.Y][(2 + 3 * (int)P.X)]), 50.0 / 10));
+                gsc.Add(new System.Windows.Media.GradientStop(System.Windows.Media.Color.FromArgb(255, RGBArray[(int)P.Y][(3 * (int)P.X)], RGBArray[(int)P.Y][(1 + 3 * (int)P.X)], RGBArray[(int)P.Y][(2 + 3 * (int)P.X)]), 50.0 / 100));
                 gsc.Add(new System.Windows.Media.GradientStop(System.Windows.Media.Color.FromArgb(255, RGBArray[(int)P.Y][(3 * (int)P.X)], RGBArray[(int)P.Y][(1 + 3 * (int)P.X)], RGBArray[(int)P.Y][(2 + 3 * (int)P.X)]), 50.0 / 100 + 1.0 / 200));
                 gsc.Add(new System.Windows.Media.GradientStop(System.Windows.Media.Color.FromArgb(255, 0, 0, 0), 99.0 / 100));
                 gsc.Add(new System.Windows.Media.GradientStop(System.Windows.Media.Color.FromArgb(255, 0, 0, 0), 1));
@@ -197,7 +197,7 @@ namespace ElbeDex
             gsc.Add(new System.Windows.Media.GradientStop(System.Windows.Media.Color.FromArgb(255, 255, 255, 255), 0));
             gsc.Add(new System.Windows.Media.GradientStop(System.Windows.Media.Color.FromArgb(255, 255, 255, 255), 1.0 / 100));
             gsc.Add(new System.Windows.Media.GradientStop(System.Windows.Media.Color.FromArgb(255, RGBArray[(int)P.Y][(3 * (int)P.X)], RGBArray[(int)P.Y][(1 + 3 * (int)P.X)], RGBArray[(int)P.Y][(2 + 3 * (int)P.X)]), 50.0 / 100 - 1.0 / 200));
-            gsc.Add(new System.Windows.Media.GradientStop(System.Windows.Media.Color.FromArgb(255, RGBArray[(int)P.Y][(3 * (int)P.X)], RGBArray[(int)P.Y][(1 + 3 * (int)P.X)], RGBArray[(int)P.Y][(2 + 3 * (int)P.X)]), 50.0 / 10));
+            gsc.Add(new System.Windows.Media.GradientStop(System.Windows.Media.Color.FromArgb(255, RGBArray[(int)P.Y][(3 * (int)P.X)], RGBArray[(int)P.Y][(1 + 3 * (int)P.X)], RGBArray[(int)P.Y][(2 + 3 * (int)P.X)]), 50.0 / 100));
             gsc.Add(new System.Windows.Media.GradientStop(System.Windows.Media.Color.FromArgb(255, RGBArray[(int)P.Y][(3 * (int)P.X)], RGBArray[(int)P.Y][(1 + 3 * (int)P.X)], RGBArray[(int)P.Y][(2 + 3 * (int)P.X)]), 50.0 / 100 + 1.0 / 200));
             gsc.Add(new System.Windows.Media.GradientStop(System.Windows.Media.Color.FromArgb(255, 0, 0, 0), 99.0 / 100));
             gsc.Add(new System.Windows.Media.GradientStop(System.Windows.Media.Color.FromArgb(255, 0, 0, 0), 1));
@@ -216,13 +216,16 @@ namespace ElbeDex
         private void Grid_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             flag = false;
-            triangle.Margin = new Thickness(triangle.Margin.Left, MouseXY.Y - 6, 0, 0);
             // Uses the last position recorded by BarGroup_MouseMove, not the position of this
-            // event.
-            System.Drawing.Color c = ColorBitmap.GetPixel(ColorBitmap.Width / 2, (int)MouseXY.Y - 5);
-            R = c.R;
-            G = c.G;
-            B = c.B;
+            // event, and only where it lies on the bar (5~225).
+            if (MouseXY.Y >= 5 && MouseXY.Y <= 225)
+            {
+                triangle.Margin = new Thickness(triangle.Margin.Left, MouseXY.Y - 6, 0, 0);
+                System.Drawing.Color c = ColorBitmap.GetPixel(ColorBitmap.Width / 2, (int)MouseXY.Y - 5);
+                R = c.R;
+                G = c.G;
+                B = c.B;
+            }
         }
         private void Grid_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {

@@ -30,7 +30,7 @@ namespace ElbeDex
         /// </summary>
         public static string ButtonFunction = "";
 
-        static byte[][] NewProfiles()
+        internal static byte[][] NewProfiles()
         {
             byte[][] Data = new byte[HID.ElbeDex.ProfileMax][];
             for (int i = 0; Data.Length > i; i++) Data[i] = new byte[HID.ElbeDex.ProfileSize];

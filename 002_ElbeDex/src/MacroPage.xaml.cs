@@ -91,12 +91,12 @@ namespace ElbeDex
         /// their first 1 ms tick to defer focus and enable work; UIUpdate3 and UIUpdate4 scroll the
         /// step list while a drag hovers P3L or P3D; Write polls device write progress.
         /// </summary>
-        static DispatcherTimer UIUpdate = new DispatcherTimer();
-        static DispatcherTimer UIUpdate2 = new DispatcherTimer();
-        static DispatcherTimer UIUpdate3 = new DispatcherTimer();
-        static DispatcherTimer UIUpdate4 = new DispatcherTimer();
-        static DispatcherTimer Write = new DispatcherTimer();
-        static DispatcherTimer TextBoxSelect = new DispatcherTimer();
+        DispatcherTimer UIUpdate = new DispatcherTimer();
+        DispatcherTimer UIUpdate2 = new DispatcherTimer();
+        DispatcherTimer UIUpdate3 = new DispatcherTimer();
+        DispatcherTimer UIUpdate4 = new DispatcherTimer();
+        DispatcherTimer Write = new DispatcherTimer();
+        DispatcherTimer TextBoxSelect = new DispatcherTimer();
         /// <summary> UI定義 </summary>
         public MacroPage()
         {
@@ -219,15 +219,15 @@ namespace ElbeDex
         }
 
         /// <summary>
-        /// Scrolls down 20 units per tick while the offset is below ActualHeight + 50; for a
-        /// 300-unit-high viewer it keeps stepping until the offset reaches 350.
-        /// ScrollToVerticalOffset clamps to the real extent. P3D_Drop acts only after this stops.
+        /// Scrolls down 20 units per tick while the offset is below ActualHeight + 50 and the list
+        /// is not at its end; for a 300-unit-high viewer it keeps stepping until the offset
+        /// reaches 350. P3D_Drop acts only after this stops.
         /// </summary>
         private void UIUpdate4_Tick(object sender, EventArgs e)
         {
             try
             {
-                if ((MacroListScrollViewer.VerticalOffset < MacroListScrollViewer.ActualHeight + 50)) MacroListScrollViewer.ScrollToVerticalOffset(MacroListScrollViewer.VerticalOffset + 20);
+                if ((MacroListScrollViewer.VerticalOffset < MacroListScrollViewer.ActualHeight + 50) && (MacroListScrollViewer.VerticalOffset < MacroListScrollViewer.ScrollableHeight)) MacroListScrollViewer.ScrollToVerticalOffset(MacroListScrollViewer.VerticalOffset + 20);
                 else UIUpdate4.Stop();
             }
             catch (SystemException) { P3D.Fill = Brushes.Transparent; UIUpdate4.Stop(); }
@@ -417,6 +417,7 @@ namespace ElbeDex
                     Select = MacroList.Children[i] as RadioButton; break;
                 }
             }
+            if (i == MacroList.Children.Count) return;
 
             MessageDialog2 dlg = new MessageDialog2("", HID.Language.LanguageArray[0][211] + " \"" + Select.Content.ToString() + "\" ?", true);
             dlg.Owner = Application.Current.MainWindow;
@@ -562,8 +563,8 @@ namespace ElbeDex
                 MacroListView.ScrollIntoView(MacroListView.Items[0]);
         }
         /// <summary>
-        /// Closing: remembers the checked macro's name (DataContext, which rename leaves untouched)
-        /// in Define.MacroSelectName for the next opening; setting DialogResult ends the modal
+        /// Closing: remembers the checked macro's name (DataContext, which a rename updates once its
+        /// file is renamed, and which is not blanked while editing) in Define.MacroSelectName for the next opening; setting DialogResult ends the modal
         /// dialog.
         /// </summary>
         private void Button_Click(object sender, RoutedEventArgs e)
@@ -925,8 +926,8 @@ namespace ElbeDex
 
             Template.Style = (Style)TryFindResource("ButtonAssignRadio");
             Template.FontSize = 16;
-            // Both hold the name, but rename blanks and rewrites only Content, while Button_Click
-            // and ListingMacroFiles read DataContext.
+            // Both hold the name; rename blanks Content while editing and sets DataContext only
+            // once the file is renamed. Button_Click and ListingMacroFiles read DataContext.
             Template.DataContext = MacroName;
             Template.Content = MacroName;
             Template.Checked += new RoutedEventHandler(MacroSelect);
@@ -1000,13 +1001,18 @@ namespace ElbeDex
                 }
                 else
                 {
-                    // A name already taken gets "(1)" appended. The file is copied to the new name
-                    // and the old file removed, so the button label and the file name stay the
-                    // same.
+                    // A name already taken gets "(1)" appended; when that is taken too the old name
+                    // stays. The file is copied to the new name and the old file removed, so the
+                    // button label and the file name stay the same.
                     if (checkFileName(Rename.Text)) F.Content = Rename.Text;
-                    else F.Content = Rename.Text + "(1)";
-                    File.Copy(Define.MacroFolder + NameTemp + ".pmac", Define.MacroFolder + F.Content + ".pmac");
-                    File.Delete(Define.MacroFolder + NameTemp + ".pmac");
+                    else if (checkFileName(Rename.Text + "(1)")) F.Content = Rename.Text + "(1)";
+                    else F.Content = NameTemp;
+                    if (F.Content.ToString() != NameTemp)
+                    {
+                        File.Copy(Define.MacroFolder + NameTemp + ".pmac", Define.MacroFolder + F.Content + ".pmac");
+                        File.Delete(Define.MacroFolder + NameTemp + ".pmac");
+                        F.DataContext = F.Content;
+                    }
                     Rename.Visibility = Visibility.Hidden;
                     Rename.IsEnabled = false;
                     MacroList.IsEnabled = true;
@@ -1083,9 +1089,14 @@ namespace ElbeDex
                 else
                 {
                     if (checkFileName(Rename.Text)) F.Content = Rename.Text;
-                    else F.Content = Rename.Text + "(1)";
-                    File.Copy(Define.MacroFolder + NameTemp + ".pmac", Define.MacroFolder + F.Content + ".pmac");
-                    File.Delete(Define.MacroFolder + NameTemp + ".pmac");
+                    else if (checkFileName(Rename.Text + "(1)")) F.Content = Rename.Text + "(1)";
+                    else F.Content = NameTemp;
+                    if (F.Content.ToString() != NameTemp)
+                    {
+                        File.Copy(Define.MacroFolder + NameTemp + ".pmac", Define.MacroFolder + F.Content + ".pmac");
+                        File.Delete(Define.MacroFolder + NameTemp + ".pmac");
+                        F.DataContext = F.Content;
+                    }
                     Rename.Visibility = Visibility.Hidden;
                     Rename.IsEnabled = false;
                     MacroList.IsEnabled = true;
@@ -1473,7 +1484,7 @@ namespace ElbeDex
         /// </summary>
         private void P3D_Drop(object sender, DragEventArgs e)
         {
-            if (UIUpdate4.IsEnabled) return;
+            if (UIUpdate4.IsEnabled) { P3D.Fill = Brushes.Transparent; UIUpdate4.Stop(); return; }
             else
             {
                 P3D.Fill = Brushes.Transparent;
@@ -1508,7 +1519,7 @@ namespace ElbeDex
         /// <summary>
         /// Encodes the rows exactly as Save does and asks loadmacrofile for the device form. When
         /// that exceeds 256 entries, it unchecks Record (ending recording through
-        /// Record_Unchecked), removes the final row, scrolls to the end and returns true.
+        /// Record_Unchecked), removes the row just added (D), scrolls to the end and returns true.
         /// </summary>
         private bool checkMacroLength()
         {
@@ -1533,7 +1544,7 @@ namespace ElbeDex
             if (HID.ElbeDex.loadmacrofile(Data, "singlekey").Length > 256)
             {
                 Record.IsChecked = false;
-                MacroUIData.RemoveAt(MacroUIData.Count-1);
+                MacroUIData.Remove(D);
                 MacroListView.Items.Refresh();
                 MacroListView.ScrollIntoView(MacroListView.Items[MacroListView.Items.Count - 1]);
                 return true;

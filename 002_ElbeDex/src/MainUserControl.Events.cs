@@ -1153,7 +1153,7 @@ namespace ElbeDex
             {
                 SurfaceList.SelectedIndex = -1;
 
-                if (SurfaceList.Items.Count - 1 > RET[1])
+                if (RET[1] > SurfaceList.Items.Count - 1)
                     SurfaceList.SelectedIndex = 0;
                 else
                     SurfaceList.SelectedIndex = RET[1];

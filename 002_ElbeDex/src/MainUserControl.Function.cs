@@ -95,11 +95,10 @@ namespace ElbeDex
         private System.Windows.Media.SolidColorBrush S = new System.Windows.Media.SolidColorBrush(), S1 = new System.Windows.Media.SolidColorBrush(), S2 = new System.Windows.Media.SolidColorBrush(), S3 = new System.Windows.Media.SolidColorBrush();
         /// <summary>
         /// This control's copies of the Define profile buffers, saved while it is hidden and copied
-        /// back when it is shown; the inner arrays are created only after the first successful
-        /// profile read.
+        /// back when it is shown; the first successful profile read replaces them.
         /// </summary>
-        private byte[][] ProfileData = new byte[5][];
-        private byte[][] ProfileOLDData = new byte[5][];
+        private byte[][] ProfileData = Define.NewProfiles();
+        private byte[][] ProfileOLDData = Define.NewProfiles();
         /// <summary>
         /// Device path of this control. It is written into Define.HIDDEVICE whenever the control
         /// becomes visible, so the shared value follows the visible control. Report routing
@@ -369,8 +368,8 @@ namespace ElbeDex
             }
             LightLOGO.Opacity = R1 + 0.300;
             LightWheel.Opacity = R2 + 0.300;
-            LightLeft.Opacity = R4 + 0.300;
-            LightRight.Opacity = R3 + 0.300;
+            LightLeft.Opacity = R3 + 0.300;
+            LightRight.Opacity = R4 + 0.300;
             Path_3.Opacity = R1 + 0.300;
             Path_0.Opacity = R2 + 0.300;
             Path.Opacity = R3 + 0.300;
@@ -1115,7 +1114,7 @@ namespace ElbeDex
             else { AppIAdd.ToolTip = null; AppIAdd.Content = ""; AppIAdd.Background = System.Windows.Media.Brushes.Transparent; }
             // Content.ToString() here relies on the branches above having set Content to a string.
             if (AppIAdd.Content.ToString() != "") { AppIIAdd.Visibility = Visibility.Visible; }
-            if (AppArray[Define.NowProfile][0][0] != null)
+            if (AppArray[Define.NowProfile][1][0] != null)
             {
                 try
                 {

@@ -40,8 +40,8 @@ namespace ElbeDex
 
         private void CloseButton_Click(object sender, RoutedEventArgs e)
         {
-            this.Close();
             this.DialogResult = null;
+            this.Close();
         }
     }
 }

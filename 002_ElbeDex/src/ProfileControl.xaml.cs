@@ -442,21 +442,27 @@ namespace ElbeDex
                             // Defaults to 10 empty lines in case the link file is missing. The
                             // link file holds two lines for each of the 5 link entries.
                             string[] TempString = new string[]{ "", "", "", "", "", "", "", "", "", "" };
+                            // The freed slot (the last one before the delete) gets rows of its own,
+                            // holding those defaults, since after the shift it can share them with
+                            // the slot below.
+                            AppArray[ProfileONOFF - 1] = new string[5][];
+                            for (int k = 0; k < 5; k++)
+                                AppArray[ProfileONOFF - 1][k] = new string[] { TempString[2 * k], TempString[2 * k + 1] };
                             try
                             {
                                 TempString = System.IO.File.ReadAllLines(Define.ProfileFolder + AppPath);
                                 // Line 2k becomes entry k field 0, and line 2k+1 becomes field 1.
                                 // For example, lines 4 and 5 fill link entry 2.
-                                AppArray[4][0][0] = TempString[0];
-                                AppArray[4][0][1] = TempString[1];
-                                AppArray[4][1][0] = TempString[2];
-                                AppArray[4][1][1] = TempString[3];
-                                AppArray[4][2][0] = TempString[4];
-                                AppArray[4][2][1] = TempString[5];
-                                AppArray[4][3][0] = TempString[6];
-                                AppArray[4][3][1] = TempString[7];
-                                AppArray[4][4][0] = TempString[8];
-                                AppArray[4][4][1] = TempString[9];
+                                AppArray[ProfileONOFF - 1][0][0] = TempString[0];
+                                AppArray[ProfileONOFF - 1][0][1] = TempString[1];
+                                AppArray[ProfileONOFF - 1][1][0] = TempString[2];
+                                AppArray[ProfileONOFF - 1][1][1] = TempString[3];
+                                AppArray[ProfileONOFF - 1][2][0] = TempString[4];
+                                AppArray[ProfileONOFF - 1][2][1] = TempString[5];
+                                AppArray[ProfileONOFF - 1][3][0] = TempString[6];
+                                AppArray[ProfileONOFF - 1][3][1] = TempString[7];
+                                AppArray[ProfileONOFF - 1][4][0] = TempString[8];
+                                AppArray[ProfileONOFF - 1][4][1] = TempString[9];
                             }
                             catch (Exception e)
                             {
@@ -467,29 +473,32 @@ namespace ElbeDex
                             // Defaults to 20 empty lines in case the button file is missing. The
                             // button file holds two lines for each of the 10 button programs.
                             string[] TempString2 = new string[] { "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "" };
+                            ButtonAppArray[ProfileONOFF - 1] = new string[10][];
+                            for (int k = 0; k < 10; k++)
+                                ButtonAppArray[ProfileONOFF - 1][k] = new string[] { TempString2[2 * k], TempString2[2 * k + 1] };
                             try
                             {
                                 TempString2 = System.IO.File.ReadAllLines(Define.ProfileFolder + ButtonPath);
-                                ButtonAppArray[4][0][0] = TempString2[0];
-                                ButtonAppArray[4][0][1] = TempString2[1];
-                                ButtonAppArray[4][1][0] = TempString2[2];
-                                ButtonAppArray[4][1][1] = TempString2[3];
-                                ButtonAppArray[4][2][0] = TempString2[4];
-                                ButtonAppArray[4][2][1] = TempString2[5];
-                                ButtonAppArray[4][3][0] = TempString2[6];
-                                ButtonAppArray[4][3][1] = TempString2[7];
-                                ButtonAppArray[4][4][0] = TempString2[8];
-                                ButtonAppArray[4][4][1] = TempString2[9];
-                                ButtonAppArray[4][5][0] = TempString2[10];
-                                ButtonAppArray[4][5][1] = TempString2[11];
-                                ButtonAppArray[4][6][0] = TempString2[12];
-                                ButtonAppArray[4][6][1] = TempString2[13];
-                                ButtonAppArray[4][7][0] = TempString2[14];
-                                ButtonAppArray[4][7][1] = TempString2[15];
-                                ButtonAppArray[4][8][0] = TempString2[16];
-                                ButtonAppArray[4][8][1] = TempString2[17];
-                                ButtonAppArray[4][9][0] = TempString2[18];
-                                ButtonAppArray[4][9][1] = TempString2[19];
+                                ButtonAppArray[ProfileONOFF - 1][0][0] = TempString2[0];
+                                ButtonAppArray[ProfileONOFF - 1][0][1] = TempString2[1];
+                                ButtonAppArray[ProfileONOFF - 1][1][0] = TempString2[2];
+                                ButtonAppArray[ProfileONOFF - 1][1][1] = TempString2[3];
+                                ButtonAppArray[ProfileONOFF - 1][2][0] = TempString2[4];
+                                ButtonAppArray[ProfileONOFF - 1][2][1] = TempString2[5];
+                                ButtonAppArray[ProfileONOFF - 1][3][0] = TempString2[6];
+                                ButtonAppArray[ProfileONOFF - 1][3][1] = TempString2[7];
+                                ButtonAppArray[ProfileONOFF - 1][4][0] = TempString2[8];
+                                ButtonAppArray[ProfileONOFF - 1][4][1] = TempString2[9];
+                                ButtonAppArray[ProfileONOFF - 1][5][0] = TempString2[10];
+                                ButtonAppArray[ProfileONOFF - 1][5][1] = TempString2[11];
+                                ButtonAppArray[ProfileONOFF - 1][6][0] = TempString2[12];
+                                ButtonAppArray[ProfileONOFF - 1][6][1] = TempString2[13];
+                                ButtonAppArray[ProfileONOFF - 1][7][0] = TempString2[14];
+                                ButtonAppArray[ProfileONOFF - 1][7][1] = TempString2[15];
+                                ButtonAppArray[ProfileONOFF - 1][8][0] = TempString2[16];
+                                ButtonAppArray[ProfileONOFF - 1][8][1] = TempString2[17];
+                                ButtonAppArray[ProfileONOFF - 1][9][0] = TempString2[18];
+                                ButtonAppArray[ProfileONOFF - 1][9][1] = TempString2[19];
                             }
                             catch (Exception e)
                             {
@@ -1214,7 +1223,7 @@ namespace ElbeDex
 
             // Separators open to drops only for the length of this slot drag and are closed again
             // at the end.
-            for (int i = HDDProfileShift; i < Panel1.Children.Count - 1; i++)
+            for (int i = HDDProfileShift; i < Panel1.Children.Count; i++)
                 if (Panel1.Children[i].GetType() == typeof(Rectangle))
                     ((Rectangle)Panel1.Children[i]).AllowDrop = true;
 
@@ -1251,7 +1260,7 @@ namespace ElbeDex
             WCB();
             updateDrag.Start();
 
-            for (int i = HDDProfileShift; i < Panel1.Children.Count - 1; i++)
+            for (int i = HDDProfileShift; i < Panel1.Children.Count; i++)
                 if (Panel1.Children[i].GetType() == typeof(Rectangle))
                     ((Rectangle)Panel1.Children[i]).AllowDrop = false;
         }
@@ -1385,10 +1394,10 @@ namespace ElbeDex
                 int Count = 0;
                 // All separators are renumbered "_0", "_1", ... in panel order so they match the
                 // positions after the insert.
-                for (int i = HDDProfileShift; i < Panel1.Children.Count - 1; i++)
+                for (int i = HDDProfileShift; i < Panel1.Children.Count; i++)
                     if (Panel1.Children[i].GetType() == typeof(Rectangle))
                         ((Rectangle)Panel1.Children[i]).Name = null;
-                for (int i = HDDProfileShift; i < Panel1.Children.Count - 1; i++)
+                for (int i = HDDProfileShift; i < Panel1.Children.Count; i++)
                     if (Panel1.Children[i].GetType() == typeof(Rectangle))
                     {
                         ((Rectangle)Panel1.Children[i]).Name = "_" + Count;
