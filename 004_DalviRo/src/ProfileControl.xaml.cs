@@ -315,49 +315,58 @@ namespace DalviRo
                         LoadName = (Panel1.Children[i] as Button).Content.ToString();
                         Byte[] LoadData = File.ReadAllBytes(Define.ProfileFolder + LoadName + ".DalviRo");
                         String[] appData = new String[10] { "","","","","","","","","",""};
+                        // The freed slot (the last one before the delete) gets rows of its own,
+                        // holding these defaults, since after the shift it can share them with the
+                        // slot below.
+                        AppArray[ProfileONOFF-1] = new String[5][];
+                        for (int k = 0; 5 > k; k++)
+                            AppArray[ProfileONOFF-1][k] = new String[] { appData[2 * k], appData[2 * k + 1] };
                         try
                         {
                             appData = File.ReadAllLines(Define.ProfileFolder + LoadName + ".txt");
-                            AppArray[2][0][0] = appData[0];
-                            AppArray[2][0][1] = appData[1];
-                            AppArray[2][1][0] = appData[2];
-                            AppArray[2][1][1] = appData[3];
-                            AppArray[2][2][0] = appData[4];
-                            AppArray[2][2][1] = appData[5];
-                            AppArray[2][3][0] = appData[6];
-                            AppArray[2][3][1] = appData[7];
-                            AppArray[2][4][0] = appData[8];
-                            AppArray[2][4][1] = appData[9];
+                            AppArray[ProfileONOFF-1][0][0] = appData[0];
+                            AppArray[ProfileONOFF-1][0][1] = appData[1];
+                            AppArray[ProfileONOFF-1][1][0] = appData[2];
+                            AppArray[ProfileONOFF-1][1][1] = appData[3];
+                            AppArray[ProfileONOFF-1][2][0] = appData[4];
+                            AppArray[ProfileONOFF-1][2][1] = appData[5];
+                            AppArray[ProfileONOFF-1][3][0] = appData[6];
+                            AppArray[ProfileONOFF-1][3][1] = appData[7];
+                            AppArray[ProfileONOFF-1][4][0] = appData[8];
+                            AppArray[ProfileONOFF-1][4][1] = appData[9];
 
                         }
                         catch (Exception) { }
 
 
                         String[] buttonAppData = new String[20] { "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "" };
+                        ButtonAppArray[ProfileONOFF-1] = new String[10][];
+                        for (int k = 0; 10 > k; k++)
+                            ButtonAppArray[ProfileONOFF-1][k] = new String[] { buttonAppData[2 * k], buttonAppData[2 * k + 1] };
                         try
                         {
                             // Button.txt holds twenty lines, two per button, paired the same way.
                             buttonAppData = File.ReadAllLines(Define.ProfileFolder + LoadName + "Button.txt");
-                            ButtonAppArray[2][0][0] = buttonAppData[0];
-                            ButtonAppArray[2][0][1] = buttonAppData[1];
-                            ButtonAppArray[2][1][0] = buttonAppData[2];
-                            ButtonAppArray[2][1][1] = buttonAppData[3];
-                            ButtonAppArray[2][2][0] = buttonAppData[4];
-                            ButtonAppArray[2][2][1] = buttonAppData[5];
-                            ButtonAppArray[2][3][0] = buttonAppData[6];
-                            ButtonAppArray[2][3][1] = buttonAppData[7];
-                            ButtonAppArray[2][4][0] = buttonAppData[8];
-                            ButtonAppArray[2][4][1] = buttonAppData[9];
-                            ButtonAppArray[2][5][0] = buttonAppData[10];
-                            ButtonAppArray[2][5][1] = buttonAppData[11];
-                            ButtonAppArray[2][6][0] = buttonAppData[12];
-                            ButtonAppArray[2][6][1] = buttonAppData[13];
-                            ButtonAppArray[2][7][0] = buttonAppData[14];
-                            ButtonAppArray[2][7][1] = buttonAppData[15];
-                            ButtonAppArray[2][8][0] = buttonAppData[16];
-                            ButtonAppArray[2][8][1] = buttonAppData[17];
-                            ButtonAppArray[2][9][0] = buttonAppData[18];
-                            ButtonAppArray[2][9][1] = buttonAppData[19];
+                            ButtonAppArray[ProfileONOFF-1][0][0] = buttonAppData[0];
+                            ButtonAppArray[ProfileONOFF-1][0][1] = buttonAppData[1];
+                            ButtonAppArray[ProfileONOFF-1][1][0] = buttonAppData[2];
+                            ButtonAppArray[ProfileONOFF-1][1][1] = buttonAppData[3];
+                            ButtonAppArray[ProfileONOFF-1][2][0] = buttonAppData[4];
+                            ButtonAppArray[ProfileONOFF-1][2][1] = buttonAppData[5];
+                            ButtonAppArray[ProfileONOFF-1][3][0] = buttonAppData[6];
+                            ButtonAppArray[ProfileONOFF-1][3][1] = buttonAppData[7];
+                            ButtonAppArray[ProfileONOFF-1][4][0] = buttonAppData[8];
+                            ButtonAppArray[ProfileONOFF-1][4][1] = buttonAppData[9];
+                            ButtonAppArray[ProfileONOFF-1][5][0] = buttonAppData[10];
+                            ButtonAppArray[ProfileONOFF-1][5][1] = buttonAppData[11];
+                            ButtonAppArray[ProfileONOFF-1][6][0] = buttonAppData[12];
+                            ButtonAppArray[ProfileONOFF-1][6][1] = buttonAppData[13];
+                            ButtonAppArray[ProfileONOFF-1][7][0] = buttonAppData[14];
+                            ButtonAppArray[ProfileONOFF-1][7][1] = buttonAppData[15];
+                            ButtonAppArray[ProfileONOFF-1][8][0] = buttonAppData[16];
+                            ButtonAppArray[ProfileONOFF-1][8][1] = buttonAppData[17];
+                            ButtonAppArray[ProfileONOFF-1][9][0] = buttonAppData[18];
+                            ButtonAppArray[ProfileONOFF-1][9][1] = buttonAppData[19];
 
                         }
                         catch (Exception) { }

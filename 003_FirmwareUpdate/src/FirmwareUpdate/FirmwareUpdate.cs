@@ -83,9 +83,9 @@ namespace FirmwareUpdate
         {
             if (!CheckCMDOK)
             {
-                // Once the last block is acknowledged, the index equals block and the status is
-                // not read again.
-                if (FwUpdateStatus[0] != block)
+                // The status is read after every block, the last one included (index equal to
+                // block), so a rejected last block is sent again too.
+                if (FwUpdateStatus[0] <= block)
                 {
                     byte[] result;
                     // The status is read with a different report ID on the "mi_00" interface than
