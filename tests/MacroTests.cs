@@ -13,9 +13,9 @@ namespace Tests
             Assert.Equal(new byte[] { 2, 0, 0x04, 0, 0 }, Button);
             Assert.Equal("A", Macro.GetKeyData(Button[2])[0]);
             Assert.Equal(0x1E, Macro.GetKeyCode(Button[2], "A"));
-            Assert.Equal(0x84, Macro.GetKeyScanCode("A", Macro.S76, 0x1E));
+            Assert.Equal(0x84, Macro.GetKeyScanCode("A", Macro.KeyUp, 0x1E));
             // An extended key is told from its plain twin by its scan code.
-            Assert.Equal("R-Ctrl", Macro.GetKeyData(Macro.GetKeyScanCode("R-Ctrl", Macro.S75, 0x9D))[0]);
+            Assert.Equal("R-Ctrl", Macro.GetKeyData(Macro.GetKeyScanCode("R-Ctrl", Macro.KeyDown, 0x9D))[0]);
         }
 
         [Fact]
@@ -38,9 +38,9 @@ namespace Tests
         {
             Macro.StartRecord(0);
             Macro.Macrox Key = Macro.RecordMacro(Event(1, 0x1D, 3, 0));
-            Assert.Equal(new[] { "R-Ctrl", Macro.S76, "9D", "0" }, new[] { Key.Button, Key.Action, Key.Kcode, Key.Delay });
+            Assert.Equal(new[] { "R-Ctrl", Macro.KeyUp, "9D", "0" }, new[] { Key.Button, Key.Action, Key.Kcode, Key.Delay });
             Macro.Macrox Click = Macro.RecordMacro(Event(0, 0x04, 0));
-            Assert.Equal(new[] { "Right Click", Macro.S75 }, new[] { Click.Button, Click.Action });
+            Assert.Equal(new[] { "Right Click", Macro.KeyDown }, new[] { Click.Button, Click.Action });
             Assert.Equal("Scroll Down", Macro.RecordMacro(Event(0, 0x400, -120)).Button);
             Assert.Null(Macro.RecordMacro(Event(2)).Button);
             Assert.Equal(3, Macro.MacroList.Count);

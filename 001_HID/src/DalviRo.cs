@@ -219,7 +219,7 @@ namespace HID
                     a.Add(Convert.ToInt32(sa[1]) / 0x100);
 
                 }
-                else if (sa[3] == Macro.S75 || sa[3] == Macro.S76)
+                else if (sa[3] == Macro.KeyDown || sa[3] == Macro.KeyUp)
                 {
                     byte Send = Macro.GetKeyScanCode(sa[1], sa[3], Convert.ToInt32(sa[4]));
                     a.Add(Send);
@@ -327,7 +327,7 @@ namespace HID
                     a.Add(Convert.ToInt32(sa[1]) / 0x100);
 
                 }
-                else if (sa[3] == Macro.S75 || sa[3] == Macro.S76)
+                else if (sa[3] == Macro.KeyDown || sa[3] == Macro.KeyUp)
                 {
                     byte Send = Macro.GetKeyScanCode(sa[1], sa[3], Convert.ToInt32(sa[4]));
                     a.Add(Send);
@@ -1240,7 +1240,7 @@ namespace HID
         /// </summary>
         public static byte[] GetKeyboardData(string S, string Mode, string ScanCode)
         {
-            KeyCode = Macro.GetKeyScanCode(S, Macro.S75, Convert.ToInt32(ScanCode, 16));
+            KeyCode = Macro.GetKeyScanCode(S, Macro.KeyDown, Convert.ToInt32(ScanCode, 16));
             byte[] Send = new byte[5] { 02, 0, 0, 0, 0 };
             if (Mode == "singlekey")
             {

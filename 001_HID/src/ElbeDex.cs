@@ -574,7 +574,7 @@ namespace HID
                     RawdataList.Add((byte)((Convert.ToInt32(SB[1])) % 0x100));
                     RawdataList.Add((byte)((Convert.ToInt32(SB[1])) / 0x100));
                 }
-                else if (SB[3] == Macro.S75 || SB[3] == Macro.S76)
+                else if (SB[3] == Macro.KeyDown || SB[3] == Macro.KeyUp)
                 {
                     // Every key entry adds exactly one byte, the code returned for that key and
                     // action.
@@ -676,7 +676,7 @@ namespace HID
                     RawdataList.Add((byte)((Convert.ToInt32(SB[1])) % 0x100));
                     RawdataList.Add((byte)((Convert.ToInt32(SB[1])) / 0x100));
                 }
-                else if (SB[3] == Macro.S75 || SB[3] == Macro.S76)
+                else if (SB[3] == Macro.KeyDown || SB[3] == Macro.KeyUp)
                 {
                     byte ScanCode = Macro.GetKeyScanCode(SB[1], SB[3], Convert.ToInt32(SB[4]));
                     RawdataList.Add((byte)(ScanCode));//Row
@@ -1639,7 +1639,7 @@ namespace HID
         /// <returns>設定用資料</returns>
         public static byte[] GetKeyboardData(string S, string Mode, string ScanCode)
         {
-            KeyCode = Macro.GetKeyScanCode(S, Macro.S75, Convert.ToInt32(ScanCode, 16));
+            KeyCode = Macro.GetKeyScanCode(S, Macro.KeyDown, Convert.ToInt32(ScanCode, 16));
             byte[] Depart = new byte[5] { 2, 0, 0, 0, 0 };
             if (Mode == "singlekey")
             {

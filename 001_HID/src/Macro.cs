@@ -27,8 +27,8 @@ namespace HID
         /// <summary>
         /// Action names of a key row in a macro file.
         /// </summary>
-        public const string S75 = "Key down";
-        public const string S76 = "Key up";
+        public const string KeyDown = "Key down";
+        public const string KeyUp = "Key up";
 
         /// <summary>
         /// Events recorded since the last StartRecord.
@@ -100,7 +100,7 @@ namespace HID
         {
             Key K = Keys.Find(k => k.Scan == ScanCode) ?? Keys.Find(k => k.Name == Name);
             if (K == null) return 0;
-            return (byte)(Action == S76 ? K.Code | 0x80 : K.Code);
+            return (byte)(Action == KeyUp ? K.Code | 0x80 : K.Code);
         }
 
         static Stopwatch Clock = new Stopwatch();
@@ -147,7 +147,7 @@ namespace HID
                 int Flags = Convert.ToInt32(RawData[1][1]);
                 int Scan = Convert.ToInt32(RawData[1][0]) + ((Flags & 2) != 0 ? 0x80 : 0);
                 K = Keys.Find(k => k.Scan == Scan);
-                Event.Action = (Flags & 1) != 0 ? S76 : S75;
+                Event.Action = (Flags & 1) != 0 ? KeyUp : KeyDown;
             }
             else if (Type == 0)
             {
@@ -155,13 +155,13 @@ namespace HID
                 // Down and up flags of the five buttons alternate from bit 0; 0x400 is the wheel.
                 for (int i = 0; i < 5 && K == null; i++)
                 {
-                    if ((Flags & (1 << (2 * i))) != 0) { K = Keys[Keys.Count - 7 + i]; Event.Action = S75; }
-                    else if ((Flags & (2 << (2 * i))) != 0) { K = Keys[Keys.Count - 7 + i]; Event.Action = S76; }
+                    if ((Flags & (1 << (2 * i))) != 0) { K = Keys[Keys.Count - 7 + i]; Event.Action = KeyDown; }
+                    else if ((Flags & (2 << (2 * i))) != 0) { K = Keys[Keys.Count - 7 + i]; Event.Action = KeyUp; }
                 }
                 if (K == null && (Flags & 0x400) != 0)
                 {
                     K = Keys[Keys.Count - (Convert.ToInt16(RawData[2][1]) > 0 ? 2 : 1)];
-                    Event.Action = S75;
+                    Event.Action = KeyDown;
                 }
             }
             if (K == null) return new Macrox();

@@ -169,7 +169,7 @@ namespace HID
                     daTalist.Add((byte)(Convert.ToInt32(temp[1]) % 256));
                     daTalist.Add((byte)(Convert.ToInt32(temp[1]) / 256));
                 }
-                else if ((temp[3] == Macro.S75) || (temp[3] == Macro.S76))
+                else if ((temp[3] == Macro.KeyDown) || (temp[3] == Macro.KeyUp))
                 {
                     byte KeyCode = Macro.GetKeyScanCode(temp[1], temp[3], Convert.ToInt32(temp[4]));
                     daTalist.Add((byte)KeyCode);
@@ -259,7 +259,7 @@ namespace HID
                     daTalist.Add((byte)(Convert.ToInt32(temp[1]) % 256));
                     daTalist.Add((byte)(Convert.ToInt32(temp[1]) / 256));
                 }
-                else if ((temp[3] == Macro.S75) || (temp[3] == Macro.S76))
+                else if ((temp[3] == Macro.KeyDown) || (temp[3] == Macro.KeyUp))
                 {
                     byte KeyCode = Macro.GetKeyScanCode(temp[1], temp[3], Convert.ToInt32(temp[4]));
                     daTalist.Add((byte)KeyCode);
@@ -1094,7 +1094,7 @@ namespace HID
         /// </summary>
         public static byte[] GetKeyboardData(String S, String Mode, String ScanCode)
         {
-            KeyCode = Macro.GetKeyScanCode(S, Macro.S75, Convert.ToInt32(ScanCode, 16));
+            KeyCode = Macro.GetKeyScanCode(S, Macro.KeyDown, Convert.ToInt32(ScanCode, 16));
             byte[] DataBuffer = new byte[5];
             DataBuffer[0] = 0x02;
             DataBuffer[1] = 0x00;
