@@ -3448,7 +3448,7 @@ namespace HID
             byte[] LEDPattern = new Byte[ButtonStartAddress];
             for (int i = LOGOLEDMethed; i < ButtonStartAddress; i++)
             {
-                LEDPattern[i - LOGOLEDMethed] = (Byte)ProfileData[NowProfile][i];
+                LEDPattern[i - LOGOLEDMethed] = ProfileData[NowProfile][i];
             }
             return LEDPattern;
         }
@@ -3588,12 +3588,12 @@ namespace HID
 
         public static void GetDPIColor(byte[][] ProfileData, byte NowProfile, RadioButton[] DPI)
         {
-            DPI[0].Background = new SolidColorBrush(Color.FromRgb((Byte)ProfileData[NowProfile][DPILED1ColorR], (Byte)ProfileData[NowProfile][DPILED1ColorG], (Byte)ProfileData[NowProfile][DPILED1ColorB]));
-            DPI[1].Background = new SolidColorBrush(Color.FromRgb((Byte)ProfileData[NowProfile][DPILED2ColorR], (Byte)ProfileData[NowProfile][DPILED2ColorG], (Byte)ProfileData[NowProfile][DPILED2ColorB]));
-            DPI[2].Background = new SolidColorBrush(Color.FromRgb((Byte)ProfileData[NowProfile][DPILED3ColorR], (Byte)ProfileData[NowProfile][DPILED3ColorG], (Byte)ProfileData[NowProfile][DPILED3ColorB]));
-            DPI[3].Background = new SolidColorBrush(Color.FromRgb((Byte)ProfileData[NowProfile][DPILED4ColorR], (Byte)ProfileData[NowProfile][DPILED4ColorG], (Byte)ProfileData[NowProfile][DPILED4ColorB]));
-            DPI[4].Background = new SolidColorBrush(Color.FromRgb((Byte)ProfileData[NowProfile][DPILED5ColorR], (Byte)ProfileData[NowProfile][DPILED5ColorG], (Byte)ProfileData[NowProfile][DPILED5ColorB]));
-            DPI[5].Background = new SolidColorBrush(Color.FromRgb((Byte)ProfileData[NowProfile][DPILED6ColorR], (Byte)ProfileData[NowProfile][DPILED6ColorG], (Byte)ProfileData[NowProfile][DPILED6ColorB]));
+            DPI[0].Background = new SolidColorBrush(Color.FromRgb(ProfileData[NowProfile][DPILED1ColorR], ProfileData[NowProfile][DPILED1ColorG], ProfileData[NowProfile][DPILED1ColorB]));
+            DPI[1].Background = new SolidColorBrush(Color.FromRgb(ProfileData[NowProfile][DPILED2ColorR], ProfileData[NowProfile][DPILED2ColorG], ProfileData[NowProfile][DPILED2ColorB]));
+            DPI[2].Background = new SolidColorBrush(Color.FromRgb(ProfileData[NowProfile][DPILED3ColorR], ProfileData[NowProfile][DPILED3ColorG], ProfileData[NowProfile][DPILED3ColorB]));
+            DPI[3].Background = new SolidColorBrush(Color.FromRgb(ProfileData[NowProfile][DPILED4ColorR], ProfileData[NowProfile][DPILED4ColorG], ProfileData[NowProfile][DPILED4ColorB]));
+            DPI[4].Background = new SolidColorBrush(Color.FromRgb(ProfileData[NowProfile][DPILED5ColorR], ProfileData[NowProfile][DPILED5ColorG], ProfileData[NowProfile][DPILED5ColorB]));
+            DPI[5].Background = new SolidColorBrush(Color.FromRgb(ProfileData[NowProfile][DPILED6ColorR], ProfileData[NowProfile][DPILED6ColorG], ProfileData[NowProfile][DPILED6ColorB]));
 
 
 

@@ -579,15 +579,14 @@ namespace HID
                     // Every key entry adds exactly one byte, the code returned for that key and
                     // action.
                     byte ScanCode = Macro.GetKeyScanCode(SB[1], SB[3], Convert.ToInt32(SB[4]));
-                    RawdataList.Add((byte)(ScanCode));//Row
+                    RawdataList.Add(ScanCode);//Row
                 }
             }
             #endregion
             #region 寫入
-            int Lenth = 0;
             // The action length excludes the 6 header bytes and the 40-byte name field. One delay
             // and two key entries give 3 + 1 + 1 = 5, stored as 5, 0.
-            Lenth = RawdataList.Count - 40 - 6;
+            int Lenth = RawdataList.Count - 40 - 6;
             RawdataList[3] = (byte)((Lenth) % 0x100);//Low
             RawdataList[4] = (byte)((Lenth) / 0x100);//High
 
@@ -647,13 +646,13 @@ namespace HID
             if (name.Length > 40)
             {
                 RawdataList.Add((byte)(40));
-                for (int j = 0; 40 > j; j++) RawdataList.Add((byte)(name[j]));
+                for (int j = 0; 40 > j; j++) RawdataList.Add(name[j]);
             }
             else
             {
                 // For a name of up to 20 characters, Z.Length * 2 equals name.Length.
                 RawdataList.Add((byte)(Z.Length * 2));
-                for (int j = 0; name.Length > j; j++) RawdataList.Add((byte)(name[j]));
+                for (int j = 0; name.Length > j; j++) RawdataList.Add(name[j]);
                 if (name.Length < 40) for (int j = 0; 40 - name.Length > j; j++) RawdataList.Add((byte)(0));
             }
             #endregion
@@ -679,13 +678,12 @@ namespace HID
                 else if (SB[3] == Macro.KeyDown || SB[3] == Macro.KeyUp)
                 {
                     byte ScanCode = Macro.GetKeyScanCode(SB[1], SB[3], Convert.ToInt32(SB[4]));
-                    RawdataList.Add((byte)(ScanCode));//Row
+                    RawdataList.Add(ScanCode);//Row
                 }
             }
             #endregion
             #region 寫入
-            int Lenth = 0;
-            Lenth = RawdataList.Count - 40 - 6;
+            int Lenth = RawdataList.Count - 40 - 6;
             RawdataList[3] = (byte)((Lenth) % 0x100);//Low
             RawdataList[4] = (byte)((Lenth) / 0x100);//High
 
@@ -786,13 +784,12 @@ namespace HID
         /// <returns>回傳系統檔名,Bottun模式名稱(找不到則回傳空字串)</returns>
         public static String[] GetButtonAPP(Byte nProfile, Int32 nButton)
         {
-            int Button = nButton;
             try
             {
                 //System
                 RegistryKey hClassKey = openModelRegistry();
                 //Profile模式
-                keyPath = "Profile" + nProfile + "Button" + Button + "App";
+                keyPath = "Profile" + nProfile + "Button" + nButton + "App";
                 String Value = (String)hClassKey.GetValue(keyPath);
                 String ValueName = (String)hClassKey.GetValue(keyPath + "Name");
                 if (Value == null) Value = "";
@@ -1238,15 +1235,15 @@ namespace HID
         /// <returns>回傳作業後結果</returns>
         public static bool ChangeProfile(String HIDDEVICE, byte Num, byte Profile)
         {
-            // Byte 4 packs Num into the high nibble and the current profile into the low nibble
-            // (DPILevel2 is 0x10). For example, Num 5 and profile 2 give 0x52.
+            // Byte 4 packs Num into the high nibble and the current profile into the low nibble.
+            // For example, Num 5 and profile 2 give 0x52.
             Functions.SetFeature(new byte[6]
             {
                 12,
                 0xDE,
                 25,
                 0,
-                (byte)(Num*DPILevel2+Profile),
+                (byte)(Num * 0x10 + Profile),
                 0
             }, HIDDEVICE, 0x805, 7);
             Functions.SetFeature(new byte[6]
@@ -3537,7 +3534,7 @@ namespace HID
                     0xDE,
                     25,
                     0,
-                    (byte)(Num*DPILevel2 + NowProfile),
+                    (byte)(Num * 0x10 + NowProfile),
                     0,
                     0
                 }, HIDDEVICE, HIDDEVICE, 0x805, 12, 0, 0x805, 7);

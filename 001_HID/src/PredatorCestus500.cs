@@ -172,7 +172,7 @@ namespace HID
                 else if ((temp[3] == Macro.KeyDown) || (temp[3] == Macro.KeyUp))
                 {
                     byte KeyCode = Macro.GetKeyScanCode(temp[1], temp[3], Convert.ToInt32(temp[4]));
-                    daTalist.Add((byte)KeyCode);
+                    daTalist.Add(KeyCode);
                 }
             }
 
@@ -228,7 +228,7 @@ namespace HID
             {
                 daTalist.Add((byte)0x28);
                 for (int i = 0; 0x28 > i; i++)
-                    daTalist.Add((byte)Temp[i]);
+                    daTalist.Add(Temp[i]);
             }
             else
             {
@@ -236,7 +236,7 @@ namespace HID
                 // in a single UTF-16 unit.
                 daTalist.Add((byte)(Z.Length * 2));
                 for (int i = 0; Temp.Length > i; i++)
-                    daTalist.Add((byte)Temp[i]);
+                    daTalist.Add(Temp[i]);
                 if (Temp.Length < 0x28)
                     for (int i = 0; 0x28 - Temp.Length > i; i++)
                         daTalist.Add((byte)0x00);
@@ -262,7 +262,7 @@ namespace HID
                 else if ((temp[3] == Macro.KeyDown) || (temp[3] == Macro.KeyUp))
                 {
                     byte KeyCode = Macro.GetKeyScanCode(temp[1], temp[3], Convert.ToInt32(temp[4]));
-                    daTalist.Add((byte)KeyCode);
+                    daTalist.Add(KeyCode);
                 }
             }
 
@@ -657,7 +657,7 @@ namespace HID
                 {
                     // A 0xDF read returns the requested byte at index 5 of the reply, and every
                     // single-byte read below uses that index.
-                    returntempbuffer = Functions.HIDSetFeature(new byte[6] { 0x0c, 0xdf, (byte)((MacroMemoryAdd + (0x0A00 * p) + (i * 256)) % 256), (byte)((MacroMemoryAdd + (0x0A00 * p) + (i * 256)) / 256), (byte)(0x00), (byte)(0x00) }, strHidDevice, strHidDevice, 0x0805, 0x0C, 0x00, 0x0805, Convert.ToUInt32(7));
+                    returntempbuffer = Functions.HIDSetFeature(new byte[6] { 0x0c, 0xdf, (byte)((MacroMemoryAdd + (0x0A00 * p) + (i * 256)) % 256), (byte)((MacroMemoryAdd + (0x0A00 * p) + (i * 256)) / 256), (byte)(0x00), (byte)(0x00) }, strHidDevice, strHidDevice, 0x0805, 0x0C, 0x00, 0x0805, 7);
                     // The slot is read only if its name length is 1..40 (0x28) and the button's
                     // type byte at 0x650 + 5·i is 6 (macro). Other buttons keep 0xFF in their
                     // slot.
@@ -669,23 +669,23 @@ namespace HID
                         // length 8 reads 14 bytes.
                         for (int ch = 0; ReturnData[p][0x705 + (0x100 * i)] + 5 + 1 > ch; ch++)
                         {
-                            returntempbuffer = Functions.HIDSetFeature(new byte[6] { 0x0c, 0xdf, (byte)((MacroMemoryAdd - 5 + (0x0A00 * p) + (i * 256) + ch) % 256), (byte)((MacroMemoryAdd - 5 + (0x0A00 * p) + (i * 256) + ch) / 256), (byte)(0x00), (byte)(0x00) }, strHidDevice, strHidDevice, 0x0805, 0x0C, 0x00, 0x0805, Convert.ToUInt32(7));
+                            returntempbuffer = Functions.HIDSetFeature(new byte[6] { 0x0c, 0xdf, (byte)((MacroMemoryAdd - 5 + (0x0A00 * p) + (i * 256) + ch) % 256), (byte)((MacroMemoryAdd - 5 + (0x0A00 * p) + (i * 256) + ch) / 256), (byte)(0x00), (byte)(0x00) }, strHidDevice, strHidDevice, 0x0805, 0x0C, 0x00, 0x0805, 7);
                             ReturnData[p][0x700 + (0x100 * i) + ch] = returntempbuffer[5];
                         }
                         int a = 0;
                         int b = 0;
                         // Slot bytes 3 and 4 (base − 2 and base − 1) hold the little-endian count
                         // of event bytes. Example: 0x2C, 0x01 gives 300.
-                        returntempbuffer = Functions.HIDSetFeature(new byte[6] { 0x0c, 0xdf, (byte)((MacroMemoryAdd - 2 + (0x0A00 * p) + (i * 256)) % 256), (byte)((MacroMemoryAdd - 2 + (0x0A00 * p) + (i * 256)) / 256), (byte)(0x00), (byte)(0x00) }, strHidDevice, strHidDevice, 0x0805, 0x0C, 0x00, 0x0805, Convert.ToUInt32(7));
+                        returntempbuffer = Functions.HIDSetFeature(new byte[6] { 0x0c, 0xdf, (byte)((MacroMemoryAdd - 2 + (0x0A00 * p) + (i * 256)) % 256), (byte)((MacroMemoryAdd - 2 + (0x0A00 * p) + (i * 256)) / 256), (byte)(0x00), (byte)(0x00) }, strHidDevice, strHidDevice, 0x0805, 0x0C, 0x00, 0x0805, 7);
                         a = returntempbuffer[5];
-                        returntempbuffer = Functions.HIDSetFeature(new byte[6] { 0x0c, 0xdf, (byte)((MacroMemoryAdd - 1 + (0x0A00 * p) + (i * 256)) % 256), (byte)((MacroMemoryAdd - 1 + (0x0A00 * p) + (i * 256)) / 256), (byte)(0x00), (byte)(0x00) }, strHidDevice, strHidDevice, 0x0805, 0x0C, 0x00, 0x0805, Convert.ToUInt32(7));
+                        returntempbuffer = Functions.HIDSetFeature(new byte[6] { 0x0c, 0xdf, (byte)((MacroMemoryAdd - 1 + (0x0A00 * p) + (i * 256)) % 256), (byte)((MacroMemoryAdd - 1 + (0x0A00 * p) + (i * 256)) / 256), (byte)(0x00), (byte)(0x00) }, strHidDevice, strHidDevice, 0x0805, 0x0C, 0x00, 0x0805, 7);
                         b = returntempbuffer[5];
                         a += b * 256;
                         // Event bytes start at slot offset 0x2E (6-byte header + 40 name bytes),
                         // so buffer offset 0x72E matches device 0x3000 + 0x2E.
                         for (int ch = 0; a > ch; ch++)
                         {
-                            returntempbuffer = Functions.HIDSetFeature(new byte[6] { 0x0c, 0xdf, (byte)((MacroMemoryAdd + 0x29 + (0x0A00 * p) + (i * 256) + ch) % 256), (byte)((MacroMemoryAdd + 0x29 + (0x0A00 * p) + (i * 256) + ch) / 256), (byte)(0x00), (byte)(0x00) }, strHidDevice, strHidDevice, 0x0805, 0x0C, 0x00, 0x0805, Convert.ToUInt32(7));
+                            returntempbuffer = Functions.HIDSetFeature(new byte[6] { 0x0c, 0xdf, (byte)((MacroMemoryAdd + 0x29 + (0x0A00 * p) + (i * 256) + ch) % 256), (byte)((MacroMemoryAdd + 0x29 + (0x0A00 * p) + (i * 256) + ch) / 256), (byte)(0x00), (byte)(0x00) }, strHidDevice, strHidDevice, 0x0805, 0x0C, 0x00, 0x0805, 7);
                             ReturnData[p][0x72E + (0x100 * i) + ch] = returntempbuffer[5];
                         }
                     }
@@ -702,10 +702,10 @@ namespace HID
         {
             byte[] profilebuf = new byte[6];
             profilebuf[0] = 0x0c; profilebuf[1] = 0xde; profilebuf[2] = 0x19; profilebuf[3] = 0x00; profilebuf[4] = (byte)(0x10 * Num + Profile); profilebuf[5] = 0x00;
-            Functions.SetFeature(profilebuf, HIDDEVICE, Convert.ToUInt32(2053), 7);
+            Functions.SetFeature(profilebuf, HIDDEVICE, 2053, 7);
             profilebuf = new byte[6];
             profilebuf[0] = 0x0c; profilebuf[1] = 0xc4; profilebuf[2] = 0x00; profilebuf[3] = 0x00; profilebuf[4] = 0x00; profilebuf[5] = 0x00;
-            Functions.SetFeature(profilebuf, HIDDEVICE, Convert.ToUInt32(2053), 150);
+            Functions.SetFeature(profilebuf, HIDDEVICE, 2053, 150);
             return true;
         }
 
@@ -718,7 +718,7 @@ namespace HID
         {
             byte[] Data4 = new byte[7];
             Data4[0] = 0x0C; Data4[1] = 0xC4; Data4[2] = 0x0F; Data4[3] = 0x00; Data4[4] = 0x00; Data4[5] = 0x0F; Data4[6] = 0x00;
-            Functions.SetFeature(Data4, HIDDEVICE, Convert.ToUInt32(2053), 100);
+            Functions.SetFeature(Data4, HIDDEVICE, 2053, 100);
             int WriteStep = 0;
             int mouseDeley = 500;
             if ((WriteCount) > 0)
@@ -740,7 +740,7 @@ namespace HID
                             WriteStep += 1;
                             Data4 = new byte[6];
                             Data4[0] = 0x0C; Data4[1] = 0xDE; Data4[2] = (byte)((i + 0x100 + 0x700 * j) % 256); Data4[3] = (byte)((i + 0x100 + 0x700 * j) / 256); Data4[4] = WriteTemp[j][i]; Data4[5] = 0x00;
-                            Functions.SetFeature(Data4, HIDDEVICE, Convert.ToUInt32(2053), mouseDeley);
+                            Functions.SetFeature(Data4, HIDDEVICE, 2053, mouseDeley);
                             ProgressValue = (WriteStep * 100 / WriteCount);
                         }
                     }
@@ -781,7 +781,7 @@ namespace HID
             // this order.
             byte[] Data4 = new byte[7];
             Data4[0] = 0x0C; Data4[1] = 0xC4; Data4[2] = 0x0F; Data4[3] = 0x00; Data4[4] = 0x00; Data4[5] = 0x0F; Data4[6] = 0x00;
-            Functions.SetFeature(Data4, HIDDEVICE, Convert.ToUInt32(2053), 100);
+            Functions.SetFeature(Data4, HIDDEVICE, 2053, 100);
             int WriteStep = 0;
             // The first send waits 500 / changed-bytes ms, never less than 7. Example: 20 changes
             // give 25 ms, 200 changes give 2 ms, raised to 7. After the first settings-area send
@@ -809,7 +809,7 @@ namespace HID
                                 WriteStep += 1;
                                 Data4 = new byte[6];
                                 Data4[0] = 0x0C; Data4[1] = 0xDE; Data4[2] = (byte)((i + 0x100 + 0x700 * c) % 256); Data4[3] = (byte)((i + 0x100 + 0x700 * c) / 256); Data4[4] = WriteTemp[c][i]; Data4[5] = 0x00;
-                                Functions.SetFeature(Data4, HIDDEVICE, Convert.ToUInt32(2053), mouseDeley);
+                                Functions.SetFeature(Data4, HIDDEVICE, 2053, mouseDeley);
                                 try
                                 {
                                     ProgressValue = (WriteStep * 100 / WriteCount);
@@ -835,7 +835,7 @@ namespace HID
                                 Data4[2] = (byte)((i - 0x700 + 0x3000 + 0xA00 * c) % 256);
                                 Data4[3] = (byte)((i - 0x700 + 0x3000 + 0xA00 * c) / 256); Data4[4] = WriteTemp[c][i];
                                 Data4[5] = 0x00;
-                                Functions.SetFeature(Data4, HIDDEVICE, Convert.ToUInt32(2053), mouseDeley);
+                                Functions.SetFeature(Data4, HIDDEVICE, 2053, mouseDeley);
                                 ProgressValue = (WriteStep * 100 / WriteCount);
                             }
                         }
@@ -858,7 +858,7 @@ namespace HID
         {
             byte[] Data4 = new byte[7];
             Data4[0] = 0x0C; Data4[1] = 0xC4; Data4[2] = 0x0F; Data4[3] = 0x00; Data4[4] = 0x00; Data4[5] = 0x0F; Data4[6] = 0x00;
-            Functions.SetFeature(Data4, HIDDEVICE, Convert.ToUInt32(2053), 100);
+            Functions.SetFeature(Data4, HIDDEVICE, 2053, 100);
             int WriteStep = 0;
             int mouseDeley = 500;
             if ((WriteCount) > 0)
@@ -881,7 +881,7 @@ namespace HID
                             Data4[2] = (byte)((i - 0x700 + 0x3000 + 0xA00 * p) % 256);
                             Data4[3] = (byte)((i - 0x700 + 0x3000 + 0xA00 * p) / 256); Data4[4] = WriteTemp[p][i];
                             Data4[5] = 0x00;
-                            Functions.SetFeature(Data4, HIDDEVICE, Convert.ToUInt32(2053), mouseDeley);
+                            Functions.SetFeature(Data4, HIDDEVICE, 2053, mouseDeley);
                             ProgressValue = (WriteStep * 100 / WriteCount);
                         }
                     }
@@ -2551,7 +2551,7 @@ namespace HID
                 case 2:
                     Data[4] = Language.LanguageArray[0][79];
                     Data[5] = ProfileData[NowProfile][0x3C].ToString();
-                    int TempData2 = speedDatareflash((byte)ProfileData[NowProfile][0x35]);
+                    int TempData2 = speedDatareflash(ProfileData[NowProfile][0x35]);
                     Data[6] = TempData2.ToString();
                     if (ProfileData[NowProfile][0x3D] == 0x0 && ProfileData[NowProfile][0x3E] == 0x58 && ProfileData[NowProfile][0x3F] == 0x38)
                     {
@@ -2608,7 +2608,7 @@ namespace HID
                 case 2:
                     Data[7] = Language.LanguageArray[0][79];
                     Data[8] = ProfileData[NowProfile][0x9B].ToString();
-                    int TempData2 = speedDatareflash((byte)ProfileData[NowProfile][0x94]);
+                    int TempData2 = speedDatareflash(ProfileData[NowProfile][0x94]);
                     Data[9] = TempData2.ToString();
                     if (ProfileData[NowProfile][0x9C] == 0x0 && ProfileData[NowProfile][0x9D] == 0x30 && ProfileData[NowProfile][0x9E] == 0x1C)
                     {
@@ -2665,7 +2665,7 @@ namespace HID
                 case 2:
                     Data[10] = Language.LanguageArray[0][79];
                     Data[11] = ProfileData[NowProfile][0xFA].ToString();
-                    int TempData2 = speedDatareflash((byte)ProfileData[NowProfile][0xF3]);
+                    int TempData2 = speedDatareflash(ProfileData[NowProfile][0xF3]);
                     Data[12] = TempData2.ToString();
                     if (ProfileData[NowProfile][0xFB] == 0x0 && ProfileData[NowProfile][0xFC] == 0x18 && ProfileData[NowProfile][0xFD] == 0x0E)
                     {
@@ -2954,7 +2954,7 @@ namespace HID
         {
             byte[] DPIbuf = new byte[6];
             DPIbuf[0] = 0x0c; DPIbuf[1] = 0xdf; DPIbuf[2] = (byte)((0x100 + 0x700 * NowProfile + 0x10) % 256); DPIbuf[3] = (byte)((0x100 + 0x700 * NowProfile + 0x10) / 256); DPIbuf[4] = 0x00; DPIbuf[5] = 0x00;
-            byte[] cResult = Functions.HIDSetFeature(DPIbuf, HIDDEVICE, HIDDEVICE, 0x0805, 0x0C, 0x00, 0x0805, Convert.ToUInt32(7));
+            byte[] cResult = Functions.HIDSetFeature(DPIbuf, HIDDEVICE, HIDDEVICE, 0x0805, 0x0C, 0x00, 0x0805, 7);
             return (byte)(cResult[5] & 0x0f);
         }
 
@@ -3307,7 +3307,7 @@ namespace HID
         {
             byte[] offledbuf = new byte[7];
             offledbuf[0] = 0x0c; offledbuf[1] = 0xc4; offledbuf[2] = 0x06; offledbuf[3] = 0x07; offledbuf[4] = 0x00; offledbuf[5] = 0x00; offledbuf[6] = 0x00;
-            Functions.SetFeature(offledbuf, HIDDEVICE, Convert.ToUInt32(2053), 7);
+            Functions.SetFeature(offledbuf, HIDDEVICE, 2053, 7);
         }
 
         public static void LeaveCalibrationMode(String HIDDEVICE, String MOUSEDEVICE)
@@ -3315,7 +3315,7 @@ namespace HID
 
             byte[] offledbuf = new byte[7];
             offledbuf[0] = 0x0c; offledbuf[1] = 0xc4; offledbuf[2] = 0x06; offledbuf[3] = 0x07; offledbuf[4] = 0x01; offledbuf[5] = 0x00; offledbuf[6] = 0x00;
-            Functions.SetFeature(offledbuf, HIDDEVICE, Convert.ToUInt32(2053), 7);
+            Functions.SetFeature(offledbuf, HIDDEVICE, 2053, 7);
 
         }
 
@@ -3326,7 +3326,7 @@ namespace HID
         {
             byte[] Data = new byte[7];
             Data[0] = 0x0c; Data[1] = 0xc4; Data[2] = 0x10; Data[3] = EN; Data[4] = 0x00; Data[5] = 0x00; Data[6] = 0x00;
-            Functions.SetFeature(Data, HIDDEVICE, Convert.ToUInt32(2053), 100);
+            Functions.SetFeature(Data, HIDDEVICE, 2053, 100);
         }
 
         /// <summary>
@@ -3339,8 +3339,8 @@ namespace HID
             {
                 byte[] Data = new byte[6];
                 Data[0] = 0x0C; Data[1] = 0xDF; Data[2] = (byte)(0x12); Data[3] = (byte)(0x00); Data[4] = 0x00; Data[5] = 0x00;
-                byte[] cResult = Functions.HIDSetFeature(Data, HIDDEVICE, HIDDEVICE, 0x0805, 0x0C, 0x00, 0x0805, Convert.ToUInt32(7));
-                return (byte)(cResult[5]);
+                byte[] cResult = Functions.HIDSetFeature(Data, HIDDEVICE, HIDDEVICE, 0x0805, 0x0C, 0x00, 0x0805, 7);
+                return cResult[5];
             }
             catch
             {
@@ -3352,7 +3352,7 @@ namespace HID
         {
             byte[] Data = new byte[6];
             Data[0] = 0x0C; Data[1] = 0xDE; Data[2] = 0x12; Data[3] = 0x00; Data[4] = Flag; Data[5] = 0x00;
-            Functions.SetFeature(Data, HIDDEVICE, Convert.ToUInt32(2053), 7);
+            Functions.SetFeature(Data, HIDDEVICE, 2053, 7);
         }
 
         public static byte GetSYSTEMFlag(String HIDDEVICE)
@@ -3361,8 +3361,8 @@ namespace HID
             {
                 byte[] Data = new byte[6];
                 Data[0] = 0x0C; Data[1] = 0xDF; Data[2] = (byte)(0x14); Data[3] = (byte)(0x00); Data[4] = 0x00; Data[5] = 0x00;
-                byte[] cResult = Functions.HIDSetFeature(Data, HIDDEVICE, HIDDEVICE, 0x0805, 0x0C, 0x00, 0x0805, Convert.ToUInt32(7));
-                return (byte)(cResult[5]);
+                byte[] cResult = Functions.HIDSetFeature(Data, HIDDEVICE, HIDDEVICE, 0x0805, 0x0C, 0x00, 0x0805, 7);
+                return cResult[5];
             }
             catch
             {
@@ -3374,7 +3374,7 @@ namespace HID
         {
             byte[] Data = new byte[6];
             Data[0] = 0x0C; Data[1] = 0xDE; Data[2] = 0x14; Data[3] = 0x00; Data[4] = Flag; Data[5] = 0x00;
-            Functions.SetFeature(Data, HIDDEVICE, Convert.ToUInt32(2053), 7);
+            Functions.SetFeature(Data, HIDDEVICE, 2053, 7);
         }
 
         public static byte GetProfileONOFF(String HIDDEVICE)
@@ -3383,8 +3383,8 @@ namespace HID
             {
                 byte[] Data = new byte[6];
                 Data[0] = 0x0C; Data[1] = 0xDF; Data[2] = (byte)(0x18); Data[3] = (byte)(0x00); Data[4] = 0x00; Data[5] = 0x00;
-                byte[] cResult = Functions.HIDSetFeature(Data, HIDDEVICE, HIDDEVICE, 0x0805, 0x0C, 0x00, 0x0805, Convert.ToUInt32(7));
-                return (byte)(cResult[5]);
+                byte[] cResult = Functions.HIDSetFeature(Data, HIDDEVICE, HIDDEVICE, 0x0805, 0x0C, 0x00, 0x0805, 7);
+                return cResult[5];
             }
             catch
             {
@@ -3402,9 +3402,9 @@ namespace HID
             {
                 byte[] Data = new byte[6];
                 Data[0] = 0x0C; Data[1] = 0xde; Data[2] = (byte)(0x18); Data[3] = (byte)(0x00); Data[4] = ONOFF; Data[5] = 0x00;
-                byte[] cResult = Functions.HIDSetFeature(Data, HIDDEVICE, HIDDEVICE, 0x0805, 0x0C, 0x00, 0x0805, Convert.ToUInt32(7));
+                byte[] cResult = Functions.HIDSetFeature(Data, HIDDEVICE, HIDDEVICE, 0x0805, 0x0C, 0x00, 0x0805, 7);
                 Functions.EnableSetting(HIDDEVICE);
-                return (byte)(cResult[5]);
+                return cResult[5];
             }
             catch
             {
@@ -3422,7 +3422,7 @@ namespace HID
             {
                 byte[] profilebuf = new byte[6];
                 profilebuf[0] = 0x0c; profilebuf[1] = 0xdf; profilebuf[2] = 0x19; profilebuf[3] = 0x00; profilebuf[4] = 0x00; profilebuf[5] = 0x00;
-                byte[] cResult = Functions.HIDSetFeature(profilebuf, HIDDEVICE, HIDDEVICE, 0x0805, 0x0C, 0x00, 0x0805, Convert.ToUInt32(7));
+                byte[] cResult = Functions.HIDSetFeature(profilebuf, HIDDEVICE, HIDDEVICE, 0x0805, 0x0C, 0x00, 0x0805, 7);
                 String Temp11 = Functions.GetBinary(cResult[5]);
                 return Convert.ToByte(Temp11.Substring(0, 4), 2);
             }
@@ -3442,7 +3442,7 @@ namespace HID
             {
                 byte[] profilebuf = new byte[7];
                 profilebuf[0] = 0x0c; profilebuf[1] = 0xde; profilebuf[2] = 0x19; profilebuf[3] = 0x00; profilebuf[4] = (byte)(Num * 0x10 + NowProfile); profilebuf[5] = 0x00; profilebuf[6] = 0x00;
-                Functions.HIDSetFeature(profilebuf, HIDDEVICE, HIDDEVICE, 0x0805, 0x0C, 0x00, 0x0805, Convert.ToUInt32(7));
+                Functions.HIDSetFeature(profilebuf, HIDDEVICE, HIDDEVICE, 0x0805, 0x0C, 0x00, 0x0805, 7);
             }
             catch
             {
