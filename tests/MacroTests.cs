@@ -12,7 +12,7 @@ namespace Tests
             byte[] Button = ElbeDex.GetKeyboardData("A", "singlekey", "1E");
             Assert.Equal(new byte[] { 2, 0, 0x04, 0, 0 }, Button);
             Assert.Equal("A", Macro.GetKeyData(Button[2])[0]);
-            Assert.Equal(0x1E, Macro.GetKeyCode(Button[2], "A"));
+            Assert.Equal(0x1E, Macro.GetScanCode(Button[2], "A"));
             Assert.Equal(0x84, Macro.GetKeyScanCode("A", Macro.KeyUp, 0x1E));
             // An extended key is told from its plain twin by its scan code.
             Assert.Equal("R-Ctrl", Macro.GetKeyData(Macro.GetKeyScanCode("R-Ctrl", Macro.KeyDown, 0x9D))[0]);

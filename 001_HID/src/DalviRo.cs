@@ -1444,7 +1444,7 @@ namespace HID
                             case 0x00:
                                 sab = Macro.GetKeyData(Code);
                                 Key[i][0] = sab[0];
-                                Key[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(Code, sab[0]));
+                                Key[i][3] = string.Format("{0:X2}", Macro.GetScanCode(Code, sab[0]));
                                 break;
                             case 0x01://L-
                                 if (Code == 0x06)
@@ -1460,13 +1460,13 @@ namespace HID
                                 {
                                     sab = Macro.GetKeyData(0x70);
                                     Key[i][0] = sab[0];
-                                    Key[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(0x70, sab[0]));
+                                    Key[i][3] = string.Format("{0:X2}", Macro.GetScanCode(0x70, sab[0]));
                                 }
                                 break;
                             case 0x02://R-
                                 sab = Macro.GetKeyData(0x71);
                                 Key[i][0] = sab[0];
-                                Key[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(0x71, sab[0]));
+                                Key[i][3] = string.Format("{0:X2}", Macro.GetScanCode(0x71, sab[0]));
                                 break;
                             case 0x04://Alt
                                 if (Code == 0x4a)
@@ -1481,7 +1481,7 @@ namespace HID
                                 else
                                 {
                                     sab = Macro.GetKeyData(0x72);
-                                    Key[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(0x72, sab[0]));
+                                    Key[i][3] = string.Format("{0:X2}", Macro.GetScanCode(0x72, sab[0]));
                                     Key[i][0] = sab[0];
                                 }
                                 break;
@@ -1493,28 +1493,28 @@ namespace HID
                                 else
                                 {
                                     sab = Macro.GetKeyData(0x73);
-                                    Key[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(0x73, sab[0]));
+                                    Key[i][3] = string.Format("{0:X2}", Macro.GetScanCode(0x73, sab[0]));
                                     Key[i][0] = sab[0];
                                 }
                                 break;
                             case 0x10://Win
                                 sab = Macro.GetKeyData(0x74);
-                                Key[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(0x74, sab[0]));
+                                Key[i][3] = string.Format("{0:X2}", Macro.GetScanCode(0x74, sab[0]));
                                 Key[i][0] = sab[0];
                                 break;
                             case 0x20://R-
                                 sab = Macro.GetKeyData(0x75);
-                                Key[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(0x75, sab[0]));
+                                Key[i][3] = string.Format("{0:X2}", Macro.GetScanCode(0x75, sab[0]));
                                 Key[i][0] = sab[0];
                                 break;
                             case 0x40://R-A
                                 sab = Macro.GetKeyData(0x76);
-                                Key[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(0x76, sab[0]));
+                                Key[i][3] = string.Format("{0:X2}", Macro.GetScanCode(0x76, sab[0]));
                                 Key[i][0] = sab[0];
                                 break;
                             case 0x80://R-W
                                 sab = Macro.GetKeyData(0x77);
-                                Key[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(0x77, sab[0]));
+                                Key[i][3] = string.Format("{0:X2}", Macro.GetScanCode(0x77, sab[0]));
                                 Key[i][0] = sab[0];
                                 break;
                         }
@@ -1595,7 +1595,7 @@ namespace HID
                         sab = Macro.GetKeyData(bButtonRight);
                         Key[i][0] = Language.ReturnToolTipMultiLan(sab[0], Lan);
                         Key[i][2] = Code.ToString();
-                        Key[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(bButtonRight, sab[0]));
+                        Key[i][3] = string.Format("{0:X2}", Macro.GetScanCode(bButtonRight, sab[0]));
                         Key[i][0] = Key[i][0] + "*";
                         break;
                     case 0x06://Macros Button

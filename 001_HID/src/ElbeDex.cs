@@ -1831,7 +1831,7 @@ namespace HID
                             case 0:
                                 ScanCodeData = Macro.GetKeyData(i3);
                                 LoadKey[i][0] = ScanCodeData[0];
-                                LoadKey[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(i3, ScanCodeData[0]));
+                                LoadKey[i][3] = string.Format("{0:X2}", Macro.GetScanCode(i3, ScanCodeData[0]));
                                 break;
                             case 1:
                                 if (i3 == 6)
@@ -1846,13 +1846,13 @@ namespace HID
                                 {
                                     ScanCodeData = Macro.GetKeyData(LOGOLED_SP_Speed);
                                     LoadKey[i][0] = ScanCodeData[0];
-                                    LoadKey[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(LOGOLED_SP_Speed, ScanCodeData[0]));
+                                    LoadKey[i][3] = string.Format("{0:X2}", Macro.GetScanCode(LOGOLED_SP_Speed, ScanCodeData[0]));
                                 }
                                 break;
                             case 2:
                                 ScanCodeData = Macro.GetKeyData(0x71);
                                 LoadKey[i][0] = ScanCodeData[0];
-                                LoadKey[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(0x71, ScanCodeData[0]));
+                                LoadKey[i][3] = string.Format("{0:X2}", Macro.GetScanCode(0x71, ScanCodeData[0]));
                                 break;
                             case 4:
                                 if (i3 == 74)
@@ -1866,7 +1866,7 @@ namespace HID
                                 else
                                 {
                                     ScanCodeData = Macro.GetKeyData(0x72);
-                                    LoadKey[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(0x72, ScanCodeData[0]));
+                                    LoadKey[i][3] = string.Format("{0:X2}", Macro.GetScanCode(0x72, ScanCodeData[0]));
                                     LoadKey[i][0] = ScanCodeData[0];
                                 }
                                 break;
@@ -1878,28 +1878,28 @@ namespace HID
                                 else
                                 {
                                     ScanCodeData = Macro.GetKeyData(LOGOLED_SP_Brightness);
-                                    LoadKey[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(LOGOLED_SP_Brightness, ScanCodeData[0]));
+                                    LoadKey[i][3] = string.Format("{0:X2}", Macro.GetScanCode(LOGOLED_SP_Brightness, ScanCodeData[0]));
                                     LoadKey[i][0] = ScanCodeData[0];
                                 }
                                 break;
                             case 0x10:
                                 ScanCodeData = Macro.GetKeyData(LOGOLED_SP_Color);
-                                LoadKey[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(LOGOLED_SP_Color, ScanCodeData[0]));
+                                LoadKey[i][3] = string.Format("{0:X2}", Macro.GetScanCode(LOGOLED_SP_Color, ScanCodeData[0]));
                                 LoadKey[i][0] = ScanCodeData[0];
                                 break;
                             case 0x20:
                                 ScanCodeData = Macro.GetKeyData(0x75);
-                                LoadKey[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(0x75, ScanCodeData[0]));
+                                LoadKey[i][3] = string.Format("{0:X2}", Macro.GetScanCode(0x75, ScanCodeData[0]));
                                 LoadKey[i][0] = ScanCodeData[0];
                                 break;
                             case 0x40:
                                 ScanCodeData = Macro.GetKeyData(0x76);
-                                LoadKey[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(0x76, ScanCodeData[0]));
+                                LoadKey[i][3] = string.Format("{0:X2}", Macro.GetScanCode(0x76, ScanCodeData[0]));
                                 LoadKey[i][0] = ScanCodeData[0];
                                 break;
                             case 0x80:
                                 ScanCodeData = Macro.GetKeyData(0x77);
-                                LoadKey[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(0x77, ScanCodeData[0]));
+                                LoadKey[i][3] = string.Format("{0:X2}", Macro.GetScanCode(0x77, ScanCodeData[0]));
                                 LoadKey[i][0] = ScanCodeData[0];
                                 break;
                         }
@@ -1978,7 +1978,7 @@ namespace HID
                         String[] ScanCodeData2 = Macro.GetKeyData(i2);
                         LoadKey[i][0] = Language.ReturnToolTipMultiLan(ScanCodeData2[0], Lan);
                         LoadKey[i][2] = i3.ToString();
-                        LoadKey[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(i2, ScanCodeData2[0]));
+                        LoadKey[i][3] = string.Format("{0:X2}", Macro.GetScanCode(i2, ScanCodeData2[0]));
                         LoadKey[i][0] = LoadKey[i][0] + "*";
                         break;
                     case 6://宏設定

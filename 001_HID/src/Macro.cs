@@ -86,7 +86,7 @@ namespace HID
         /// <summary>
         /// Scan code of a key, by its name and else by its key code.
         /// </summary>
-        public static byte GetKeyCode(byte Code, string Name)
+        public static byte GetScanCode(byte Code, string Name)
         {
             Key K = Keys.Find(k => k.Name == Name) ?? Keys.Find(k => k.Code == Code);
             return K == null ? (byte)0 : K.Scan;

@@ -1282,7 +1282,7 @@ namespace HID
                             case 0x00:
                                 SpecialCode = Macro.GetKeyData(TempByte2);
                                 TempString[i][0] = SpecialCode[0];
-                                TempString[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(TempByte2, SpecialCode[0]));
+                                TempString[i][3] = string.Format("{0:X2}", Macro.GetScanCode(TempByte2, SpecialCode[0]));
                                 break;
                             case 0x01:
                                 if (TempByte2 == 0x06)
@@ -1293,13 +1293,13 @@ namespace HID
                                 {
                                     SpecialCode = Macro.GetKeyData(0x70);
                                     TempString[i][0] = SpecialCode[0];
-                                    TempString[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(0x70, SpecialCode[0]));
+                                    TempString[i][3] = string.Format("{0:X2}", Macro.GetScanCode(0x70, SpecialCode[0]));
                                 }
                                 break;
                             case 0x02:
                                 SpecialCode = Macro.GetKeyData(0x71);
                                 TempString[i][0] = SpecialCode[0];
-                                TempString[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(0x71, SpecialCode[0]));
+                                TempString[i][3] = string.Format("{0:X2}", Macro.GetScanCode(0x71, SpecialCode[0]));
                                 break;
                             case 0x04:
                                 if (TempByte2 == 0x4a)
@@ -1309,7 +1309,7 @@ namespace HID
                                 else
                                 {
                                     SpecialCode = Macro.GetKeyData(0x72);
-                                    TempString[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(0x72, SpecialCode[0]));
+                                    TempString[i][3] = string.Format("{0:X2}", Macro.GetScanCode(0x72, SpecialCode[0]));
                                     TempString[i][0] = SpecialCode[0];
                                 }
                                 break;
@@ -1319,28 +1319,28 @@ namespace HID
                                 else
                                 {
                                     SpecialCode = Macro.GetKeyData(0x73);
-                                    TempString[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(0x73, SpecialCode[0]));
+                                    TempString[i][3] = string.Format("{0:X2}", Macro.GetScanCode(0x73, SpecialCode[0]));
                                     TempString[i][0] = SpecialCode[0];
                                 }
                                 break;
                             case 0x10:
                                 SpecialCode = Macro.GetKeyData(0x74);
-                                TempString[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(0x74, SpecialCode[0]));
+                                TempString[i][3] = string.Format("{0:X2}", Macro.GetScanCode(0x74, SpecialCode[0]));
                                 TempString[i][0] = SpecialCode[0];
                                 break;
                             case 0x20:
                                 SpecialCode = Macro.GetKeyData(0x75);
-                                TempString[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(0x75, SpecialCode[0]));
+                                TempString[i][3] = string.Format("{0:X2}", Macro.GetScanCode(0x75, SpecialCode[0]));
                                 TempString[i][0] = SpecialCode[0];
                                 break;
                             case 0x40:
                                 SpecialCode = Macro.GetKeyData(0x76);
-                                TempString[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(0x76, SpecialCode[0]));
+                                TempString[i][3] = string.Format("{0:X2}", Macro.GetScanCode(0x76, SpecialCode[0]));
                                 TempString[i][0] = SpecialCode[0];
                                 break;
                             case 0x80:
                                 SpecialCode = Macro.GetKeyData(0x77);
-                                TempString[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(0x77, SpecialCode[0]));
+                                TempString[i][3] = string.Format("{0:X2}", Macro.GetScanCode(0x77, SpecialCode[0]));
                                 TempString[i][0] = SpecialCode[0];
                                 break;
                         }
@@ -1417,7 +1417,7 @@ namespace HID
                         SpecialCode = Macro.GetKeyData(TempByte1);
                         TempString[i][0] = Language.ReturnToolTipMultiLan(SpecialCode[0], Lan);
                         TempString[i][2] = TempByte2.ToString();
-                        TempString[i][3] = string.Format("{0:X2}", Macro.GetKeyCode(TempByte1, SpecialCode[0]));        
+                        TempString[i][3] = string.Format("{0:X2}", Macro.GetScanCode(TempByte1, SpecialCode[0]));        
                         TempString[i][0] = TempString[i][0] + "*";
                         break;
                     case 0x06:
