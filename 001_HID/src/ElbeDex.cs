@@ -475,11 +475,11 @@ namespace HID
         /// <summary>
         /// 寫入用的暫存(是基於所有BUTTON, LED, DPI, 角度修正, 速率, 的暫存,但只放有變動的值)
         /// </summary>
-        static byte[][] WriteTemp = new byte[5][];
+        static byte[][] WriteTemp = new byte[ProfileMax][];
         /// <summary>
         /// 寫入用的暫存(是基於所有BUTTON, LED, DPI, 角度修正, 速率, 的暫存,但只放有變動前的原來值值)
         /// </summary>
-        static byte[][] WriteNOW = new byte[5][];
+        static byte[][] WriteNOW = new byte[ProfileMax][];
         /// <summary>
         /// 判斷用的寫入計算長度
         /// </summary>
@@ -1123,15 +1123,15 @@ namespace HID
         /// <returns></returns>
         public static byte[][] ReadAllProifleData(string strHidDevice, string strMouseDevice, ref byte NowProfile, ref byte ProfileONOFF)
         {
-            byte[][] AllProifleData = new byte[5][];
-            for (int j = 0; 5 > j; j++)
+            byte[][] AllProifleData = new byte[ProfileMax][];
+            for (int j = 0; ProfileMax > j; j++)
             {
                 AllProifleData[j] = new byte[ProfileSize];
             }
             #region 把預設值全部塞成Null
             // Every byte starts as 0xFF, so any part the device does not report reads as unset
             // rather than zero.
-            for (int j = 0; 5 > j; j++)
+            for (int j = 0; ProfileMax > j; j++)
             {
                 for (int i_ProfileData = 0; AllProifleData[j].Length > i_ProfileData; i_ProfileData++)
                 {
@@ -1145,14 +1145,14 @@ namespace HID
             // profile's macro area on the device is 0xA00 long and each button's is 0x100. So
             // profile 1, button 2 is at 0x3005 + 0xA00 + 0x200 = 0x3C05.
             int j2 = 0x3005;//按鍵說明開始位置
-            for (byte j = 0; j < 5; j++)
+            for (byte j = 0; j < ProfileMax; j++)
             {
                 byte[] Temp = Functions.GetProfileData(strHidDevice, strMouseDevice, j);
                 // The first 4 bytes of the returned report are a header. Only the 0x700 settings
                 // bytes after it are kept, and the macro area is filled in separately below.
                 Array.Copy(Temp, 4, AllProifleData[j], 0, 0x700);
                 //宏指令
-                for (int i_Button = 0; 10 > i_Button; i_Button++)
+                for (int i_Button = 0; MaxButton > i_Button; i_Button++)
                 {
                     Temp = Functions.HIDSetFeature(new byte[6] {
                         12,
@@ -1161,7 +1161,7 @@ namespace HID
                         (byte)((j2 + 0xA00 * j + i_Button * 0x100) / 0x100),
                         0,
                         0
-                    }, strHidDevice, strHidDevice, 0x805, 12, 0, 0x805, 7);
+                    }, strHidDevice, strHidDevice, 0x805, 12, 0, 0x805, CommandDelay);
                     // A macro is read back only when the button's type byte at 0x650 + 5 * button
                     // is 6 and the reported name length is between 1 and 40. Otherwise the
                     // 0x100-byte macro slot keeps the 0xFF fill.
@@ -1181,7 +1181,7 @@ namespace HID
                                 (byte)((j2 - 5 + 0xA00 * j + i_Button * 0x100 + Lenth) / 0x100),
                                 0,
                                 0
-                            }, strHidDevice, strHidDevice, 0x805, 12, 0, 0x805, 7);
+                            }, strHidDevice, strHidDevice, 0x805, 12, 0, 0x805, CommandDelay);
                             AllProifleData[j][0x700 + i_Button * 0x100 + Lenth] = Temp[5];
                         }
                         int Lenth1 = 0;
@@ -1194,7 +1194,7 @@ namespace HID
                             (byte)((j2 - 2 + 0xA00 * j + i_Button * 0x100) / 0x100),
                             0,
                             0
-                        }, strHidDevice, strHidDevice, 0x805, 12, 0, 0x805, 7);
+                        }, strHidDevice, strHidDevice, 0x805, 12, 0, 0x805, CommandDelay);
                         Lenth1 = Temp[5];
                         Temp = Functions.HIDSetFeature(new byte[6] {
                             12,
@@ -1203,7 +1203,7 @@ namespace HID
                             (byte)((j2 - 1 + 0xA00 * j + i_Button * 0x100) / 0x100),
                             0,
                             0
-                        }, strHidDevice, strHidDevice, 0x805, 12, 0, 0x805, 7);
+                        }, strHidDevice, strHidDevice, 0x805, 12, 0, 0x805, CommandDelay);
                         macroLenth = Temp[5];
                         Lenth1 += macroLenth * 0x100;
                         for (int Lenth = 0; Lenth1 > Lenth; Lenth++)
@@ -1218,7 +1218,7 @@ namespace HID
                                 (byte)((41 + j2 + 0xA00 * j + i_Button * 0x100 + Lenth) / 0x100),
                                 0,
                                 0
-                            }, strHidDevice, strHidDevice, 0x805, 12, 0, 0x805, 7);
+                            }, strHidDevice, strHidDevice, 0x805, 12, 0, 0x805, CommandDelay);
                             AllProifleData[j][0x72E + i_Button * 0x100 + Lenth] = Temp[5];
                         }
                     }
@@ -1245,7 +1245,7 @@ namespace HID
                 0,
                 (byte)(Num * 0x10 + Profile),
                 0
-            }, HIDDEVICE, 0x805, 7);
+            }, HIDDEVICE, 0x805, CommandDelay);
             Functions.SetFeature(new byte[6]
             {
                 12,
@@ -3341,7 +3341,7 @@ namespace HID
         /// <param name="MOUSEDEVICE">Mouse區域</param>
         public static void EnterCalibrationMode(String HIDDEVICE, String MOUSEDEVICE)
         {
-            Functions.SetFeature(new byte[7] { 12, 0xc4, 6, 7, 0, 0, 0 }, HIDDEVICE, 0x805, 7);
+            Functions.SetFeature(new byte[7] { 12, 0xc4, 6, 7, 0, 0, 0 }, HIDDEVICE, 0x805, CommandDelay);
         }
         /// <summary>
         /// 離開校正模式
@@ -3350,7 +3350,7 @@ namespace HID
         /// <param name="MOUSEDEVICE">Mouse區域</param>
         public static void LeaveCalibrationMode(String HIDDEVICE, String MOUSEDEVICE)
         {
-            Functions.SetFeature(new byte[7] { 12, 0xc4, 6, 7, 1, 0, 0 }, HIDDEVICE, 0x805, 7);
+            Functions.SetFeature(new byte[7] { 12, 0xc4, 6, 7, 1, 0, 0 }, HIDDEVICE, 0x805, CommandDelay);
         }
         /// <summary>
         /// 進入燈光展示模式
@@ -3381,7 +3381,7 @@ namespace HID
                     0,
                     0,
                     0
-                }, HIDDEVICE, HIDDEVICE, 0x805, 12, 0, 0x805, 7);
+                }, HIDDEVICE, HIDDEVICE, 0x805, 12, 0, 0x805, CommandDelay);
                 return ReadData[5];
             }
             catch
@@ -3405,7 +3405,7 @@ namespace HID
                     0,
                     Flag,
                     0
-                }, HIDDEVICE, 0x805, 7);
+                }, HIDDEVICE, 0x805, CommandDelay);
         }
         /// <summary>
         /// 取切RUNAPP值
@@ -3422,7 +3422,7 @@ namespace HID
                     0,
                     0,
                     0
-                }, HIDDEVICE, HIDDEVICE, 0x805, 12, 0, 0x805, 7);
+                }, HIDDEVICE, HIDDEVICE, 0x805, 12, 0, 0x805, CommandDelay);
                 return ReadData[5];
             }
             catch
@@ -3443,7 +3443,7 @@ namespace HID
                     0,
                     Flag,
                     0
-                }, HIDDEVICE, 0x805, 7);
+                }, HIDDEVICE, 0x805, CommandDelay);
         }
         /// <summary>
         /// 取Profile是否為模式
@@ -3460,7 +3460,7 @@ namespace HID
                     0,
                     0,
                     0
-                }, HIDDEVICE, HIDDEVICE, 0x805, 12, 0, 0x805, 7);
+                }, HIDDEVICE, HIDDEVICE, 0x805, 12, 0, 0x805, CommandDelay);
                 return ReadData[5];
             }
             catch
@@ -3484,7 +3484,7 @@ namespace HID
                     0,
                     ONOFF,
                     0
-                }, HIDDEVICE, HIDDEVICE, 0x805, 12, 0, 0x805, 7);
+                }, HIDDEVICE, HIDDEVICE, 0x805, 12, 0, 0x805, CommandDelay);
                 Functions.EnableSetting(HIDDEVICE);
                 return ReadData[5];
             }
@@ -3508,7 +3508,7 @@ namespace HID
                     0,
                     0,
                     0
-                }, HIDDEVICE, HIDDEVICE, 0x805, 12, 0, 0x805, 7);
+                }, HIDDEVICE, HIDDEVICE, 0x805, 12, 0, 0x805, CommandDelay);
                 String Diff = Functions.GetBinary(ReadData[5]);
                 // The profile number is taken from the first four characters of the binary form of
                 // the status byte. This is the same high nibble that ChangeProfile and
@@ -3537,7 +3537,7 @@ namespace HID
                     (byte)(Num * 0x10 + NowProfile),
                     0,
                     0
-                }, HIDDEVICE, HIDDEVICE, 0x805, 12, 0, 0x805, 7);
+                }, HIDDEVICE, HIDDEVICE, 0x805, 12, 0, 0x805, CommandDelay);
             }
             catch
             { }

@@ -284,9 +284,9 @@ namespace HID
         public static void CheckAllRegister()
         {
             Microsoft.Win32.RegistryKey rk = openModelRegistry();
-            for (int p = 0; 5 > p; p++)
+            for (int p = 0; ProfileMax > p; p++)
             {
-                for (int i = 0; 10 > i; i++)
+                for (int i = 0; MaxButton > i; i++)
                 {
                     String tempstring = "Profile" + p + "Button" + i + "App";
                     if ((String)rk.GetValue(tempstring) == null)
@@ -383,7 +383,7 @@ namespace HID
         {
             Microsoft.Win32.RegistryKey rk = openModelRegistry();
             String[] temp = new String[15] {"", "", "", "", "", "", "", "", "", "", "", "", "", "", ""};
-            for (int p = 0; 5 > p; p++)
+            for (int p = 0; ProfileMax > p; p++)
             {
                 try
                 {
@@ -581,9 +581,9 @@ namespace HID
             HIDDEVICE = strHidDevice;
             ProgressValue = 0;
             WriteCount = 0;
-            WriteTemp = new byte[5][];
-            WriteNOW = new byte[5][];
-            for (int j = 0; 5 > j; j++)
+            WriteTemp = new byte[ProfileMax][];
+            WriteNOW = new byte[ProfileMax][];
+            for (int j = 0; ProfileMax > j; j++)
             {
                 WriteTemp[j] = new byte[4352];
                 WriteNOW[j] = new byte[4352];
@@ -596,7 +596,7 @@ namespace HID
                     WriteCount++;
             }
             WriteCount -= 256 * 50;
-            for (int j = 0; 5 > j; j++)
+            for (int j = 0; ProfileMax > j; j++)
             {
                 // Both the edited copy and the "sent" copy take the defaults for the settings
                 // area, so the UI shows no pending change once the restore finishes. Macro bytes
@@ -631,12 +631,12 @@ namespace HID
         /// </summary>
         public static byte[][] ReadAllProifleData(String strHidDevice, String strMouseDevice, ref byte NowProfile, ref byte ProfileONOFF)
         {
-            byte[][] ReturnData = new byte[5][];
-            for (int i = 0; 5 > i; i++)
+            byte[][] ReturnData = new byte[ProfileMax][];
+            for (int i = 0; ProfileMax > i; i++)
                 ReturnData[i] = new byte[4352];
             // Pre-filling with 0xFF leaves unread macro slots and unused bytes at 0xFF, so they
             // differ from any macro data written later.
-            for (int j = 0; 5 > j; j++)
+            for (int j = 0; ProfileMax > j; j++)
             {
                 for (int i = 0; ReturnData[j].Length > i; i++)
                     ReturnData[j][i] = 255;
@@ -647,17 +647,17 @@ namespace HID
             // of profile p starts at 0x3000 + 0xA00·p + 0x100·i. Example: p = 1, i = 2 reads
             // address 0x3C05.
             int MacroMemoryAdd = 0x3005;
-            for (byte p = 0; 5 > p; p++)
+            for (byte p = 0; ProfileMax > p; p++)
             {
                 byte[] returntempbuffer = Functions.GetProfileData(strHidDevice, strMouseDevice, p);
                 // The bulk reply carries 4 header bytes before the profile data, so copying starts
                 // at offset 4 and takes the 1792-byte settings area only.
                 Array.Copy(returntempbuffer, 4, ReturnData[p], 0, 1792);
-                for (int i = 0; 10 > i; i++)
+                for (int i = 0; MaxButton > i; i++)
                 {
                     // A 0xDF read returns the requested byte at index 5 of the reply, and every
                     // single-byte read below uses that index.
-                    returntempbuffer = Functions.HIDSetFeature(new byte[6] { 0x0c, 0xdf, (byte)((MacroMemoryAdd + (0x0A00 * p) + (i * 256)) % 256), (byte)((MacroMemoryAdd + (0x0A00 * p) + (i * 256)) / 256), (byte)(0x00), (byte)(0x00) }, strHidDevice, strHidDevice, 0x0805, 0x0C, 0x00, 0x0805, 7);
+                    returntempbuffer = Functions.HIDSetFeature(new byte[6] { 0x0c, 0xdf, (byte)((MacroMemoryAdd + (0x0A00 * p) + (i * 256)) % 256), (byte)((MacroMemoryAdd + (0x0A00 * p) + (i * 256)) / 256), (byte)(0x00), (byte)(0x00) }, strHidDevice, strHidDevice, 0x0805, 0x0C, 0x00, 0x0805, CommandDelay);
                     // The slot is read only if its name length is 1..40 (0x28) and the button's
                     // type byte at 0x650 + 5·i is 6 (macro). Other buttons keep 0xFF in their
                     // slot.
@@ -669,23 +669,23 @@ namespace HID
                         // length 8 reads 14 bytes.
                         for (int ch = 0; ReturnData[p][0x705 + (0x100 * i)] + 5 + 1 > ch; ch++)
                         {
-                            returntempbuffer = Functions.HIDSetFeature(new byte[6] { 0x0c, 0xdf, (byte)((MacroMemoryAdd - 5 + (0x0A00 * p) + (i * 256) + ch) % 256), (byte)((MacroMemoryAdd - 5 + (0x0A00 * p) + (i * 256) + ch) / 256), (byte)(0x00), (byte)(0x00) }, strHidDevice, strHidDevice, 0x0805, 0x0C, 0x00, 0x0805, 7);
+                            returntempbuffer = Functions.HIDSetFeature(new byte[6] { 0x0c, 0xdf, (byte)((MacroMemoryAdd - 5 + (0x0A00 * p) + (i * 256) + ch) % 256), (byte)((MacroMemoryAdd - 5 + (0x0A00 * p) + (i * 256) + ch) / 256), (byte)(0x00), (byte)(0x00) }, strHidDevice, strHidDevice, 0x0805, 0x0C, 0x00, 0x0805, CommandDelay);
                             ReturnData[p][0x700 + (0x100 * i) + ch] = returntempbuffer[5];
                         }
                         int a = 0;
                         int b = 0;
                         // Slot bytes 3 and 4 (base − 2 and base − 1) hold the little-endian count
                         // of event bytes. Example: 0x2C, 0x01 gives 300.
-                        returntempbuffer = Functions.HIDSetFeature(new byte[6] { 0x0c, 0xdf, (byte)((MacroMemoryAdd - 2 + (0x0A00 * p) + (i * 256)) % 256), (byte)((MacroMemoryAdd - 2 + (0x0A00 * p) + (i * 256)) / 256), (byte)(0x00), (byte)(0x00) }, strHidDevice, strHidDevice, 0x0805, 0x0C, 0x00, 0x0805, 7);
+                        returntempbuffer = Functions.HIDSetFeature(new byte[6] { 0x0c, 0xdf, (byte)((MacroMemoryAdd - 2 + (0x0A00 * p) + (i * 256)) % 256), (byte)((MacroMemoryAdd - 2 + (0x0A00 * p) + (i * 256)) / 256), (byte)(0x00), (byte)(0x00) }, strHidDevice, strHidDevice, 0x0805, 0x0C, 0x00, 0x0805, CommandDelay);
                         a = returntempbuffer[5];
-                        returntempbuffer = Functions.HIDSetFeature(new byte[6] { 0x0c, 0xdf, (byte)((MacroMemoryAdd - 1 + (0x0A00 * p) + (i * 256)) % 256), (byte)((MacroMemoryAdd - 1 + (0x0A00 * p) + (i * 256)) / 256), (byte)(0x00), (byte)(0x00) }, strHidDevice, strHidDevice, 0x0805, 0x0C, 0x00, 0x0805, 7);
+                        returntempbuffer = Functions.HIDSetFeature(new byte[6] { 0x0c, 0xdf, (byte)((MacroMemoryAdd - 1 + (0x0A00 * p) + (i * 256)) % 256), (byte)((MacroMemoryAdd - 1 + (0x0A00 * p) + (i * 256)) / 256), (byte)(0x00), (byte)(0x00) }, strHidDevice, strHidDevice, 0x0805, 0x0C, 0x00, 0x0805, CommandDelay);
                         b = returntempbuffer[5];
                         a += b * 256;
                         // Event bytes start at slot offset 0x2E (6-byte header + 40 name bytes),
                         // so buffer offset 0x72E matches device 0x3000 + 0x2E.
                         for (int ch = 0; a > ch; ch++)
                         {
-                            returntempbuffer = Functions.HIDSetFeature(new byte[6] { 0x0c, 0xdf, (byte)((MacroMemoryAdd + 0x29 + (0x0A00 * p) + (i * 256) + ch) % 256), (byte)((MacroMemoryAdd + 0x29 + (0x0A00 * p) + (i * 256) + ch) / 256), (byte)(0x00), (byte)(0x00) }, strHidDevice, strHidDevice, 0x0805, 0x0C, 0x00, 0x0805, 7);
+                            returntempbuffer = Functions.HIDSetFeature(new byte[6] { 0x0c, 0xdf, (byte)((MacroMemoryAdd + 0x29 + (0x0A00 * p) + (i * 256) + ch) % 256), (byte)((MacroMemoryAdd + 0x29 + (0x0A00 * p) + (i * 256) + ch) / 256), (byte)(0x00), (byte)(0x00) }, strHidDevice, strHidDevice, 0x0805, 0x0C, 0x00, 0x0805, CommandDelay);
                             ReturnData[p][0x72E + (0x100 * i) + ch] = returntempbuffer[5];
                         }
                     }
@@ -702,7 +702,7 @@ namespace HID
         {
             byte[] profilebuf = new byte[6];
             profilebuf[0] = 0x0c; profilebuf[1] = 0xde; profilebuf[2] = 0x19; profilebuf[3] = 0x00; profilebuf[4] = (byte)(0x10 * Num + Profile); profilebuf[5] = 0x00;
-            Functions.SetFeature(profilebuf, HIDDEVICE, 2053, 7);
+            Functions.SetFeature(profilebuf, HIDDEVICE, 2053, CommandDelay);
             profilebuf = new byte[6];
             profilebuf[0] = 0x0c; profilebuf[1] = 0xc4; profilebuf[2] = 0x00; profilebuf[3] = 0x00; profilebuf[4] = 0x00; profilebuf[5] = 0x00;
             Functions.SetFeature(profilebuf, HIDDEVICE, 2053, 150);
@@ -729,7 +729,7 @@ namespace HID
             // keep progress within 0–100.
             WriteCount *= 2;
             PredatorCestus500.EnableLEDDemoMode(HIDDEVICE, 0x0);
-            for (int j = 0; 5 > j; j++)
+            for (int j = 0; ProfileMax > j; j++)
             {
                 for (int q = 0; 2 > q; q++)
                 {
@@ -754,8 +754,8 @@ namespace HID
         /// Starting a second write while one is running replaces the buffers under it, so only one
         /// write should run at a time.
         /// </summary>
-        private static byte[][] WriteTemp = new byte[5][];
-        private static byte[][] WriteNOW = new byte[5][];
+        private static byte[][] WriteTemp = new byte[ProfileMax][];
+        private static byte[][] WriteNOW = new byte[ProfileMax][];
         private static int WriteCount = 0;
         /// <summary>
         /// Written from the worker thread and polled by callers. 100 means done, or nothing to
@@ -793,7 +793,7 @@ namespace HID
                 mouseDeley = 7;
             PredatorCestus500.EnableLEDDemoMode(HIDDEVICE, 0x0);
             WriteCount *= 3;
-            for (int c = 0; 5 > c; c++)
+            for (int c = 0; ProfileMax > c; c++)
             {
                 for (int q = 0; 3 > q; q++)
                 {
@@ -867,7 +867,7 @@ namespace HID
                 mouseDeley = 7;
             WriteCount *= 3;
             PredatorCestus500.EnableLEDDemoMode(HIDDEVICE, 0x0);
-            for (int p = 0; 5 > p; p++)
+            for (int p = 0; ProfileMax > p; p++)
             {
                 for (int q = 0; 3 > q; q++)
                 {
@@ -904,9 +904,9 @@ namespace HID
             HIDDEVICE = strHidDevice;
             ProgressValue = 0;
             WriteCount = 0;
-            WriteTemp = new byte[5][];
-            WriteNOW = new byte[5][];
-            for (int p = 0; 5 > p; p++)
+            WriteTemp = new byte[ProfileMax][];
+            WriteNOW = new byte[ProfileMax][];
+            for (int p = 0; ProfileMax > p; p++)
             {
                 WriteTemp[p] = new byte[4352];
                 WriteNOW[p] = new byte[4352];
@@ -947,9 +947,9 @@ namespace HID
             HIDDEVICE = strHidDevice;
             ProgressValue = 0;
             WriteCount = 0;
-            WriteTemp = new byte[5][];
-            WriteNOW = new byte[5][];
-            for (int p = 0; 5 > p; p++)
+            WriteTemp = new byte[ProfileMax][];
+            WriteNOW = new byte[ProfileMax][];
+            for (int p = 0; ProfileMax > p; p++)
             {
                 WriteTemp[p] = new byte[4352];
                 WriteNOW[p] = new byte[4352];
@@ -1551,7 +1551,7 @@ namespace HID
             if (Convert.ToInt16(SUM) != 0)
                 SUM = Convert.ToByte((0xff - SUM) + 1);
             TC[3] = Convert.ToByte(SUM);  //check sum
-            Functions.SetFeature(TC, HIDDEVICE, Convert.ToUInt32(TC.Length), 7);
+            Functions.SetFeature(TC, HIDDEVICE, Convert.ToUInt32(TC.Length), CommandDelay);
         }
         
         /// <summary>
@@ -2954,7 +2954,7 @@ namespace HID
         {
             byte[] DPIbuf = new byte[6];
             DPIbuf[0] = 0x0c; DPIbuf[1] = 0xdf; DPIbuf[2] = (byte)((0x100 + 0x700 * NowProfile + 0x10) % 256); DPIbuf[3] = (byte)((0x100 + 0x700 * NowProfile + 0x10) / 256); DPIbuf[4] = 0x00; DPIbuf[5] = 0x00;
-            byte[] cResult = Functions.HIDSetFeature(DPIbuf, HIDDEVICE, HIDDEVICE, 0x0805, 0x0C, 0x00, 0x0805, 7);
+            byte[] cResult = Functions.HIDSetFeature(DPIbuf, HIDDEVICE, HIDDEVICE, 0x0805, 0x0C, 0x00, 0x0805, CommandDelay);
             return (byte)(cResult[5] & 0x0f);
         }
 
@@ -3307,7 +3307,7 @@ namespace HID
         {
             byte[] offledbuf = new byte[7];
             offledbuf[0] = 0x0c; offledbuf[1] = 0xc4; offledbuf[2] = 0x06; offledbuf[3] = 0x07; offledbuf[4] = 0x00; offledbuf[5] = 0x00; offledbuf[6] = 0x00;
-            Functions.SetFeature(offledbuf, HIDDEVICE, 2053, 7);
+            Functions.SetFeature(offledbuf, HIDDEVICE, 2053, CommandDelay);
         }
 
         public static void LeaveCalibrationMode(String HIDDEVICE, String MOUSEDEVICE)
@@ -3315,7 +3315,7 @@ namespace HID
 
             byte[] offledbuf = new byte[7];
             offledbuf[0] = 0x0c; offledbuf[1] = 0xc4; offledbuf[2] = 0x06; offledbuf[3] = 0x07; offledbuf[4] = 0x01; offledbuf[5] = 0x00; offledbuf[6] = 0x00;
-            Functions.SetFeature(offledbuf, HIDDEVICE, 2053, 7);
+            Functions.SetFeature(offledbuf, HIDDEVICE, 2053, CommandDelay);
 
         }
 
@@ -3339,7 +3339,7 @@ namespace HID
             {
                 byte[] Data = new byte[6];
                 Data[0] = 0x0C; Data[1] = 0xDF; Data[2] = (byte)(0x12); Data[3] = (byte)(0x00); Data[4] = 0x00; Data[5] = 0x00;
-                byte[] cResult = Functions.HIDSetFeature(Data, HIDDEVICE, HIDDEVICE, 0x0805, 0x0C, 0x00, 0x0805, 7);
+                byte[] cResult = Functions.HIDSetFeature(Data, HIDDEVICE, HIDDEVICE, 0x0805, 0x0C, 0x00, 0x0805, CommandDelay);
                 return cResult[5];
             }
             catch
@@ -3352,7 +3352,7 @@ namespace HID
         {
             byte[] Data = new byte[6];
             Data[0] = 0x0C; Data[1] = 0xDE; Data[2] = 0x12; Data[3] = 0x00; Data[4] = Flag; Data[5] = 0x00;
-            Functions.SetFeature(Data, HIDDEVICE, 2053, 7);
+            Functions.SetFeature(Data, HIDDEVICE, 2053, CommandDelay);
         }
 
         public static byte GetSYSTEMFlag(String HIDDEVICE)
@@ -3361,7 +3361,7 @@ namespace HID
             {
                 byte[] Data = new byte[6];
                 Data[0] = 0x0C; Data[1] = 0xDF; Data[2] = (byte)(0x14); Data[3] = (byte)(0x00); Data[4] = 0x00; Data[5] = 0x00;
-                byte[] cResult = Functions.HIDSetFeature(Data, HIDDEVICE, HIDDEVICE, 0x0805, 0x0C, 0x00, 0x0805, 7);
+                byte[] cResult = Functions.HIDSetFeature(Data, HIDDEVICE, HIDDEVICE, 0x0805, 0x0C, 0x00, 0x0805, CommandDelay);
                 return cResult[5];
             }
             catch
@@ -3374,7 +3374,7 @@ namespace HID
         {
             byte[] Data = new byte[6];
             Data[0] = 0x0C; Data[1] = 0xDE; Data[2] = 0x14; Data[3] = 0x00; Data[4] = Flag; Data[5] = 0x00;
-            Functions.SetFeature(Data, HIDDEVICE, 2053, 7);
+            Functions.SetFeature(Data, HIDDEVICE, 2053, CommandDelay);
         }
 
         public static byte GetProfileONOFF(String HIDDEVICE)
@@ -3383,7 +3383,7 @@ namespace HID
             {
                 byte[] Data = new byte[6];
                 Data[0] = 0x0C; Data[1] = 0xDF; Data[2] = (byte)(0x18); Data[3] = (byte)(0x00); Data[4] = 0x00; Data[5] = 0x00;
-                byte[] cResult = Functions.HIDSetFeature(Data, HIDDEVICE, HIDDEVICE, 0x0805, 0x0C, 0x00, 0x0805, 7);
+                byte[] cResult = Functions.HIDSetFeature(Data, HIDDEVICE, HIDDEVICE, 0x0805, 0x0C, 0x00, 0x0805, CommandDelay);
                 return cResult[5];
             }
             catch
@@ -3402,7 +3402,7 @@ namespace HID
             {
                 byte[] Data = new byte[6];
                 Data[0] = 0x0C; Data[1] = 0xde; Data[2] = (byte)(0x18); Data[3] = (byte)(0x00); Data[4] = ONOFF; Data[5] = 0x00;
-                byte[] cResult = Functions.HIDSetFeature(Data, HIDDEVICE, HIDDEVICE, 0x0805, 0x0C, 0x00, 0x0805, 7);
+                byte[] cResult = Functions.HIDSetFeature(Data, HIDDEVICE, HIDDEVICE, 0x0805, 0x0C, 0x00, 0x0805, CommandDelay);
                 Functions.EnableSetting(HIDDEVICE);
                 return cResult[5];
             }
@@ -3422,7 +3422,7 @@ namespace HID
             {
                 byte[] profilebuf = new byte[6];
                 profilebuf[0] = 0x0c; profilebuf[1] = 0xdf; profilebuf[2] = 0x19; profilebuf[3] = 0x00; profilebuf[4] = 0x00; profilebuf[5] = 0x00;
-                byte[] cResult = Functions.HIDSetFeature(profilebuf, HIDDEVICE, HIDDEVICE, 0x0805, 0x0C, 0x00, 0x0805, 7);
+                byte[] cResult = Functions.HIDSetFeature(profilebuf, HIDDEVICE, HIDDEVICE, 0x0805, 0x0C, 0x00, 0x0805, CommandDelay);
                 String Temp11 = Functions.GetBinary(cResult[5]);
                 return Convert.ToByte(Temp11.Substring(0, 4), 2);
             }
@@ -3442,7 +3442,7 @@ namespace HID
             {
                 byte[] profilebuf = new byte[7];
                 profilebuf[0] = 0x0c; profilebuf[1] = 0xde; profilebuf[2] = 0x19; profilebuf[3] = 0x00; profilebuf[4] = (byte)(Num * 0x10 + NowProfile); profilebuf[5] = 0x00; profilebuf[6] = 0x00;
-                Functions.HIDSetFeature(profilebuf, HIDDEVICE, HIDDEVICE, 0x0805, 0x0C, 0x00, 0x0805, 7);
+                Functions.HIDSetFeature(profilebuf, HIDDEVICE, HIDDEVICE, 0x0805, 0x0C, 0x00, 0x0805, CommandDelay);
             }
             catch
             {
@@ -3480,7 +3480,7 @@ namespace HID
         public static String[] GetProfileName(byte[][] ProfileData)
         {
             String[] TempStr = new String[5];
-            for (int p = 0; 5 > p; p++)
+            for (int p = 0; ProfileMax > p; p++)
             {
                 byte[] UnicodeName = new byte[Convert.ToInt32(ProfileData[p][0x6d1])];
                 for (int i = 0; Convert.ToInt32(ProfileData[p][0x6d1]) > i; i++)
