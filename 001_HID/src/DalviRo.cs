@@ -162,7 +162,6 @@ namespace HID
 
         public static Byte[] loadmacrofile(string[] Z, string Mode)
         {
-            string[] na = Z;
             ArrayList a = new ArrayList();
             
             if (Mode == "singlekey")
@@ -176,7 +175,7 @@ namespace HID
                 //[Macro double key][Loop 1 times]
                 a.Add(8);
                 a.Add(1);
-        }
+            }
             else if (Mode == "longpress")
             {
                 //[Macro long press][Loop 0 times.
@@ -195,10 +194,10 @@ namespace HID
                 a.Add(0);
             }
 
-            for (int i = 0; i < na.Length; i++)
+            for (int i = 0; i < Z.Length; i++)
             {
 
-                String[] sa = na[i].Split(',');
+                String[] sa = Z[i].Split(',');
                 //Check
                 if (sa.Length == 7)
                 {
@@ -397,10 +396,10 @@ namespace HID
             {
                 int Butt = Convert.ToInt32(Button);
                 RegistryKey keyAccess = openModelRegistry();
-                string myKet = "Profile" + Profile + "Button" + Butt + "App";
-                string S = (string)keyAccess.GetValue(myKet);
-                myKet = "Profile" + Profile + "Button" + Butt + "AppName";
-                string SN = (string)keyAccess.GetValue(myKet);
+                string myKey = "Profile" + Profile + "Button" + Butt + "App";
+                string S = (string)keyAccess.GetValue(myKey);
+                myKey = "Profile" + Profile + "Button" + Butt + "AppName";
+                string SN = (string)keyAccess.GetValue(myKey);
                 if (S == null)
                 {
                     S = "";
@@ -424,9 +423,9 @@ namespace HID
             try
             {
                 RegistryKey keyAccess = openModelRegistry();
-                string myKet = "Profile" + nProfile.ToString() + "Button" + nButton.ToString() + "App";
-                string S = (string)keyAccess.GetValue(myKet);
-                string SN = (string)keyAccess.GetValue(myKet + "Name");
+                string myKey = "Profile" + nProfile.ToString() + "Button" + nButton.ToString() + "App";
+                string S = (string)keyAccess.GetValue(myKey);
+                string SN = (string)keyAccess.GetValue(myKey + "Name");
                 if (S == null)
                 {
                     S = "";
@@ -450,9 +449,9 @@ namespace HID
             try
             {
                 RegistryKey keyAccess = openModelRegistry();
-                string myKet = "Profile" + nProfile.ToString() + "App" + nButton.ToString();
-                string S = (string)keyAccess.GetValue(myKet);
-                string SN = (string)keyAccess.GetValue(myKet + "App" + nButton.ToString() + "Name");
+                string myKey = "Profile" + nProfile.ToString() + "App" + nButton.ToString();
+                string S = (string)keyAccess.GetValue(myKey);
+                string SN = (string)keyAccess.GetValue(myKey + "App" + nButton.ToString() + "Name");
                 // Unlike GetButtonAPP, missing values come back as null here, not as empty
                 // strings.
                 return new string[] { S, SN };
@@ -552,8 +551,8 @@ namespace HID
 
                 int Butt = Convert.ToInt32(Button);
                 RegistryKey keyAccess = openModelRegistry();
-                string myKet = "Profile" + Profile + "Button" + Butt + "App";
-                Process.Start((string)keyAccess.GetValue(myKet));
+                string myKey = "Profile" + Profile + "Button" + Butt + "App";
+                Process.Start((string)keyAccess.GetValue(myKey));
             }
             catch (SystemException)
             {
@@ -658,18 +657,18 @@ namespace HID
         public static bool writeLinkProgramRegister(int nProfile, int nButton, string[] ProgramInfo)
         {
             RegistryKey keyAccess = openModelRegistry();
-            string myKet = "Profile" + nProfile.ToString() + "App" + nButton.ToString();
-            keyAccess.SetValue(myKet, ProgramInfo[0]);
-            keyAccess.SetValue(myKet + "App" + nButton.ToString() + "Name", ProgramInfo[1]);
+            string myKey = "Profile" + nProfile.ToString() + "App" + nButton.ToString();
+            keyAccess.SetValue(myKey, ProgramInfo[0]);
+            keyAccess.SetValue(myKey + "App" + nButton.ToString() + "Name", ProgramInfo[1]);
             return true;
         }
 
         public static bool writeButtonProgramRegister(int nProfile, int nButton, string[] ProgramInfo)
         {
             RegistryKey keyAccess = openModelRegistry();
-            string myKet = "Profile" + nProfile.ToString() + "Button" + nButton.ToString();
-            keyAccess.SetValue(myKet + "App", ProgramInfo[0]);
-            keyAccess.SetValue(myKet + "AppName", ProgramInfo[1]);
+            string myKey = "Profile" + nProfile.ToString() + "Button" + nButton.ToString();
+            keyAccess.SetValue(myKey + "App", ProgramInfo[0]);
+            keyAccess.SetValue(myKey + "AppName", ProgramInfo[1]);
             return true;
         }
         internal static RegistryKey openModelRegistry()

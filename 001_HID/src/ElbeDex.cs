@@ -517,9 +517,6 @@ namespace HID
         /// <returns>傳回巨集內容byte</returns>
         public static byte[] loadmacrofile(String[] Z, String Mode)
         {
-            #region 開檔
-            String[] lines = Z;
-            #endregion
             ArrayList RawdataList = new ArrayList();
             #region 讀首6個值
             // The first two bytes encode the trigger mode. An unknown Mode string adds none, and
@@ -552,9 +549,9 @@ namespace HID
             }
             #endregion
             #region 讀後面的值
-            for (int i = 0; lines.Length > i; i++)
+            for (int i = 0; Z.Length > i; i++)
             {
-                String[] SB = lines[i].Split(',');
+                String[] SB = Z[i].Split(',');
                 // A key field that is itself a comma splits the line into 7 parts instead of 6.
                 // The fields are shifted back, and "," is put in the key position.
                 if (SB.Length == 7)
