@@ -1671,8 +1671,7 @@ namespace HID
         {
 
             byte Butt = GetButtonBum(Button);
-            byte[] MSend = new byte[1];
-            MSend = loadmacrofile(MacroFileName, Mode);
+            byte[] MSend = loadmacrofile(MacroFileName, Mode);
             for (int i = 0; i < MSend.Length; i++)
             {
                 ProfileData[NowProfile][0x0700 + MacroLehgth * Butt + i] = MSend[i];
@@ -1695,8 +1694,7 @@ namespace HID
             else if (MouseorOther == Language.LanguageArray[0][0x42])
             {
                 Send[0] = 0x06;
-                byte[] MSend = new byte[1];
-                MSend = loadmacrofile(MacroFileName, Mode);
+                byte[] MSend = loadmacrofile(MacroFileName, Mode);
 
                 for (int i = 0; i < MSend.Length; i++)
                 {

@@ -122,30 +122,30 @@ namespace HID
         {
             String[] X;
             X = Z;
-            ArrayList daTalist = new ArrayList();
+            ArrayList dataList = new ArrayList();
             if (Mode == "singlekey")
             {
-                daTalist.Add((byte)0x1);
-                daTalist.Add((byte)0x0);
+                dataList.Add((byte)0x1);
+                dataList.Add((byte)0x0);
             }
             else if (Mode ==  "doubleKey")
             {
-                daTalist.Add((byte)0x8);
-                daTalist.Add((byte)0x1);
+                dataList.Add((byte)0x8);
+                dataList.Add((byte)0x1);
             }
             else if (Mode == "longpress")
             {
-                daTalist.Add((byte)0x4);
-                daTalist.Add((byte)0x0);
+                dataList.Add((byte)0x4);
+                dataList.Add((byte)0x0);
             }
             // Position 2 is 3. Positions 3 and 4 are placeholders that are patched with the event
             // count at the end; position 5 is the name length.
-            daTalist.Add((byte)0x3);
-            daTalist.Add((byte)0x0);
-            daTalist.Add((byte)0x0);
-            daTalist.Add((byte)0x28);
+            dataList.Add((byte)0x3);
+            dataList.Add((byte)0x0);
+            dataList.Add((byte)0x0);
+            dataList.Add((byte)0x28);
             for (int i = 0; 0x28 > i; i++)
-                daTalist.Add((byte)0x00);
+                dataList.Add((byte)0x00);
 				
             // Each line is comma-separated. A line with 7 fields means the key itself was a comma,
             // which split the line once more, so the fields are shifted back and field 1 set to
@@ -165,27 +165,27 @@ namespace HID
                 // 300 gives 01 2C 01. Values above 65535 lose their high part.
                 if (temp[3] == "Time Delay")
                 {
-                    daTalist.Add((byte)0x1);
-                    daTalist.Add((byte)(Convert.ToInt32(temp[1]) % 256));
-                    daTalist.Add((byte)(Convert.ToInt32(temp[1]) / 256));
+                    dataList.Add((byte)0x1);
+                    dataList.Add((byte)(Convert.ToInt32(temp[1]) % 256));
+                    dataList.Add((byte)(Convert.ToInt32(temp[1]) / 256));
                 }
                 else if ((temp[3] == Macro.KeyDown) || (temp[3] == Macro.KeyUp))
                 {
                     byte KeyCode = Macro.GetKeyScanCode(temp[1], temp[3], Convert.ToInt32(temp[4]));
-                    daTalist.Add(KeyCode);
+                    dataList.Add(KeyCode);
                 }
             }
 
             // The event byte count excludes the 6 header bytes and 40 name bytes. Example: 50 list
             // items give 4 event bytes, stored as [3] = 4, [4] = 0. If Mode matches none of the
             // three, the two mode bytes are missing and this count and the layout are off by 2.
-            int D = daTalist.Count - 0x28 - 6;
-            daTalist[3] = (byte)(D % 256);
-            daTalist[4] = (byte)(D / 256);
-            byte[] DaTBf = new byte[daTalist.Count];
-            for (int i = 0; daTalist.Count > i; i++)
-                DaTBf[i] = Convert.ToByte(daTalist[i]);
-            return DaTBf;
+            int D = dataList.Count - 0x28 - 6;
+            dataList[3] = (byte)(D % 256);
+            dataList[4] = (byte)(D / 256);
+            byte[] dataBuffer = new byte[dataList.Count];
+            for (int i = 0; dataList.Count > i; i++)
+                dataBuffer[i] = Convert.ToByte(dataList[i]);
+            return dataBuffer;
         }
 
         /// <summary>
@@ -197,26 +197,26 @@ namespace HID
             String localAppDataFolder = System.Environment.GetFolderPath(Environment.SpecialFolder.Personal) + @"\Acer\PredatorCestus500\Macro\";
             String[] linesArray = File.ReadAllLines(Z);
 
-            ArrayList daTalist = new ArrayList();
+            ArrayList dataList = new ArrayList();
             if (Mode == "singlekey")
             {
-                daTalist.Add((byte)0x1);
-                daTalist.Add((byte)0x0);
+                dataList.Add((byte)0x1);
+                dataList.Add((byte)0x0);
             }
             else if (Mode ==  "doubleKey")
             {
-                daTalist.Add((byte)0x8);
-                daTalist.Add((byte)0x1);
+                dataList.Add((byte)0x8);
+                dataList.Add((byte)0x1);
             }
             else if (Mode == "longpress")
             {
                 
-                daTalist.Add((byte)0x4);
-                daTalist.Add((byte)0x0);
+                dataList.Add((byte)0x4);
+                dataList.Add((byte)0x0);
             }
-            daTalist.Add((byte)0x3);
-            daTalist.Add((byte)0x0);
-            daTalist.Add((byte)0x0);
+            dataList.Add((byte)0x3);
+            dataList.Add((byte)0x0);
+            dataList.Add((byte)0x0);
 
             Z = Z.Replace(".pmac", "");
             Z = Z.Replace(localAppDataFolder, "");
@@ -226,20 +226,20 @@ namespace HID
             byte[] Temp = System.Text.Encoding.Unicode.GetBytes(Z);
             if (Temp.Length > 0x28)
             {
-                daTalist.Add((byte)0x28);
+                dataList.Add((byte)0x28);
                 for (int i = 0; 0x28 > i; i++)
-                    daTalist.Add(Temp[i]);
+                    dataList.Add(Temp[i]);
             }
             else
             {
                 // Here Temp.Length is at most 40, so Z.Length * 2 equals it for characters encoded
                 // in a single UTF-16 unit.
-                daTalist.Add((byte)(Z.Length * 2));
+                dataList.Add((byte)(Z.Length * 2));
                 for (int i = 0; Temp.Length > i; i++)
-                    daTalist.Add(Temp[i]);
+                    dataList.Add(Temp[i]);
                 if (Temp.Length < 0x28)
                     for (int i = 0; 0x28 - Temp.Length > i; i++)
-                        daTalist.Add((byte)0x00);
+                        dataList.Add((byte)0x00);
             }
 			
             for (int i = 0; linesArray.Length > i; i++)
@@ -255,26 +255,26 @@ namespace HID
                 }
                 if (temp[3] == "Time Delay")
                 {
-                    daTalist.Add((byte)0x1);
-                    daTalist.Add((byte)(Convert.ToInt32(temp[1]) % 256));
-                    daTalist.Add((byte)(Convert.ToInt32(temp[1]) / 256));
+                    dataList.Add((byte)0x1);
+                    dataList.Add((byte)(Convert.ToInt32(temp[1]) % 256));
+                    dataList.Add((byte)(Convert.ToInt32(temp[1]) / 256));
                 }
                 else if ((temp[3] == Macro.KeyDown) || (temp[3] == Macro.KeyUp))
                 {
                     byte KeyCode = Macro.GetKeyScanCode(temp[1], temp[3], Convert.ToInt32(temp[4]));
-                    daTalist.Add(KeyCode);
+                    dataList.Add(KeyCode);
                 }
             }
 
             // Same count patch as the other overload. The header plus name is always 46 bytes, so
             // D is the number of event bytes.
-            int D = daTalist.Count - 0x28 - 6;
-            daTalist[3] = (byte)(D % 256);
-            daTalist[4] = (byte)(D / 256);
-            byte[] DaTBf = new byte[daTalist.Count];
-            for (int i = 0; daTalist.Count > i; i++)
-                DaTBf[i] = Convert.ToByte(daTalist[i]);
-            return DaTBf;
+            int D = dataList.Count - 0x28 - 6;
+            dataList[3] = (byte)(D % 256);
+            dataList[4] = (byte)(D / 256);
+            byte[] dataBuffer = new byte[dataList.Count];
+            for (int i = 0; dataList.Count > i; i++)
+                dataBuffer[i] = Convert.ToByte(dataList[i]);
+            return dataBuffer;
         }
 
         /// <summary>
@@ -720,11 +720,11 @@ namespace HID
             Data4[0] = 0x0C; Data4[1] = 0xC4; Data4[2] = 0x0F; Data4[3] = 0x00; Data4[4] = 0x00; Data4[5] = 0x0F; Data4[6] = 0x00;
             Functions.SetFeature(Data4, HIDDEVICE, 2053, 100);
             int WriteStep = 0;
-            int mouseDeley = 500;
+            int mouseDelay = 500;
             if ((WriteCount) > 0)
-                mouseDeley = 500 / (WriteCount);
-            if (mouseDeley < 7)
-                mouseDeley = 7;
+                mouseDelay = 500 / (WriteCount);
+            if (mouseDelay < 7)
+                mouseDelay = 7;
             // Two passes over all 0x700 settings bytes per profile, so the count is doubled to
             // keep progress within 0–100.
             WriteCount *= 2;
@@ -740,7 +740,7 @@ namespace HID
                             WriteStep += 1;
                             Data4 = new byte[6];
                             Data4[0] = 0x0C; Data4[1] = 0xDE; Data4[2] = (byte)((i + 0x100 + 0x700 * j) % 256); Data4[3] = (byte)((i + 0x100 + 0x700 * j) / 256); Data4[4] = WriteTemp[j][i]; Data4[5] = 0x00;
-                            Functions.SetFeature(Data4, HIDDEVICE, 2053, mouseDeley);
+                            Functions.SetFeature(Data4, HIDDEVICE, 2053, mouseDelay);
                             ProgressValue = (WriteStep * 100 / WriteCount);
                         }
                     }
@@ -786,11 +786,11 @@ namespace HID
             // The first send waits 500 / changed-bytes ms, never less than 7. Example: 20 changes
             // give 25 ms, 200 changes give 2 ms, raised to 7. After the first settings-area send
             // the delay drops to 7 for the rest.
-            int mouseDeley = 500;
+            int mouseDelay = 500;
             if ((WriteCount) > 0)
-                mouseDeley = 500 / (WriteCount);
-            if (mouseDeley < 7)
-                mouseDeley = 7;
+                mouseDelay = 500 / (WriteCount);
+            if (mouseDelay < 7)
+                mouseDelay = 7;
             PredatorCestus500.EnableLEDDemoMode(HIDDEVICE, 0x0);
             WriteCount *= 3;
             for (int c = 0; ProfileMax > c; c++)
@@ -809,7 +809,7 @@ namespace HID
                                 WriteStep += 1;
                                 Data4 = new byte[6];
                                 Data4[0] = 0x0C; Data4[1] = 0xDE; Data4[2] = (byte)((i + 0x100 + 0x700 * c) % 256); Data4[3] = (byte)((i + 0x100 + 0x700 * c) / 256); Data4[4] = WriteTemp[c][i]; Data4[5] = 0x00;
-                                Functions.SetFeature(Data4, HIDDEVICE, 2053, mouseDeley);
+                                Functions.SetFeature(Data4, HIDDEVICE, 2053, mouseDelay);
                                 try
                                 {
                                     ProgressValue = (WriteStep * 100 / WriteCount);
@@ -819,7 +819,7 @@ namespace HID
                                 }
                                 // Only the first write after the preamble gets the longer delay;
                                 // every later write waits 7 ms.
-                                mouseDeley = 7;
+                                mouseDelay = 7;
                             }
                         }
                         else
@@ -835,7 +835,7 @@ namespace HID
                                 Data4[2] = (byte)((i - 0x700 + 0x3000 + 0xA00 * c) % 256);
                                 Data4[3] = (byte)((i - 0x700 + 0x3000 + 0xA00 * c) / 256); Data4[4] = WriteTemp[c][i];
                                 Data4[5] = 0x00;
-                                Functions.SetFeature(Data4, HIDDEVICE, 2053, mouseDeley);
+                                Functions.SetFeature(Data4, HIDDEVICE, 2053, mouseDelay);
                                 ProgressValue = (WriteStep * 100 / WriteCount);
                             }
                         }
@@ -860,11 +860,11 @@ namespace HID
             Data4[0] = 0x0C; Data4[1] = 0xC4; Data4[2] = 0x0F; Data4[3] = 0x00; Data4[4] = 0x00; Data4[5] = 0x0F; Data4[6] = 0x00;
             Functions.SetFeature(Data4, HIDDEVICE, 2053, 100);
             int WriteStep = 0;
-            int mouseDeley = 500;
+            int mouseDelay = 500;
             if ((WriteCount) > 0)
-                mouseDeley = 500 / (WriteCount);
-            if (mouseDeley < 7)
-                mouseDeley = 7;
+                mouseDelay = 500 / (WriteCount);
+            if (mouseDelay < 7)
+                mouseDelay = 7;
             WriteCount *= 3;
             PredatorCestus500.EnableLEDDemoMode(HIDDEVICE, 0x0);
             for (int p = 0; ProfileMax > p; p++)
@@ -881,7 +881,7 @@ namespace HID
                             Data4[2] = (byte)((i - 0x700 + 0x3000 + 0xA00 * p) % 256);
                             Data4[3] = (byte)((i - 0x700 + 0x3000 + 0xA00 * p) / 256); Data4[4] = WriteTemp[p][i];
                             Data4[5] = 0x00;
-                            Functions.SetFeature(Data4, HIDDEVICE, 2053, mouseDeley);
+                            Functions.SetFeature(Data4, HIDDEVICE, 2053, mouseDelay);
                             ProgressValue = (WriteStep * 100 / WriteCount);
                         }
                     }
@@ -1453,9 +1453,8 @@ namespace HID
                         // A program button keeps its target only in the registry, so the label
                         // comes from the saved AppName for this profile and button. It stays "" if
                         // the value is missing.
-                        int ii = i;
                         Microsoft.Win32.RegistryKey rk = openModelRegistry();
-                        String tempstring = "Profile" + NowProfile + "Button" + ii.ToString() + "AppName";
+                        String tempstring = "Profile" + NowProfile + "Button" + i.ToString() + "AppName";
                         String FileName = (String)rk.GetValue(tempstring);
                         TempString[i][1] = Language.LanguageArray[0][67];
                         if (FileName != null)
@@ -1478,16 +1477,15 @@ namespace HID
         }
 
         /// <summary>
-        /// Only the slot's first byte is set, to the first macro byte (the mode's first byte); the
-        /// loop writes that same byte every time.
+        /// The macro bytes fill the button's 0x100-byte slot at 0x700 + 0x100·index.
         /// </summary>
         public static void SetMacroMethed(String Button, String Mode, String MacroFileName, byte[][] ProfileData, byte NowProfile)
         {
             byte ButtonTemp = GetButtonBum(Button);
-            byte[] DaTa = PredatorCestus500.loadmacrofile(MacroFileName, Mode);
-            for (int i = 0; DaTa.Length > i; i++)
+            byte[] ButtonData = PredatorCestus500.loadmacrofile(MacroFileName, Mode);
+            for (int i = 0; ButtonData.Length > i; i++)
             {
-                ProfileData[NowProfile][(0x700 + (0x100 * ButtonTemp) + i)] = DaTa[i];
+                ProfileData[NowProfile][(0x700 + (0x100 * ButtonTemp) + i)] = ButtonData[i];
             }
         }
 
@@ -1499,33 +1497,33 @@ namespace HID
         public static void SetButton(String Button, String Mode, String MouseorOther, String Function, byte[][] ProfileData, byte NowProfile, String ScanCode, String MacroFileName)
         {
             byte ButtonTemp = GetButtonBum(Button);
-            byte[] DaTa = new byte[5];
+            byte[] ButtonData = new byte[5];
             if (MouseorOther == Language.LanguageArray[0][64])
-                DaTa = GetMouseButtonData(Function, Mode);
+                ButtonData = GetMouseButtonData(Function, Mode);
             else if (MouseorOther == Language.LanguageArray[0][62])
-                DaTa = GetKeyboardData(Function, Mode, ScanCode);
+                ButtonData = GetKeyboardData(Function, Mode, ScanCode);
             else if (MouseorOther == Language.LanguageArray[0][66])
             {
                 // For a macro only the type byte is set in the button record (06 00 00 00 00). The
                 // slot body is copied into 0x700 + 0x100·index, skipping byte 0 so the slot's
                 // first mode byte is left as it was.
-                DaTa[0] = 0x06;
-                byte[] DaTaTemp = PredatorCestus500.loadmacrofile(MacroFileName, Mode);
-                for (int i = 0; DaTaTemp.Length > i; i++)
+                ButtonData[0] = 0x06;
+                byte[] MacroData = PredatorCestus500.loadmacrofile(MacroFileName, Mode);
+                for (int i = 0; MacroData.Length > i; i++)
                 {
                     if (i != 0)
-                        ProfileData[NowProfile][(0x700 + (0x100 * ButtonTemp) + i)] = DaTaTemp[i];
+                        ProfileData[NowProfile][(0x700 + (0x100 * ButtonTemp) + i)] = MacroData[i];
                 }
             }
             else if (MouseorOther == Language.LanguageArray[0][67])
             {
-                DaTa[0] = 0x0f;
+                ButtonData[0] = 0x0f;
             }
-            ProfileData[NowProfile][1616 + 5 * ButtonTemp] = DaTa[0];
-            ProfileData[NowProfile][1617 + 5 * ButtonTemp] = DaTa[1];
-            ProfileData[NowProfile][1618 + 5 * ButtonTemp] = DaTa[2];
-            ProfileData[NowProfile][1619 + 5 * ButtonTemp] = DaTa[3];
-            ProfileData[NowProfile][1620 + 5 * ButtonTemp] = DaTa[4];
+            ProfileData[NowProfile][1616 + 5 * ButtonTemp] = ButtonData[0];
+            ProfileData[NowProfile][1617 + 5 * ButtonTemp] = ButtonData[1];
+            ProfileData[NowProfile][1618 + 5 * ButtonTemp] = ButtonData[2];
+            ProfileData[NowProfile][1619 + 5 * ButtonTemp] = ButtonData[3];
+            ProfileData[NowProfile][1620 + 5 * ButtonTemp] = ButtonData[4];
         }
 
         /// <summary>
@@ -3231,14 +3229,14 @@ namespace HID
         /// </summary>
         public static void SetCalMan(String Data, byte[][] ProfileData, byte NowProfile)
         {
-            byte TepData = 0xff;
+            byte CalData = 0xff;
             if (Data == "H2mm")
-                TepData = 0x0;
+                CalData = 0x0;
             else if (Data == "H3mm")
-                TepData = 0x1;
+                CalData = 0x1;
             else if (Data == "Manual")
-                TepData = 0x2;
-            ProfileData[NowProfile][0x07] = TepData;
+                CalData = 0x2;
+            ProfileData[NowProfile][0x07] = CalData;
         }
 
         public static void SetCalMan(byte Data, byte[][] ProfileData, byte NowProfile)
