@@ -5,7 +5,7 @@
  * HID.ElbeDex setter, together with the shared Define.ProfileData buffers and
  * Define.NowProfile. They then reload the affected page and end with APPLYEN(true), which enables
  * APPLY only while those buffers differ from Define.ProfileOLDData. Lighting handlers share the
- * field D and the swatch arrays UserColor and BasicColor. Modal dialogs run over Mask, which holds
+ * field LEDSetting and the swatch arrays UserColor and BasicColor. Modal dialogs run over Mask, which holds
  * a background image only while they are open.
  */
 using System;
@@ -76,7 +76,7 @@ namespace ElbeDex
                     );
                 }
 
-                // EffectLoad rereads D and sets the effect index, swatches and sliders for this
+                // EffectLoad rereads LEDSetting and sets the effect index, swatches and sliders for this
                 // zone. It also sets ALLLEDON to checked, which runs ALLLEDON_Checked from here if
                 // the box was unchecked.
                 EffectLoad(LightZone.SelectedIndex);
@@ -89,7 +89,7 @@ namespace ElbeDex
 
         /// <summary>
         /// Sends the brightness for the selected zone and effect and updates the percentage label.
-        /// D is reloaded even when nothing is selected, so later handlers see current values.
+        /// LEDSetting is reloaded even when nothing is selected, so later handlers see current values.
         /// EffectLoad detaches this handler while it sets the slider, so its own assignments never
         /// reach here.
         /// </summary>
@@ -114,7 +114,7 @@ namespace ElbeDex
                     ((int)(BrightnessSlider.Value * 100.0f / BrightnessSlider.Maximum)).ToString() + "%";
             }
 
-            D = HID.ElbeDex.GetLEDSetting(Define.ProfileData, Define.NowProfile);
+            LEDSetting = HID.ElbeDex.GetLEDSetting(Define.ProfileData, Define.NowProfile);
             APPLYEN(true);
         }
 
@@ -143,7 +143,7 @@ namespace ElbeDex
                     ((int)(SPEEDSlider.Value * 100.0f / SPEEDSlider.Maximum)).ToString() + "%";
             }
 
-            D = HID.ElbeDex.GetLEDSetting(Define.ProfileData, Define.NowProfile);
+            LEDSetting = HID.ElbeDex.GetLEDSetting(Define.ProfileData, Define.NowProfile);
             APPLYEN(true);
         }
 
@@ -195,7 +195,7 @@ namespace ElbeDex
         /// Before switching off, the profile's current raw LED data is saved so that
         /// ALLLEDON_Checked can put it back. Switching off is sent as zone entry 72 with effect
         /// entry 106 and no colour. These are the same strings LoadEffectGroupPage and EffectLoad
-        /// compare D[0] and D[1] against when they choose zone 0 and the off state.
+        /// compare LEDSetting[0] and LEDSetting[1] against when they choose zone 0 and the off state.
         /// </summary>
         private void ALLLEDON_Unchecked(object sender, RoutedEventArgs e)
         {
@@ -811,7 +811,7 @@ namespace ElbeDex
                 default:
                     return;
             }
-            // EffectLoad sets LightEffect, the swatches and both sliders from D for the new zone
+            // EffectLoad sets LightEffect, the swatches and both sliders from LEDSetting for the new zone
             // before the zone 0 branch below resends them.
             EffectLoad(LightZone.SelectedIndex);
             System.Windows.Media.SolidColorBrush SCB = new System.Windows.Media.SolidColorBrush();
@@ -833,17 +833,17 @@ namespace ElbeDex
             if (LightZone.SelectedIndex > -1 && LightEffect.SelectedIndex > -1)
             {
                 #region Zone 01
-                // Only zone 0 is resent here; zones 1 to 3 end after EffectLoad and the D refresh
-                // below. The effect name sent is the stored D[1], not the combo text.
+                // Only zone 0 is resent here; zones 1 to 3 end after EffectLoad and the LEDSetting refresh
+                // below. The effect name sent is the stored LEDSetting[1], not the combo text.
                 if (LightZone.SelectedIndex == 0)
                 {
                     // A blank colour slot is filled with 0, 174 and 199, which are 00 AE C7 in
                     // decimal, so Convert.ToByte below has a number to parse.
-                    if (D[13] == "") { D[13] = "0"; D[14] = "174"; D[15] = "199"; }                 //Effect: BasicMode Fixed Color (R, G, B)
-                    if (D[16] == "") { D[16] = "0"; D[17] = "174"; D[18] = "199"; }                 //Effect: Breathing Effect Color (R, G, B)
+                    if (LEDSetting[13] == "") { LEDSetting[13] = "0"; LEDSetting[14] = "174"; LEDSetting[15] = "199"; }                 //Effect: BasicMode Fixed Color (R, G, B)
+                    if (LEDSetting[16] == "") { LEDSetting[16] = "0"; LEDSetting[17] = "174"; LEDSetting[18] = "199"; }                 //Effect: Breathing Effect Color (R, G, B)
 
-                    // Index 0 sends only the stored fixed colour D[13..15]. Index 1 sends the
-                    // breathing colour D[16..18] plus brightness D[2] and speed D[3]. Any other
+                    // Index 0 sends only the stored fixed colour LEDSetting[13..15]. Index 1 sends the
+                    // breathing colour LEDSetting[16..18] plus brightness LEDSetting[2] and speed LEDSetting[3]. Any other
                     // index sends the fixed colour slots with brightness and speed.
                     if (LightEffect.SelectedIndex == 0)
                     {
@@ -851,10 +851,10 @@ namespace ElbeDex
                         HID.ElbeDex.SetLEDMode(
                             Define.HIDDEVICE,
                             ((ComboBoxItem)LightZone.Items[LightZone.SelectedIndex]).Content.ToString(),
-                            D[1],
+                            LEDSetting[1],
                             Define.ProfileData,
                             Define.NowProfile,
-                            new byte[] { Convert.ToByte(D[13]), Convert.ToByte(D[14]), Convert.ToByte(D[15]) }
+                            new byte[] { Convert.ToByte(LEDSetting[13]), Convert.ToByte(LEDSetting[14]), Convert.ToByte(LEDSetting[15]) }
                             );
                     }
                     else if (LightEffect.SelectedIndex == 1)
@@ -862,27 +862,27 @@ namespace ElbeDex
                         HID.ElbeDex.SetLEDMode(
                             Define.HIDDEVICE,
                             ((ComboBoxItem)LightZone.Items[LightZone.SelectedIndex]).Content.ToString(),
-                            D[1],
+                            LEDSetting[1],
                             Define.ProfileData,
                             Define.NowProfile,
-                            new byte[] { Convert.ToByte(D[16]), Convert.ToByte(D[17]), Convert.ToByte(D[18]) }
+                            new byte[] { Convert.ToByte(LEDSetting[16]), Convert.ToByte(LEDSetting[17]), Convert.ToByte(LEDSetting[18]) }
                             );
                         HID.ElbeDex.SetLEDBrightness(
                             Define.HIDDEVICE,
                             ((ComboBoxItem)LightZone.Items[LightZone.SelectedIndex]).Content.ToString(),
-                            D[1],
-                            Convert.ToByte(D[2]),
+                            LEDSetting[1],
+                            Convert.ToByte(LEDSetting[2]),
                             Define.ProfileData,
                             Define.NowProfile);
-                        // The labels use the slider positions, not D[2] and D[3]; EffectLoad has
+                        // The labels use the slider positions, not LEDSetting[2] and LEDSetting[3]; EffectLoad has
                         // already set the sliders from those values.
                         BPER.Content = "  " +
                             ((int)(BrightnessSlider.Value * 100.0f / BrightnessSlider.Maximum)).ToString() + "%";
                         HID.ElbeDex.SetLEDSpeed(
                             Define.HIDDEVICE,
                             ((ComboBoxItem)LightZone.Items[LightZone.SelectedIndex]).Content.ToString(),
-                            D[1],
-                            Convert.ToByte(D[3]),
+                            LEDSetting[1],
+                            Convert.ToByte(LEDSetting[3]),
                             Define.ProfileData,
                             Define.NowProfile);
                         SPER.Content = "  " +
@@ -893,15 +893,15 @@ namespace ElbeDex
                         HID.ElbeDex.SetLEDMode(
                             Define.HIDDEVICE,
                             ((ComboBoxItem)LightZone.Items[LightZone.SelectedIndex]).Content.ToString(),
-                            D[1],
+                            LEDSetting[1],
                             Define.ProfileData,
                             Define.NowProfile,
-                            new byte[] { Convert.ToByte(D[13]), Convert.ToByte(D[14]), Convert.ToByte(D[15]) });
+                            new byte[] { Convert.ToByte(LEDSetting[13]), Convert.ToByte(LEDSetting[14]), Convert.ToByte(LEDSetting[15]) });
                         HID.ElbeDex.SetLEDBrightness(
                             Define.HIDDEVICE,
                             ((ComboBoxItem)LightZone.Items[LightZone.SelectedIndex]).Content.ToString(),
-                            D[1],
-                            Convert.ToByte(D[2]),
+                            LEDSetting[1],
+                            Convert.ToByte(LEDSetting[2]),
                             Define.ProfileData,
                             Define.NowProfile);
                         BPER.Content = "  " +
@@ -909,8 +909,8 @@ namespace ElbeDex
                         HID.ElbeDex.SetLEDSpeed(
                             Define.HIDDEVICE,
                             ((ComboBoxItem)LightZone.Items[LightZone.SelectedIndex]).Content.ToString(),
-                            D[1],
-                            Convert.ToByte(D[3]),
+                            LEDSetting[1],
+                            Convert.ToByte(LEDSetting[3]),
                             Define.ProfileData,
                             Define.NowProfile);
                         SPER.Content = "  " +
@@ -919,8 +919,8 @@ namespace ElbeDex
                 }
                 #endregion
             }
-            // D is reread so that it reflects the values just sent.
-            D = HID.ElbeDex.GetLEDSetting(Define.ProfileData, Define.NowProfile);
+            // LEDSetting is reread so that it reflects the values just sent.
+            LEDSetting = HID.ElbeDex.GetLEDSetting(Define.ProfileData, Define.NowProfile);
 
             APPLYEN(true);
         }
@@ -954,8 +954,8 @@ namespace ElbeDex
                 else { BrightnessSlider.IsEnabled = true; }
             }
             else { BrightnessSlider.IsEnabled = true; }
-            // D is reread so that ProcessLEDDemoeReport compares against the colour just chosen.
-            D = HID.ElbeDex.GetLEDSetting(Define.ProfileData, Define.NowProfile);
+            // LEDSetting is reread so that ProcessLEDDemoeReport compares against the colour just chosen.
+            LEDSetting = HID.ElbeDex.GetLEDSetting(Define.ProfileData, Define.NowProfile);
             APPLYEN(true);
         }
 

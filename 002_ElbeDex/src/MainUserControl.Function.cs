@@ -89,10 +89,10 @@ namespace ElbeDex
         /// </summary>
         private string[][][] AppArray = new string[5][][];
         /// <summary>
-        /// Preview brushes reused on every tick: S for bytes 33 to 35, S1 for 30 to 32, S2 for 12
-        /// to 14 and S3 for 15 to 17.
+        /// Preview brushes reused on every tick: LogoBrush for bytes 33 to 35, WheelBrush for 30
+        /// to 32, LeftBrush for 12 to 14 and RightBrush for 15 to 17.
         /// </summary>
-        private System.Windows.Media.SolidColorBrush S = new System.Windows.Media.SolidColorBrush(), S1 = new System.Windows.Media.SolidColorBrush(), S2 = new System.Windows.Media.SolidColorBrush(), S3 = new System.Windows.Media.SolidColorBrush();
+        private System.Windows.Media.SolidColorBrush LogoBrush = new System.Windows.Media.SolidColorBrush(), WheelBrush = new System.Windows.Media.SolidColorBrush(), LeftBrush = new System.Windows.Media.SolidColorBrush(), RightBrush = new System.Windows.Media.SolidColorBrush();
         /// <summary>
         /// This control's copies of the Define profile buffers, saved while it is hidden and copied
         /// back when it is shown; the first successful profile read replaces them.
@@ -111,7 +111,7 @@ namespace ElbeDex
         /// and speed. Indices 13 to 36 are eight R, G, B triples, two per zone: fixed colour, then
         /// breathing colour.
         /// </summary>
-        private string[] D = new string[50];
+        private string[] LEDSetting = new string[50];
         /// <summary>
         /// One raw LED snapshot per profile, taken when the lights are switched off and sent back
         /// when they are switched on; null until the first switch-off.
@@ -296,21 +296,21 @@ namespace ElbeDex
         /// </summary>
         private void LEDColorUpdate_Tick(object sender, EventArgs e)
         {
-            // The same brushes serve shapes on both the lighting and the assignment pictures: S
-            // for LightLOGO and Path_3, S1 for LightWheel and Path_0, and S2 for LightLeft and
-            // Path.
-            S.Color = System.Windows.Media.Color.FromRgb(LEDData[33], LEDData[34], LEDData[35]);
-            S1.Color = System.Windows.Media.Color.FromRgb(LEDData[30], LEDData[31], LEDData[32]);
-            S2.Color = System.Windows.Media.Color.FromRgb(LEDData[12], LEDData[13], LEDData[14]);
-            S3.Color = System.Windows.Media.Color.FromRgb(LEDData[15], LEDData[16], LEDData[17]);
+            // The same brushes serve shapes on both the lighting and the assignment pictures:
+            // LogoBrush for LightLOGO and Path_3, WheelBrush for LightWheel and Path_0, and
+            // LeftBrush for LightLeft and Path.
+            LogoBrush.Color = System.Windows.Media.Color.FromRgb(LEDData[33], LEDData[34], LEDData[35]);
+            WheelBrush.Color = System.Windows.Media.Color.FromRgb(LEDData[30], LEDData[31], LEDData[32]);
+            LeftBrush.Color = System.Windows.Media.Color.FromRgb(LEDData[12], LEDData[13], LEDData[14]);
+            RightBrush.Color = System.Windows.Media.Color.FromRgb(LEDData[15], LEDData[16], LEDData[17]);
 
-            LightLOGO.Fill = S;
-            LightWheel.Fill = S1;
-            LightLeft.Fill = S2;
-            LightRight.Fill = S3;
-            Path_3.Fill = S;
-            Path.Fill = S2;
-            Path_0.Fill = S1;
+            LightLOGO.Fill = LogoBrush;
+            LightWheel.Fill = WheelBrush;
+            LightLeft.Fill = LeftBrush;
+            LightRight.Fill = RightBrush;
+            Path_3.Fill = LogoBrush;
+            Path.Fill = LeftBrush;
+            Path_0.Fill = WheelBrush;
 
             double R1 = 0.0F, R2 = 0.0F, R3 = 0.0F, R4 = 0.0F;
             // Each chain picks the largest of the three channels. Thanks to the >= tests, exactly
@@ -318,53 +318,53 @@ namespace ElbeDex
             // anyway.
             if (LEDData[33] >= LEDData[34] && LEDData[33] >= LEDData[35])
             {
-                R1 = (double)((double)LEDData[33] / 255.0F);
+                R1 = LEDData[33] / 255.0;
             }
             else if (LEDData[34] >= LEDData[33] && LEDData[34] >= LEDData[35])
             {
-                R1 = (double)((double)LEDData[34] / 255.0F);
+                R1 = LEDData[34] / 255.0;
             }
             else if (LEDData[35] >= LEDData[34] && LEDData[35] >= LEDData[33])
             {
-                R1 = (double)((double)LEDData[35] / 255.0F);
+                R1 = LEDData[35] / 255.0;
             }
             if (LEDData[30] >= LEDData[31] && LEDData[30] >= LEDData[32])
             {
-                R2 = (double)((double)LEDData[30] / 255.0F);
+                R2 = LEDData[30] / 255.0;
             }
             else if (LEDData[31] >= LEDData[30] && LEDData[31] >= LEDData[32])
             {
-                R2 = (double)((double)LEDData[31] / 255.0F);
+                R2 = LEDData[31] / 255.0;
             }
             else if (LEDData[32] >= LEDData[31] && LEDData[32] >= LEDData[30])
             {
-                R2 = (double)((double)LEDData[32] / 255.0F);
+                R2 = LEDData[32] / 255.0;
             }
 
             if (LEDData[12] >= LEDData[13] && LEDData[12] >= LEDData[14])
             {
-                R3 = (double)((double)LEDData[12] / 255.0F);
+                R3 = LEDData[12] / 255.0;
             }
             else if (LEDData[13] >= LEDData[12] && LEDData[13] >= LEDData[14])
             {
-                R3 = (double)((double)LEDData[13] / 255.0F);
+                R3 = LEDData[13] / 255.0;
             }
             else if (LEDData[14] >= LEDData[13] && LEDData[14] >= LEDData[12])
             {
-                R3 = (double)((double)LEDData[14] / 255.0F);
+                R3 = LEDData[14] / 255.0;
             }
 
             if (LEDData[15] >= LEDData[16] && LEDData[15] >= LEDData[17])
             {
-                R4 = (double)((double)LEDData[15] / 255.0F);
+                R4 = LEDData[15] / 255.0;
             }
             else if (LEDData[16] >= LEDData[15] && LEDData[16] >= LEDData[17])
             {
-                R4 = (double)((double)LEDData[16] / 255.0F);
+                R4 = LEDData[16] / 255.0;
             }
             else if (LEDData[17] >= LEDData[16] && LEDData[17] >= LEDData[15])
             {
-                R4 = (double)((double)LEDData[17] / 255.0F);
+                R4 = LEDData[17] / 255.0;
             }
             LightLOGO.Opacity = R1 + 0.300;
             LightWheel.Opacity = R2 + 0.300;
@@ -565,13 +565,13 @@ namespace ElbeDex
                 {
                     if (LightEffect.SelectedIndex == 1)
                     {
-                        if (D[1] == HID.Language.LanguageArray[0][79] && D[16] != "")           //Effect:Breathing Effect Color (R, G ,B)
+                        if (LEDSetting[1] == HID.Language.LanguageArray[0][79] && LEDSetting[16] != "")           //Effect:Breathing Effect Color (R, G ,B)
                         {
                             if (ALLLEDON.IsChecked == true)
                             {
-                                if (Convert.ToByte(D[16]) == 0x00
-                                    && Convert.ToByte(D[17]) == 0xAE
-                                    && Convert.ToByte(D[18]) == 0xC7)
+                                if (Convert.ToByte(LEDSetting[16]) == 0x00
+                                    && Convert.ToByte(LEDSetting[17]) == 0xAE
+                                    && Convert.ToByte(LEDSetting[18]) == 0xC7)
                                 {
                                     // Scaling example: a reported green byte of 44 with divisor 88
                                     // gives 174 * 44 / 88 = 87, while a reported 88 gives the full
@@ -587,13 +587,13 @@ namespace ElbeDex
                     }
                     else if (LightEffect.SelectedIndex == 0)
                     {
-                        if (D[13] != "")                                                        //Effect:BasicMode Fixed Color (R, G ,B)
+                        if (LEDSetting[13] != "")                                                        //Effect:BasicMode Fixed Color (R, G ,B)
                         {
                             if (ALLLEDON.IsChecked == true)
                             {
-                                if (Convert.ToByte(D[13]) == 0x00
-                                    && Convert.ToByte(D[14]) == 0xAE
-                                    && Convert.ToByte(D[15]) == 0xC7)
+                                if (Convert.ToByte(LEDSetting[13]) == 0x00
+                                    && Convert.ToByte(LEDSetting[14]) == 0xAE
+                                    && Convert.ToByte(LEDSetting[15]) == 0xC7)
                                 {
                                     // All twelve triples are set to 00 AE C7.
                                     for (int b = 0; 12 > b; b++)
@@ -612,16 +612,16 @@ namespace ElbeDex
             else
             {
                 // For zones 1 to 3, and also with no zone selected, each zone's effect is tested
-                // on its own. D[4], with colours at 19 or 22, drives bytes 33 to 35; D[7], with 25
-                // or 28, drives 30 to 32; D[10], with 31 or 34, drives 12 to 17. Entry 79 scales
-                // as above, and entry 78 sets the colour outright. For D[10] with entry 78, the
+                // on its own. LEDSetting[4], with colours at 19 or 22, drives bytes 33 to 35; LEDSetting[7], with 25
+                // or 28, drives 30 to 32; LEDSetting[10], with 31 or 34, drives 12 to 17. Entry 79 scales
+                // as above, and entry 78 sets the colour outright. For LEDSetting[10] with entry 78, the
                 // first ten triples, bytes 0 to 29, are set.
-                if (D[4] == HID.Language.LanguageArray[0][79]) { if (D[22] != "") { if (ALLLEDON.IsChecked == true) { if (Convert.ToByte(D[22]) == 0x00 && Convert.ToByte(D[23]) == 0xAE && Convert.ToByte(D[24]) == 0xC7) { LEDData[33] = (byte)(0x00); LEDData[34] = (byte)(0xAE * (LEDData[34] / 88.0)); LEDData[35] = (byte)(0xC7 * (LEDData[35] / 56.0)); } } } }
-                else if (D[4] == HID.Language.LanguageArray[0][78]) { if (ALLLEDON.IsChecked == true) { if (D[19] != "" && Convert.ToByte(D[19]) == 0x00 && Convert.ToByte(D[20]) == 0xAE && Convert.ToByte(D[21]) == 0xC7) { LEDData[33] = (byte)(0x00); LEDData[34] = (byte)(0xAE); LEDData[35] = (byte)(0xC7); } } }
-                if (D[7] == HID.Language.LanguageArray[0][79]) { if (D[28] != "") { if (ALLLEDON.IsChecked == true) { if (Convert.ToByte(D[28]) == 0x00 && Convert.ToByte(D[29]) == 0xAE && Convert.ToByte(D[30]) == 0xC7) { LEDData[30] = (byte)(0x00); LEDData[31] = (byte)(0xAE * (LEDData[31] / 48.0)); LEDData[32] = (byte)(0xC7 * (LEDData[32] / 28.0)); } } } }
-                else if (D[7] == HID.Language.LanguageArray[0][78]) { if (D[25] != "") { if (ALLLEDON.IsChecked == true) { if (Convert.ToByte(D[25]) == 0x00 && Convert.ToByte(D[26]) == 0xAE && Convert.ToByte(D[27]) == 0xC7) { LEDData[30] = (byte)(0x00); LEDData[31] = (byte)(0xAE); LEDData[32] = (byte)(0xC7); } } } }
-                if (D[10] == HID.Language.LanguageArray[0][79]) { if (D[34] != "") { if (ALLLEDON.IsChecked == true) { if (Convert.ToByte(D[34]) == 0x00 && Convert.ToByte(D[35]) == 0xAE && Convert.ToByte(D[36]) == 0xC7) { LEDData[12] = (byte)(0x00); LEDData[13] = (byte)(0xAE * (LEDData[13] / 22.0)); LEDData[14] = (byte)(0xC7 * (LEDData[14] / 13.0)); LEDData[15] = (byte)(0x00); LEDData[16] = (byte)(0xAE * (LEDData[16] / 22.0)); LEDData[17] = (byte)(0xC7 * (LEDData[17] / 13.0)); } } } }
-                else if (D[10] == HID.Language.LanguageArray[0][78]) { if (D[31] != "") { if (ALLLEDON.IsChecked == true) { if (Convert.ToByte(D[31]) == 0x00 && Convert.ToByte(D[32]) == 0xAE && Convert.ToByte(D[33]) == 0xC7) { for (int b = 0; 10 > b; b++) { LEDData[b * 3 + 0] = (byte)(0x00); LEDData[b * 3 + 1] = (byte)(0xAE); LEDData[b * 3 + 2] = (byte)(0xC7); } } } } }
+                if (LEDSetting[4] == HID.Language.LanguageArray[0][79]) { if (LEDSetting[22] != "") { if (ALLLEDON.IsChecked == true) { if (Convert.ToByte(LEDSetting[22]) == 0x00 && Convert.ToByte(LEDSetting[23]) == 0xAE && Convert.ToByte(LEDSetting[24]) == 0xC7) { LEDData[33] = (byte)(0x00); LEDData[34] = (byte)(0xAE * (LEDData[34] / 88.0)); LEDData[35] = (byte)(0xC7 * (LEDData[35] / 56.0)); } } } }
+                else if (LEDSetting[4] == HID.Language.LanguageArray[0][78]) { if (ALLLEDON.IsChecked == true) { if (LEDSetting[19] != "" && Convert.ToByte(LEDSetting[19]) == 0x00 && Convert.ToByte(LEDSetting[20]) == 0xAE && Convert.ToByte(LEDSetting[21]) == 0xC7) { LEDData[33] = (byte)(0x00); LEDData[34] = (byte)(0xAE); LEDData[35] = (byte)(0xC7); } } }
+                if (LEDSetting[7] == HID.Language.LanguageArray[0][79]) { if (LEDSetting[28] != "") { if (ALLLEDON.IsChecked == true) { if (Convert.ToByte(LEDSetting[28]) == 0x00 && Convert.ToByte(LEDSetting[29]) == 0xAE && Convert.ToByte(LEDSetting[30]) == 0xC7) { LEDData[30] = (byte)(0x00); LEDData[31] = (byte)(0xAE * (LEDData[31] / 48.0)); LEDData[32] = (byte)(0xC7 * (LEDData[32] / 28.0)); } } } }
+                else if (LEDSetting[7] == HID.Language.LanguageArray[0][78]) { if (LEDSetting[25] != "") { if (ALLLEDON.IsChecked == true) { if (Convert.ToByte(LEDSetting[25]) == 0x00 && Convert.ToByte(LEDSetting[26]) == 0xAE && Convert.ToByte(LEDSetting[27]) == 0xC7) { LEDData[30] = (byte)(0x00); LEDData[31] = (byte)(0xAE); LEDData[32] = (byte)(0xC7); } } } }
+                if (LEDSetting[10] == HID.Language.LanguageArray[0][79]) { if (LEDSetting[34] != "") { if (ALLLEDON.IsChecked == true) { if (Convert.ToByte(LEDSetting[34]) == 0x00 && Convert.ToByte(LEDSetting[35]) == 0xAE && Convert.ToByte(LEDSetting[36]) == 0xC7) { LEDData[12] = (byte)(0x00); LEDData[13] = (byte)(0xAE * (LEDData[13] / 22.0)); LEDData[14] = (byte)(0xC7 * (LEDData[14] / 13.0)); LEDData[15] = (byte)(0x00); LEDData[16] = (byte)(0xAE * (LEDData[16] / 22.0)); LEDData[17] = (byte)(0xC7 * (LEDData[17] / 13.0)); } } } }
+                else if (LEDSetting[10] == HID.Language.LanguageArray[0][78]) { if (LEDSetting[31] != "") { if (ALLLEDON.IsChecked == true) { if (Convert.ToByte(LEDSetting[31]) == 0x00 && Convert.ToByte(LEDSetting[32]) == 0xAE && Convert.ToByte(LEDSetting[33]) == 0xC7) { for (int b = 0; 10 > b; b++) { LEDData[b * 3 + 0] = (byte)(0x00); LEDData[b * 3 + 1] = (byte)(0xAE); LEDData[b * 3 + 2] = (byte)(0xC7); } } } } }
             }
         }
         /// <summary>
@@ -938,8 +938,7 @@ namespace ElbeDex
                                 }
                             }
                             HID.Functions.DelayTime(25);
-                            // S is 1, the value both device flags are compared with; within this
-                            // method the local hides the preview brush field S.
+                            // S is 1, the value both device flags are compared with.
                             byte S = 0x01, PS = HID.ElbeDex.GetEEPROMFlag(Define.HIDDEVICE);
                             if(HID.ElbeDex.GetSYSTEMFlag(Define.HIDDEVICE) != S)
                             {
@@ -1323,7 +1322,7 @@ namespace ElbeDex
             More.Opacity = 1;
             More.IsEnabled = true;
             byte[] DCOLOR = new byte[3];
-            D = HID.ElbeDex.GetLEDSetting(Define.ProfileData, Define.NowProfile);
+            LEDSetting = HID.ElbeDex.GetLEDSetting(Define.ProfileData, Define.NowProfile);
             // Removing through a new delegate works because delegates compare equal when they wrap
             // the same method on the same object. Detaching keeps the SelectedIndex and Value
             // assignments below from sending settings.
@@ -1342,7 +1341,7 @@ namespace ElbeDex
                         // ALLLEDON_Unchecked if that handler is attached. The handlers are then
                         // reattached and the method returns, skipping the labels and the revert
                         // check at the end.
-                        if (D[1] == HID.Language.LanguageArray[0][106])                  //Effect: LED Off
+                        if (LEDSetting[1] == HID.Language.LanguageArray[0][106])                  //Effect: LED Off
                         {
                             for (int r = 0; UserColor.Length > r; r++) { UserColor[r].IsChecked = false; }
                             for (int r = 0; BasicColor.Length > r; r++) { BasicColor[r].IsChecked = false; }
@@ -1354,84 +1353,84 @@ namespace ElbeDex
                             SPEEDSlider.ValueChanged += new RoutedPropertyChangedEventHandler<double>(SPEEDSlider_ValueChanged);
                             return;
                         }
-                        else if (D[1] == HID.Language.LanguageArray[0][78])         //Effect: BasicMode Fixed Color (R, G, B)
+                        else if (LEDSetting[1] == HID.Language.LanguageArray[0][78])         //Effect: BasicMode Fixed Color (R, G, B)
                         {
                             // Convert.ToByte throws on an empty or non-numeric colour entry.
-                            DCOLOR[0] = Convert.ToByte(D[13]);
-                            DCOLOR[1] = Convert.ToByte(D[14]);
-                            DCOLOR[2] = Convert.ToByte(D[15]);
+                            DCOLOR[0] = Convert.ToByte(LEDSetting[13]);
+                            DCOLOR[1] = Convert.ToByte(LEDSetting[14]);
+                            DCOLOR[2] = Convert.ToByte(LEDSetting[15]);
                             CheckColorRadioButton(DCOLOR);
                             SPEEDSlider.IsEnabled = false;
                             LightEffect.SelectedIndex = 0;
-                            BrightnessSlider.Value = Convert.ToByte(D[2]);
+                            BrightnessSlider.Value = Convert.ToByte(LEDSetting[2]);
                         }
-                        else if (D[1] == HID.Language.LanguageArray[0][79])        //Effect: Breathing Effect Color (R, G ,B)
+                        else if (LEDSetting[1] == HID.Language.LanguageArray[0][79])        //Effect: Breathing Effect Color (R, G ,B)
                         {
-                            DCOLOR[0] = Convert.ToByte(D[16]);
-                            DCOLOR[1] = Convert.ToByte(D[17]);
-                            DCOLOR[2] = Convert.ToByte(D[18]);
+                            DCOLOR[0] = Convert.ToByte(LEDSetting[16]);
+                            DCOLOR[1] = Convert.ToByte(LEDSetting[17]);
+                            DCOLOR[2] = Convert.ToByte(LEDSetting[18]);
                             CheckColorRadioButton(DCOLOR);
                             LightEffect.SelectedIndex = 1;
-                            BrightnessSlider.Value = Convert.ToByte(D[2]);
-                            SPEEDSlider.Value = Convert.ToByte(D[3]);
+                            BrightnessSlider.Value = Convert.ToByte(LEDSetting[2]);
+                            SPEEDSlider.Value = Convert.ToByte(LEDSetting[3]);
                         }
-                        else if (D[1] == HID.Language.LanguageArray[0][82])
+                        else if (LEDSetting[1] == HID.Language.LanguageArray[0][82])
                         {
                             // Disabling More also disables the swatches and the custom colour
                             // button inside it.
                             More.Opacity = 0.4;
                             More.IsEnabled = false;
                             LightEffect.SelectedIndex = 2;
-                            BrightnessSlider.Value = Convert.ToByte(D[2]);
-                            SPEEDSlider.Value = Convert.ToByte(D[3]);
+                            BrightnessSlider.Value = Convert.ToByte(LEDSetting[2]);
+                            SPEEDSlider.Value = Convert.ToByte(LEDSetting[3]);
                         }
-                        else if (D[1] == "Rainbow Direction Counterclockwise")          //Effect: Color Cycle Rainbow CC
+                        else if (LEDSetting[1] == "Rainbow Direction Counterclockwise")          //Effect: Color Cycle Rainbow CC
                         {
                             More.Opacity = 0.4;
                             More.IsEnabled = false;
                             LightEffect.SelectedIndex = 4;
-                            BrightnessSlider.Value = Convert.ToByte(D[2]);
-                            SPEEDSlider.Value = Convert.ToByte(D[3]);
+                            BrightnessSlider.Value = Convert.ToByte(LEDSetting[2]);
+                            SPEEDSlider.Value = Convert.ToByte(LEDSetting[3]);
                         }
-                        else if (D[1] == HID.Language.LanguageArray[0][83])            //Effect: Color Cycle Rainbow
+                        else if (LEDSetting[1] == HID.Language.LanguageArray[0][83])            //Effect: Color Cycle Rainbow
                         {
                             More.Opacity = 0.4;
                             More.IsEnabled = false;
                             LightEffect.SelectedIndex = 3;
-                            BrightnessSlider.Value = Convert.ToByte(D[2]);
-                            SPEEDSlider.Value = Convert.ToByte(D[3]);
+                            BrightnessSlider.Value = Convert.ToByte(LEDSetting[2]);
+                            SPEEDSlider.Value = Convert.ToByte(LEDSetting[3]);
                         }
-                        else if (D[1] == HID.Language.LanguageArray[0][80])
+                        else if (LEDSetting[1] == HID.Language.LanguageArray[0][80])
                         {
                             More.Opacity = 0.4;
                             More.IsEnabled = false;
                             LightEffect.SelectedIndex = 4;
-                            BrightnessSlider.Value = Convert.ToByte(D[2]);
-                            SPEEDSlider.Value = Convert.ToByte(D[3]);
+                            BrightnessSlider.Value = Convert.ToByte(LEDSetting[2]);
+                            SPEEDSlider.Value = Convert.ToByte(LEDSetting[3]);
                         }
-                        else if (D[1] == HID.Language.LanguageArray[0][81])
+                        else if (LEDSetting[1] == HID.Language.LanguageArray[0][81])
                         {
                             More.Opacity = 0.4;
                             More.IsEnabled = false;
                             LightEffect.SelectedIndex = 5;
-                            BrightnessSlider.Value = Convert.ToByte(D[2]);
-                            SPEEDSlider.Value = Convert.ToByte(D[3]);
+                            BrightnessSlider.Value = Convert.ToByte(LEDSetting[2]);
+                            SPEEDSlider.Value = Convert.ToByte(LEDSetting[3]);
                         }
-                        else if (D[1] == HID.Language.LanguageArray[0][85])            //Effect: Flash Mode Fixed
+                        else if (LEDSetting[1] == HID.Language.LanguageArray[0][85])            //Effect: Flash Mode Fixed
                         {
                             More.Opacity = 0.4;
                             More.IsEnabled = false;
                             LightEffect.SelectedIndex = 6;
-                            BrightnessSlider.Value = Convert.ToByte(D[2]);
-                            SPEEDSlider.Value = Convert.ToByte(D[3]);
+                            BrightnessSlider.Value = Convert.ToByte(LEDSetting[2]);
+                            SPEEDSlider.Value = Convert.ToByte(LEDSetting[3]);
                         }
-                        else if (D[1] == HID.Language.LanguageArray[0][86])            //Effect: Flash Mode Rainbow
+                        else if (LEDSetting[1] == HID.Language.LanguageArray[0][86])            //Effect: Flash Mode Rainbow
                         {
                             More.Opacity = 0.4;
                             More.IsEnabled = false;
                             LightEffect.SelectedIndex = 7;
-                            BrightnessSlider.Value = Convert.ToByte(D[2]);
-                            SPEEDSlider.Value = Convert.ToByte(D[3]);
+                            BrightnessSlider.Value = Convert.ToByte(LEDSetting[2]);
+                            SPEEDSlider.Value = Convert.ToByte(LEDSetting[3]);
                         }
                         break;
                     }
@@ -1440,52 +1439,52 @@ namespace ElbeDex
                 #region Zone02
                 // Zones 1 and 2 map entries 78, 79, 82, 85 and 86 to 0, 1, 2, 6 and 7, the five
                 // effects LightZone_SelectionChanged leaves visible for them. Brightness and speed
-                // come from D[5] and D[6] for zone 1 and from D[8] and D[9] for zone 2.
+                // come from LEDSetting[5] and LEDSetting[6] for zone 1 and from LEDSetting[8] and LEDSetting[9] for zone 2.
                 case 1:
                     {
-                        if (D[4] == HID.Language.LanguageArray[0][78])  //Effect: BasicMode Fixed Color (R, G, B)
+                        if (LEDSetting[4] == HID.Language.LanguageArray[0][78])  //Effect: BasicMode Fixed Color (R, G, B)
                         {
-                            DCOLOR[0] = Convert.ToByte(D[19]);
-                            DCOLOR[1] = Convert.ToByte(D[20]);
-                            DCOLOR[2] = Convert.ToByte(D[21]);
+                            DCOLOR[0] = Convert.ToByte(LEDSetting[19]);
+                            DCOLOR[1] = Convert.ToByte(LEDSetting[20]);
+                            DCOLOR[2] = Convert.ToByte(LEDSetting[21]);
                             CheckColorRadioButton(DCOLOR);
                             SPEEDSlider.IsEnabled = false;
                             LightEffect.SelectedIndex = 0;
-                            BrightnessSlider.Value = Convert.ToByte(D[5]);
+                            BrightnessSlider.Value = Convert.ToByte(LEDSetting[5]);
                         }
-                        else if (D[4] == HID.Language.LanguageArray[0][79]) //Effect: Breathing Effect Color (R, G ,B)
+                        else if (LEDSetting[4] == HID.Language.LanguageArray[0][79]) //Effect: Breathing Effect Color (R, G ,B)
                         {
-                            DCOLOR[0] = Convert.ToByte(D[22]);
-                            DCOLOR[1] = Convert.ToByte(D[23]);
-                            DCOLOR[2] = Convert.ToByte(D[24]);
+                            DCOLOR[0] = Convert.ToByte(LEDSetting[22]);
+                            DCOLOR[1] = Convert.ToByte(LEDSetting[23]);
+                            DCOLOR[2] = Convert.ToByte(LEDSetting[24]);
                             CheckColorRadioButton(DCOLOR);
                             LightEffect.SelectedIndex = 1;
-                            BrightnessSlider.Value = Convert.ToByte(D[5]);
-                            SPEEDSlider.Value = Convert.ToByte(D[6]);
+                            BrightnessSlider.Value = Convert.ToByte(LEDSetting[5]);
+                            SPEEDSlider.Value = Convert.ToByte(LEDSetting[6]);
                         }
-                        else if (D[4] == HID.Language.LanguageArray[0][82])
+                        else if (LEDSetting[4] == HID.Language.LanguageArray[0][82])
                         {
                             More.Opacity = 0.4;
                             More.IsEnabled = false;
                             LightEffect.SelectedIndex = 2;
-                            BrightnessSlider.Value = Convert.ToByte(D[5]);
-                            SPEEDSlider.Value = Convert.ToByte(D[6]);
+                            BrightnessSlider.Value = Convert.ToByte(LEDSetting[5]);
+                            SPEEDSlider.Value = Convert.ToByte(LEDSetting[6]);
                         }
-                        else if (D[4] == HID.Language.LanguageArray[0][85]) //Effect: Flash Mode Fixed
+                        else if (LEDSetting[4] == HID.Language.LanguageArray[0][85]) //Effect: Flash Mode Fixed
                         {
                             More.Opacity = 0.4;
                             More.IsEnabled = false;
                             LightEffect.SelectedIndex = 6;
-                            BrightnessSlider.Value = Convert.ToByte(D[5]);
-                            SPEEDSlider.Value = Convert.ToByte(D[6]);
+                            BrightnessSlider.Value = Convert.ToByte(LEDSetting[5]);
+                            SPEEDSlider.Value = Convert.ToByte(LEDSetting[6]);
                         }
-                        else if (D[4] == HID.Language.LanguageArray[0][86]) //Effect: Flash Mode Rainbow
+                        else if (LEDSetting[4] == HID.Language.LanguageArray[0][86]) //Effect: Flash Mode Rainbow
                         {
                             More.Opacity = 0.4;
                             More.IsEnabled = false;
                             LightEffect.SelectedIndex = 7;
-                            BrightnessSlider.Value = Convert.ToByte(D[5]);
-                            SPEEDSlider.Value = Convert.ToByte(D[6]);
+                            BrightnessSlider.Value = Convert.ToByte(LEDSetting[5]);
+                            SPEEDSlider.Value = Convert.ToByte(LEDSetting[6]);
                         }
                         break;
                     }
@@ -1494,49 +1493,49 @@ namespace ElbeDex
                 #region Zone03
                 case 2:
                     {
-                        if (D[7] == HID.Language.LanguageArray[0][78]) //Effect: BasicMode Fixed Color (R, G, B)
+                        if (LEDSetting[7] == HID.Language.LanguageArray[0][78]) //Effect: BasicMode Fixed Color (R, G, B)
                         {
-                            DCOLOR[0] = Convert.ToByte(D[25]);
-                            DCOLOR[1] = Convert.ToByte(D[26]);
-                            DCOLOR[2] = Convert.ToByte(D[27]);
+                            DCOLOR[0] = Convert.ToByte(LEDSetting[25]);
+                            DCOLOR[1] = Convert.ToByte(LEDSetting[26]);
+                            DCOLOR[2] = Convert.ToByte(LEDSetting[27]);
                             CheckColorRadioButton(DCOLOR);
                             SPEEDSlider.IsEnabled = false;
                             LightEffect.SelectedIndex = 0;
-                            BrightnessSlider.Value = Convert.ToByte(D[8]);
+                            BrightnessSlider.Value = Convert.ToByte(LEDSetting[8]);
                         }
-                        else if (D[7] == HID.Language.LanguageArray[0][79]) //Effect: Breathing Effect Color (R, G ,B)
+                        else if (LEDSetting[7] == HID.Language.LanguageArray[0][79]) //Effect: Breathing Effect Color (R, G ,B)
                         {
-                            DCOLOR[0] = Convert.ToByte(D[28]);
-                            DCOLOR[1] = Convert.ToByte(D[29]);
-                            DCOLOR[2] = Convert.ToByte(D[30]);
+                            DCOLOR[0] = Convert.ToByte(LEDSetting[28]);
+                            DCOLOR[1] = Convert.ToByte(LEDSetting[29]);
+                            DCOLOR[2] = Convert.ToByte(LEDSetting[30]);
                             CheckColorRadioButton(DCOLOR);
                             LightEffect.SelectedIndex = 1;
-                            BrightnessSlider.Value = Convert.ToByte(D[8]);
-                            SPEEDSlider.Value = Convert.ToByte(D[9]);
+                            BrightnessSlider.Value = Convert.ToByte(LEDSetting[8]);
+                            SPEEDSlider.Value = Convert.ToByte(LEDSetting[9]);
                         }
-                        else if (D[7] == HID.Language.LanguageArray[0][82])
+                        else if (LEDSetting[7] == HID.Language.LanguageArray[0][82])
                         {
                             More.Opacity = 0.4;
                             More.IsEnabled = false;
                             LightEffect.SelectedIndex = 2;
-                            BrightnessSlider.Value = Convert.ToByte(D[8]);
-                            SPEEDSlider.Value = Convert.ToByte(D[9]);
+                            BrightnessSlider.Value = Convert.ToByte(LEDSetting[8]);
+                            SPEEDSlider.Value = Convert.ToByte(LEDSetting[9]);
                         }
-                        else if (D[7] == HID.Language.LanguageArray[0][85]) //Effect: Flash Mode Fixed
+                        else if (LEDSetting[7] == HID.Language.LanguageArray[0][85]) //Effect: Flash Mode Fixed
                         {
                             More.Opacity = 0.4;
                             More.IsEnabled = false;
                             LightEffect.SelectedIndex = 6;
-                            BrightnessSlider.Value = Convert.ToByte(D[8]);
-                            SPEEDSlider.Value = Convert.ToByte(D[9]);
+                            BrightnessSlider.Value = Convert.ToByte(LEDSetting[8]);
+                            SPEEDSlider.Value = Convert.ToByte(LEDSetting[9]);
                         }
-                        else if (D[7] == HID.Language.LanguageArray[0][86]) //Effect: Flash Mode Rainbow
+                        else if (LEDSetting[7] == HID.Language.LanguageArray[0][86]) //Effect: Flash Mode Rainbow
                         {
                             More.Opacity = 0.4;
                             More.IsEnabled = false;
                             LightEffect.SelectedIndex = 7;
-                            BrightnessSlider.Value = Convert.ToByte(D[8]);
-                            SPEEDSlider.Value = Convert.ToByte(D[9]);
+                            BrightnessSlider.Value = Convert.ToByte(LEDSetting[8]);
+                            SPEEDSlider.Value = Convert.ToByte(LEDSetting[9]);
                         }
                         break;
                     }
@@ -1544,76 +1543,76 @@ namespace ElbeDex
 
                 #region Zone04
                 // Zone 3 maps entries 78, 79, 80, 81, 82, 83, 85 and 86 to 0, 1, 4, 5, 2, 3, 6 and
-                // 7, with brightness and speed at D[11] and D[12].
+                // 7, with brightness and speed at LEDSetting[11] and LEDSetting[12].
                 case 3:
                     {
-                        if (D[10] == HID.Language.LanguageArray[0][78])//Effect: BasicMode Fixed Color (R, G, B)
+                        if (LEDSetting[10] == HID.Language.LanguageArray[0][78])//Effect: BasicMode Fixed Color (R, G, B)
                         {
-                            DCOLOR[0] = Convert.ToByte(D[31]);
-                            DCOLOR[1] = Convert.ToByte(D[32]);
-                            DCOLOR[2] = Convert.ToByte(D[33]);
+                            DCOLOR[0] = Convert.ToByte(LEDSetting[31]);
+                            DCOLOR[1] = Convert.ToByte(LEDSetting[32]);
+                            DCOLOR[2] = Convert.ToByte(LEDSetting[33]);
                             CheckColorRadioButton(DCOLOR);
                             SPEEDSlider.IsEnabled = false;
                             LightEffect.SelectedIndex = 0;
-                            BrightnessSlider.Value = Convert.ToByte(D[11]);
+                            BrightnessSlider.Value = Convert.ToByte(LEDSetting[11]);
                         }
-                        else if (D[10] == HID.Language.LanguageArray[0][79])//Effect: Breathing Effect Color (R, G ,B)
+                        else if (LEDSetting[10] == HID.Language.LanguageArray[0][79])//Effect: Breathing Effect Color (R, G ,B)
                         {
-                            DCOLOR[0] = Convert.ToByte(D[34]);
-                            DCOLOR[1] = Convert.ToByte(D[35]);
-                            DCOLOR[2] = Convert.ToByte(D[36]);
+                            DCOLOR[0] = Convert.ToByte(LEDSetting[34]);
+                            DCOLOR[1] = Convert.ToByte(LEDSetting[35]);
+                            DCOLOR[2] = Convert.ToByte(LEDSetting[36]);
                             CheckColorRadioButton(DCOLOR);
                             LightEffect.SelectedIndex = 1;
-                            BrightnessSlider.Value = Convert.ToByte(D[11]);
-                            SPEEDSlider.Value = Convert.ToByte(D[12]);
+                            BrightnessSlider.Value = Convert.ToByte(LEDSetting[11]);
+                            SPEEDSlider.Value = Convert.ToByte(LEDSetting[12]);
                         }
-                        else if (D[10] == HID.Language.LanguageArray[0][80])
+                        else if (LEDSetting[10] == HID.Language.LanguageArray[0][80])
                         {
                             More.Opacity = 0.4;
                             More.IsEnabled = false;
                             LightEffect.SelectedIndex = 4;
-                            BrightnessSlider.Value = Convert.ToByte(D[11]);
-                            SPEEDSlider.Value = Convert.ToByte(D[12]);
+                            BrightnessSlider.Value = Convert.ToByte(LEDSetting[11]);
+                            SPEEDSlider.Value = Convert.ToByte(LEDSetting[12]);
                         }
-                        else if (D[10] == HID.Language.LanguageArray[0][81])
+                        else if (LEDSetting[10] == HID.Language.LanguageArray[0][81])
                         {
                             More.Opacity = 0.4;
                             More.IsEnabled = false;
                             LightEffect.SelectedIndex = 5;
-                            BrightnessSlider.Value = Convert.ToByte(D[11]);
-                            SPEEDSlider.Value = Convert.ToByte(D[12]);
+                            BrightnessSlider.Value = Convert.ToByte(LEDSetting[11]);
+                            SPEEDSlider.Value = Convert.ToByte(LEDSetting[12]);
                         }
-                        else if (D[10] == HID.Language.LanguageArray[0][82])
+                        else if (LEDSetting[10] == HID.Language.LanguageArray[0][82])
                         {
                             More.Opacity = 0.4;
                             More.IsEnabled = false;
                             LightEffect.SelectedIndex = 2;
-                            BrightnessSlider.Value = Convert.ToByte(D[11]);
-                            SPEEDSlider.Value = Convert.ToByte(D[12]);
+                            BrightnessSlider.Value = Convert.ToByte(LEDSetting[11]);
+                            SPEEDSlider.Value = Convert.ToByte(LEDSetting[12]);
                         }
-                        else if (D[10] == HID.Language.LanguageArray[0][83]) //Effect: Color Cycle Rainbow
+                        else if (LEDSetting[10] == HID.Language.LanguageArray[0][83]) //Effect: Color Cycle Rainbow
                         {
                             More.Opacity = 0.4;
                             More.IsEnabled = false;
                             LightEffect.SelectedIndex = 3;
-                            BrightnessSlider.Value = Convert.ToByte(D[11]);
-                            SPEEDSlider.Value = Convert.ToByte(D[12]);
+                            BrightnessSlider.Value = Convert.ToByte(LEDSetting[11]);
+                            SPEEDSlider.Value = Convert.ToByte(LEDSetting[12]);
                         }
-                        else if (D[10] == HID.Language.LanguageArray[0][85]) //Effect: Flash Mode Fixed
+                        else if (LEDSetting[10] == HID.Language.LanguageArray[0][85]) //Effect: Flash Mode Fixed
                         {
                             More.Opacity = 0.4;
                             More.IsEnabled = false;
                             LightEffect.SelectedIndex = 6;
-                            BrightnessSlider.Value = Convert.ToByte(D[11]);
-                            SPEEDSlider.Value = Convert.ToByte(D[12]);
+                            BrightnessSlider.Value = Convert.ToByte(LEDSetting[11]);
+                            SPEEDSlider.Value = Convert.ToByte(LEDSetting[12]);
                         }
-                        else if (D[10] == HID.Language.LanguageArray[0][86]) //Effect: Flash Mode Rainbow
+                        else if (LEDSetting[10] == HID.Language.LanguageArray[0][86]) //Effect: Flash Mode Rainbow
                         {
                             More.Opacity = 0.4;
                             More.IsEnabled = false;
                             LightEffect.SelectedIndex = 7;
-                            BrightnessSlider.Value = Convert.ToByte(D[11]);
-                            SPEEDSlider.Value = Convert.ToByte(D[12]);
+                            BrightnessSlider.Value = Convert.ToByte(LEDSetting[11]);
+                            SPEEDSlider.Value = Convert.ToByte(LEDSetting[12]);
                         }
                         break;
                     }
@@ -1649,15 +1648,15 @@ namespace ElbeDex
         /// <summary>
         /// Reloads the lighting tab for the current profile. The ALLLEDON and LightZone handlers
         /// are detached, so setting the zone and EffectLoad's change to ALLLEDON send nothing. When
-        /// D[0] is language entry 72, the zone name ALLLEDON_Unchecked sends, zone 0 is shown.
+        /// LEDSetting[0] is language entry 72, the zone name ALLLEDON_Unchecked sends, zone 0 is shown.
         /// </summary>
         private void LoadEffectGroupPage()
         {
-            D = HID.ElbeDex.GetLEDSetting(Define.ProfileData, Define.NowProfile);
+            LEDSetting = HID.ElbeDex.GetLEDSetting(Define.ProfileData, Define.NowProfile);
             ALLLEDON.Checked -= new RoutedEventHandler(ALLLEDON_Checked);
             ALLLEDON.Unchecked -= new RoutedEventHandler(ALLLEDON_Unchecked);
             LightZone.SelectionChanged -= new SelectionChangedEventHandler(LightZone_SelectionChanged);
-            if (D[0] == HID.Language.LanguageArray[0][72])
+            if (LEDSetting[0] == HID.Language.LanguageArray[0][72])
             {
                 LightZone.SelectedIndex = 0;
                 EffectLoad(LightZone.SelectedIndex);
