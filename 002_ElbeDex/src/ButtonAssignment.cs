@@ -224,7 +224,7 @@ namespace ElbeDex
 					{
 						OK.IsEnabled = true;
 						KeyData      = HID.Macro.RecordMacro(RawData);
-						if(KeyData.Action == "Key down")
+						if(KeyData.Action == HID.Macro.KeyDown)
 						{
 							ScanCode       = KeyData.Kcode;
 							KeyBoardS.Content = KeyData.Button;

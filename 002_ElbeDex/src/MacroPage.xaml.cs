@@ -67,7 +67,7 @@ namespace ElbeDex
         /// </summary>
         static Macro.Macrox KeyData = new Macro.Macrox();
         /// <summary>
-        /// Delay cell disabled when Enter was pressed in it, so that UIUpdate2 can enable it again.
+        /// Delay cell disabled when Enter was pressed in it, so that DelayCellEnable can enable it again.
         /// </summary>
         TextBox TextBoxTemp = new TextBox();
         /// <summary>
@@ -87,14 +87,14 @@ namespace ElbeDex
         /// </summary>
         ContextMenu context = new ContextMenu();
         /// <summary>
-        /// Timers: UIUpdate blinks the REC dot every 500 ms; UIUpdate2 and TextBoxSelect stop on
-        /// their first 1 ms tick to defer focus and enable work; UIUpdate3 and UIUpdate4 scroll the
+        /// Timers: UIUpdate blinks the REC dot every 500 ms; DelayCellEnable and TextBoxSelect stop on
+        /// their first 1 ms tick to defer focus and enable work; ScrollUp and ScrollDown scroll the
         /// step list while a drag hovers P3L or P3D; Write polls device write progress.
         /// </summary>
         DispatcherTimer UIUpdate = new DispatcherTimer();
-        DispatcherTimer UIUpdate2 = new DispatcherTimer();
-        DispatcherTimer UIUpdate3 = new DispatcherTimer();
-        DispatcherTimer UIUpdate4 = new DispatcherTimer();
+        DispatcherTimer DelayCellEnable = new DispatcherTimer();
+        DispatcherTimer ScrollUp = new DispatcherTimer();
+        DispatcherTimer ScrollDown = new DispatcherTimer();
         DispatcherTimer Write = new DispatcherTimer();
         DispatcherTimer TextBoxSelect = new DispatcherTimer();
         /// <summary> UI定義 </summary>
@@ -135,12 +135,12 @@ namespace ElbeDex
             xe.DisplayMemberBinding = new System.Windows.Data.Binding("ms");
             UIUpdate.Interval = new TimeSpan(0, 0, 0, 0, 500);
             UIUpdate.Tick += new EventHandler(UIUpdate_Tick);
-            UIUpdate2.Interval = new TimeSpan(0, 0, 0, 0, 1);
-            UIUpdate2.Tick += new EventHandler(UIUpdate2_Tick);
-            UIUpdate3.Interval = new TimeSpan(0, 0, 0, 0, 200);
-            UIUpdate3.Tick += new EventHandler(UIUpdate3_Tick);
-            UIUpdate4.Interval = new TimeSpan(0, 0, 0, 0, 200);
-            UIUpdate4.Tick += new EventHandler(UIUpdate4_Tick);
+            DelayCellEnable.Interval = new TimeSpan(0, 0, 0, 0, 1);
+            DelayCellEnable.Tick += new EventHandler(DelayCellEnable_Tick);
+            ScrollUp.Interval = new TimeSpan(0, 0, 0, 0, 200);
+            ScrollUp.Tick += new EventHandler(ScrollUp_Tick);
+            ScrollDown.Interval = new TimeSpan(0, 0, 0, 0, 200);
+            ScrollDown.Tick += new EventHandler(ScrollDown_Tick);
             Write.Interval = new TimeSpan(0, 0, 0, 0, 200);
             Write.Tick += new EventHandler(Write_Tick);
             TextBoxSelect.Interval = new TimeSpan(0, 0, 0, 0, 1);
@@ -193,11 +193,11 @@ namespace ElbeDex
         /// TextBox.Text binding writes to its source by default; this makes the cell editable
         /// again.
         /// </summary>
-        private void UIUpdate2_Tick(object sender, EventArgs e)
+        private void DelayCellEnable_Tick(object sender, EventArgs e)
         {
             try
             {
-                UIUpdate2.Stop();
+                DelayCellEnable.Stop();
                 TextBoxTemp.IsEnabled = true;
             }
             catch (Exception) { }
@@ -208,14 +208,14 @@ namespace ElbeDex
         /// offset 0. P3L_Drop only acts once this timer has stopped, i.e. after the list reached
         /// the top.
         /// </summary>
-        private void UIUpdate3_Tick(object sender, EventArgs e)
+        private void ScrollUp_Tick(object sender, EventArgs e)
         {
             try
             {
                 if ((MacroListScrollViewer.VerticalOffset > 0)) MacroListScrollViewer.ScrollToVerticalOffset(MacroListScrollViewer.VerticalOffset - 20);
-                else UIUpdate3.Stop();
+                else ScrollUp.Stop();
             }
-            catch (SystemException) { P3L.Fill = Brushes.Transparent; UIUpdate3.Stop(); }
+            catch (SystemException) { P3L.Fill = Brushes.Transparent; ScrollUp.Stop(); }
         }
 
         /// <summary>
@@ -223,14 +223,14 @@ namespace ElbeDex
         /// is not at its end; for a 300-unit-high viewer it keeps stepping until the offset
         /// reaches 350. P3D_Drop acts only after this stops.
         /// </summary>
-        private void UIUpdate4_Tick(object sender, EventArgs e)
+        private void ScrollDown_Tick(object sender, EventArgs e)
         {
             try
             {
                 if ((MacroListScrollViewer.VerticalOffset < MacroListScrollViewer.ActualHeight + 50) && (MacroListScrollViewer.VerticalOffset < MacroListScrollViewer.ScrollableHeight)) MacroListScrollViewer.ScrollToVerticalOffset(MacroListScrollViewer.VerticalOffset + 20);
-                else UIUpdate4.Stop();
+                else ScrollDown.Stop();
             }
-            catch (SystemException) { P3D.Fill = Brushes.Transparent; UIUpdate4.Stop(); }
+            catch (SystemException) { P3D.Fill = Brushes.Transparent; ScrollDown.Stop(); }
         }
 
         /// <summary>
@@ -534,8 +534,8 @@ namespace ElbeDex
                 }
                 // Reverse of the mapping in Save; entries 186, 187 and 188 are the Time Delay, Key
                 // up and Key down labels.
-                if (a[3] == "Key up") a[3] = HID.Language.LanguageArray[0][187];
-                else if (a[3] == "Key down") a[3] = HID.Language.LanguageArray[0][188];
+                if (a[3] == HID.Macro.KeyUp) a[3] = HID.Language.LanguageArray[0][187];
+                else if (a[3] == HID.Macro.KeyDown) a[3] = HID.Language.LanguageArray[0][188];
                 else if (a[3] == "Time Delay") a[3] = HID.Language.LanguageArray[0][186];
                 // Mouse button names are translated the same way; any other value, such as a key
                 // name or delay digits, is kept as stored.
@@ -593,7 +593,7 @@ namespace ElbeDex
                 // Skips the left click that lands on the Record button, so the click that stops
                 // recording is not captured.
                 if (KeyData.Button == "Left Click" && Record.IsMouseOver) return;
-                if ((KeyData.Action == "Key up") || (KeyData.Action == "Key down"))
+                if ((KeyData.Action == HID.Macro.KeyUp) || (KeyData.Action == HID.Macro.KeyDown))
                 {
                     try
                     {
@@ -710,8 +710,8 @@ namespace ElbeDex
                         // The key row: DownOrUp takes the display label for the action, and mouse
                         // button names become display labels as in MacroSelect.
                         D = new Data();
-                        if (KeyData.Action == "Key up") D.DownOrUp = HID.Language.LanguageArray[0][187];
-                        else if (KeyData.Action == "Key down") D.DownOrUp = HID.Language.LanguageArray[0][188];
+                        if (KeyData.Action == HID.Macro.KeyUp) D.DownOrUp = HID.Language.LanguageArray[0][187];
+                        else if (KeyData.Action == HID.Macro.KeyDown) D.DownOrUp = HID.Language.LanguageArray[0][188];
                         if (KeyData.Button == "Left Click") D.KeyOrDelay = HID.Language.LanguageArray[0][10];
                         else if (KeyData.Button == "Right Click") D.KeyOrDelay = HID.Language.LanguageArray[0][11];
                         else if (KeyData.Button == "Scroll Click") D.KeyOrDelay = HID.Language.LanguageArray[0][13];
@@ -1182,8 +1182,8 @@ namespace ElbeDex
                 else Action_buff = MacroUIData[j].KeyOrDelay;
                 // A DownOrUp label matching none of the three entries leaves the token empty.
                 if (MacroUIData[j].DownOrUp == HID.Language.LanguageArray[0][186]) Action_buff2 = "Time Delay";
-                else if (MacroUIData[j].DownOrUp == HID.Language.LanguageArray[0][187]) Action_buff2 = "Key up";
-                else if (MacroUIData[j].DownOrUp == HID.Language.LanguageArray[0][188]) Action_buff2 = "Key down";
+                else if (MacroUIData[j].DownOrUp == HID.Language.LanguageArray[0][187]) Action_buff2 = HID.Macro.KeyUp;
+                else if (MacroUIData[j].DownOrUp == HID.Language.LanguageArray[0][188]) Action_buff2 = HID.Macro.KeyDown;
                 // The action token is written twice, as fields 0 and 3. Example key row: "Key
                 // down,A,,Key down,30,False".
                 Data[j] = Action_buff2 + "," + Action_buff + "," + MacroUIData[j].ms + "," + Action_buff2 + "," + MacroUIData[j].ScanCode + "," + MacroUIData[j].TextEnable;
@@ -1274,7 +1274,7 @@ namespace ElbeDex
         }
 
         /// <summary>
-        /// Enter in a delay cell disables it, which pushes the typed value into the row; UIUpdate2
+        /// Enter in a delay cell disables it, which pushes the typed value into the row; DelayCellEnable
         /// enables it again on its next tick.
         /// </summary>
         private void TextBox_KeyDown_1(object sender, KeyEventArgs e)
@@ -1283,7 +1283,7 @@ namespace ElbeDex
             {
                 TextBoxTemp = sender as TextBox;
                 TextBoxTemp.IsEnabled = false;
-                UIUpdate2.Start();
+                DelayCellEnable.Start();
             }
         }
 
@@ -1407,13 +1407,13 @@ namespace ElbeDex
         private void P3L_DragLeave(object sender, DragEventArgs e)
         {
             P3L.Fill = Brushes.Transparent;
-            UIUpdate3.Stop();
+            ScrollUp.Stop();
         }
 
         private void P3L_DragEnter(object sender, DragEventArgs e)
         {
             P3L.Fill = Brushes.Red;
-            UIUpdate3.Start();
+            ScrollUp.Start();
         }
 
         /// <summary>
@@ -1422,7 +1422,7 @@ namespace ElbeDex
         /// </summary>
         private void P3L_Drop(object sender, DragEventArgs e)
         {
-            if (UIUpdate3.IsEnabled) { P3L.Fill = Brushes.Transparent; UIUpdate3.Stop(); return; }
+            if (ScrollUp.IsEnabled) { P3L.Fill = Brushes.Transparent; ScrollUp.Stop(); return; }
             else
             {
                 P3L.Fill = Brushes.Transparent;
@@ -1469,12 +1469,12 @@ namespace ElbeDex
         private void P3D_DragEnter(object sender, DragEventArgs e)
         {
             P3D.Fill = Brushes.Red;
-            UIUpdate4.Start();
+            ScrollDown.Start();
         }
         private void P3D_DragLeave(object sender, DragEventArgs e)
         {
             P3D.Fill = Brushes.Transparent;
-            UIUpdate4.Stop();
+            ScrollDown.Stop();
         }
 
         /// <summary>
@@ -1484,7 +1484,7 @@ namespace ElbeDex
         /// </summary>
         private void P3D_Drop(object sender, DragEventArgs e)
         {
-            if (UIUpdate4.IsEnabled) { P3D.Fill = Brushes.Transparent; UIUpdate4.Stop(); return; }
+            if (ScrollDown.IsEnabled) { P3D.Fill = Brushes.Transparent; ScrollDown.Stop(); return; }
             else
             {
                 P3D.Fill = Brushes.Transparent;
@@ -1537,8 +1537,8 @@ namespace ElbeDex
                 else if (MacroUIData[j].KeyOrDelay == HID.Language.LanguageArray[0][23]) Action_buff = "Scroll Down";
                 else Action_buff = MacroUIData[j].KeyOrDelay;
                 if (MacroUIData[j].DownOrUp == HID.Language.LanguageArray[0][186]) Action_buff2 = "Time Delay";
-                else if (MacroUIData[j].DownOrUp == HID.Language.LanguageArray[0][187]) Action_buff2 = "Key up";
-                else if (MacroUIData[j].DownOrUp == HID.Language.LanguageArray[0][188]) Action_buff2 = "Key down";
+                else if (MacroUIData[j].DownOrUp == HID.Language.LanguageArray[0][187]) Action_buff2 = HID.Macro.KeyUp;
+                else if (MacroUIData[j].DownOrUp == HID.Language.LanguageArray[0][188]) Action_buff2 = HID.Macro.KeyDown;
                 Data[j] = Action_buff2 + "," + Action_buff + "," + MacroUIData[j].ms + "," + Action_buff2 + "," + MacroUIData[j].ScanCode + "," + MacroUIData[j].TextEnable;
             }
             if (HID.ElbeDex.loadmacrofile(Data, "singlekey").Length > 256)
