@@ -18,7 +18,7 @@ namespace ElbeDex
 	/// </summary>
 	public partial class ButtonAssignment
 	{
-		private MacroPage       M;
+		private MacroPage       Editor;
 		private string          ScanCode;
 		private HID.Macro.Macrox KeyData = new HID.Macro.Macrox();
 
@@ -96,7 +96,7 @@ namespace ElbeDex
 			HID.Macro.initKeyDatax();
 			// A lone "*" is kept, "KeyPad**" becomes "KeyPad*", and any other value loses every
 			// asterisk, e.g. "Forward*" becomes "Forward".
-			if(ButtonData[NumButton][0].ToString() != "*")
+			if(ButtonData[NumButton][0] != "*")
 			{
 				if(ButtonData[NumButton][0] != "KeyPad**")
 				{
@@ -210,9 +210,9 @@ namespace ElbeDex
 		public void GetHIDRawData(ArrayList[] RawData)
 		{
 			// While the macro editor is open, raw reports go to it and none are captured here.
-			if(M != null)
+			if(Editor != null)
 			{
-				M.GetHIDRawData(RawData);
+				Editor.GetHIDRawData(RawData);
 			}
 			else
 			{
@@ -419,22 +419,22 @@ namespace ElbeDex
 				}
 			}
 
-			// The dialog is made invisible while the editor it owns is open; M being set is what
+			// The dialog is made invisible while the editor it owns is open; Editor being set is what
 			// routes raw reports to the editor.
 			Opacity = 0;
-			M       = new MacroPage {Owner             = this};
+			Editor  = new MacroPage {Owner             = this};
 			try
 			{
-				M.ShowDialog();
+				Editor.ShowDialog();
 			}
 			catch(System.SystemException)
 			{
-				M       = null;
+				Editor  = null;
 				Opacity = 1;
 				return;
 			}
 
-			M = null;
+			Editor = null;
 			// The list is rebuilt and the entry named by Define.MacroSelectName is checked again.
 			ListingMacroFiles();
 			for(var i = 0; MacroList.Children.Count > i; i++)
