@@ -16,7 +16,7 @@ namespace ElbeDex
     public partial class ColorControl : UserControl
     {
         System.Windows.Point MouseXY;
-        Bitmap ColorBitmap1 = new Bitmap(global::App.Properties.Resources.ColorDialog_BG);
+        Bitmap BackgroundBitmap = new Bitmap(global::App.Properties.Resources.ColorDialog_BG);
         Bitmap ColorBitmap = new Bitmap(1,1);
         /// <summary>
         /// One row per bitmap row, with three bytes (R, G, B) per pixel, so the mouse handlers
@@ -42,16 +42,16 @@ namespace ElbeDex
         {
             get { return B; }
         }
-        bool flag = false;
-        DispatcherTimer T = new DispatcherTimer();
+        bool Dragging = false;
+        DispatcherTimer BarCapture = new DispatcherTimer();
 
         public ColorControl()
         {
             InitializeComponent();
             // With a zero interval the tick runs on the dispatcher after the current handler
             // returns, so bar is captured only after its new fill has been assigned.
-            T.Interval = new TimeSpan(0, 0, 0, 0, 0);
-            T.Tick += T_Tick;
+            BarCapture.Interval = new TimeSpan(0, 0, 0, 0, 0);
+            BarCapture.Tick += BarCapture_Tick;
             int x = global::App.Properties.Resources.ColorDialog_BG.Width;
             int y = global::App.Properties.Resources.ColorDialog_BG.Height;
             //建立索引陣列
@@ -65,7 +65,7 @@ namespace ElbeDex
             {
                 for (int j = 0; y > j; j++)
                 {
-                    System.Drawing.Color c = ColorBitmap1.GetPixel(i, j);
+                    System.Drawing.Color c = BackgroundBitmap.GetPixel(i, j);
                     RGBArray[j][(3 * i)] = c.R;
                     RGBArray[j][(1 + 3 * i)] = c.G;
                     RGBArray[j][(2 + 3 * i)] = c.B;
@@ -73,11 +73,11 @@ namespace ElbeDex
             }
         }
 
-        void T_Tick(object sender, EventArgs e)
+        void BarCapture_Tick(object sender, EventArgs e)
         {
             // Stopping first makes each Start produce a single sample, however many moves
             // restarted it.
-            T.Stop();
+            BarCapture.Stop();
             GetColor();
         }
         public byte[] RGB
@@ -108,7 +108,7 @@ namespace ElbeDex
                 lgb.GradientStops = gsc;
 
                 bar.Fill = lgb;
-                T.Start();
+                BarCapture.Start();
             }
         }
 
@@ -169,7 +169,7 @@ namespace ElbeDex
                 bar.Fill = lgb;
                 // Circle is 5×5, so an offset of 2 centres it on the point.
                 this.Circle.Margin = new Thickness(P.X - 2, P.Y - 2, 0, 0);
-                T.Start();
+                BarCapture.Start();
             }
         }
         private void colorbg_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
@@ -207,7 +207,7 @@ namespace ElbeDex
 
             bar.Fill = lgb;
             this.Circle.Margin = new Thickness(P.X - 2, P.Y - 2, 0, 0);
-            T.Start();
+            BarCapture.Start();
         }
         private void Grid_MouseMove(object sender, MouseEventArgs e)
         {
@@ -215,7 +215,7 @@ namespace ElbeDex
         }
         private void Grid_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            flag = false;
+            Dragging = false;
             // Uses the last position recorded by BarGroup_MouseMove, not the position of this
             // event, and only where it lies on the bar (5~225).
             if (MouseXY.Y >= 5 && MouseXY.Y <= 225)
@@ -229,11 +229,11 @@ namespace ElbeDex
         }
         private void Grid_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            flag = true;
+            Dragging = true;
         }
         private void Grid_MouseLeave(object sender, MouseEventArgs e)
         {
-            flag = false;
+            Dragging = false;
         }
         private void BarGroup_MouseMove(object sender, MouseEventArgs e)
         {
@@ -241,9 +241,9 @@ namespace ElbeDex
             //數值範圍在5~225
             if (MouseXY.Y >= 5 && MouseXY.Y <= 225)
             {
-                // flag keeps the drag going once it has started on the triangle or on the bar's
+                // Dragging keeps the drag going once it has started on the triangle or on the bar's
                 // grid.
-                if (flag == true || e.LeftButton == MouseButtonState.Pressed)
+                if (Dragging == true || e.LeftButton == MouseButtonState.Pressed)
                 {
                     triangle.Margin = new Thickness(triangle.Margin.Left, MouseXY.Y - 6, 0, 0);
                     // The bar starts 5 units below BarGroup's top, so pointer Y maps to bar row Y
@@ -258,17 +258,17 @@ namespace ElbeDex
 
         private void triangle_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            flag = true;
+            Dragging = true;
         }
 
         private void triangle_MouseLeave(object sender, MouseEventArgs e)
         {
-            flag = false;
+            Dragging = false;
         }
 
         private void triangle_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            flag = false;
+            Dragging = false;
         }
     }
 }
