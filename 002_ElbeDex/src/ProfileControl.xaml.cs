@@ -16,7 +16,7 @@ namespace ElbeDex
     /// </summary>
     public partial class ProfileControl : UserControl
     {
-        DispatcherTimer T = new DispatcherTimer();
+        DispatcherTimer DeferredResize = new DispatcherTimer();
         DispatcherTimer T1 = new DispatcherTimer();
         DispatcherTimer ScrollUp = new DispatcherTimer();
         DispatcherTimer ScrollDown = new DispatcherTimer();
@@ -64,8 +64,8 @@ namespace ElbeDex
             InitializeComponent();
             HID.Language.SetLanguage(Main.Children, 1033, HID.Language.Lan);
 
-            T.Interval = new System.TimeSpan(0, 0, 0, 0, 0);
-            T.Tick += new EventHandler(T_Tick);
+            DeferredResize.Interval = new System.TimeSpan(0, 0, 0, 0, 0);
+            DeferredResize.Tick += new EventHandler(DeferredResize_Tick);
 
             ScrollUp.Interval = new System.TimeSpan(0, 0, 0, 0, 200);
             ScrollUp.Tick += new EventHandler(ScrollUp_Tick);
@@ -781,12 +781,12 @@ namespace ElbeDex
         }
 
         /// <summary>
-        /// T has a zero interval. Its tick runs after the dispatcher's layout pass, so Resize reads
-        /// Panel1.ActualHeight after the visibility change.
+        /// DeferredResize has a zero interval. Its tick runs after the dispatcher's layout pass, so
+        /// Resize reads Panel1.ActualHeight after the visibility change.
         /// </summary>
-        private void T_Tick(object sender, EventArgs e)
+        private void DeferredResize_Tick(object sender, EventArgs e)
         {
-            T.Stop();
+            DeferredResize.Stop();
             Resize();
         }
 
@@ -834,7 +834,7 @@ namespace ElbeDex
                 DropDown.Visibility = Visibility.Collapsed;
             else
                 DropDown.Visibility = Visibility.Visible;
-            T.Start();
+            DeferredResize.Start();
         }
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
@@ -1042,7 +1042,7 @@ namespace ElbeDex
                 ListingHDDProfile();
 
                 // Resize is deferred so the new list height is measured after layout.
-                T.Start();
+                DeferredResize.Start();
             }
         }
 
