@@ -3,8 +3,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using System.Windows.Media.Effects;
-using Microsoft.Win32.SafeHandles;
 
 namespace FirmwareUpdate
 {
@@ -19,18 +17,18 @@ namespace FirmwareUpdate
         private byte mousever;
         private byte[] FWData;
         private bool CheckCMDOK = true;
-        private int C;
+        private int FailedSends;
         private byte block;
         DispatcherTimer Update = new DispatcherTimer();
         DispatcherTimer GetCommandStatus = new DispatcherTimer();
         private bool loader;
-        public FirmwareUpdate(string H,string M,byte Ver, byte[] Data,bool bootloader)
+        public FirmwareUpdate(string strHidDevice, string strMouseDevice, byte Ver, byte[] Data, bool bootloader)
         {
             InitializeComponent();
             this.Closed += this.Window_Closed;
             this.Loaded += this.Window_Loaded;
-            MOUSEDEVICE = M;
-            HIDDEVICE = H;
+            MOUSEDEVICE = strMouseDevice;
+            HIDDEVICE = strHidDevice;
             mousever = Ver;
             FWData = Data;
             loader = bootloader;
@@ -59,7 +57,7 @@ namespace FirmwareUpdate
                     // This is the same command that Window_Loaded sends before its automatic
                     // start. It is skipped when the device is already in its bootloader.
                     byte[] bytes = { 0x0c, 0xc4, 0x05, 0x00, 0x00 };
-                    HID.Functions.SetFeature(bytes, HIDDEVICE, (uint)2053, -1);
+                    HID.Functions.SetFeature(bytes, HIDDEVICE, 2053, -1);
                 }
                 Update.Start();
                 
@@ -100,13 +98,13 @@ namespace FirmwareUpdate
                     }
                     // Any status other than 0xB0 steps the index back, so the next send tick
                     // resends the same block.
-                    if (Convert.ToInt16(result[1]) != 0xB0)
+                    if (result[1] != 0xB0)
                     {
                         FwUpdateStatus[0]--;
                         CheckCMDOK = true;
                         Update.Start();
                     }
-                    else if (Convert.ToInt16(result[1]) == 0xB0)
+                    else if (result[1] == 0xB0)
                     {
                         CheckCMDOK = true;
                         Update.Start();
@@ -143,7 +141,7 @@ namespace FirmwareUpdate
                 if (!loader)
                 {
                     byte[] bytes = { 0x0c, 0xc4, 0x05, 0x00, 0x00 };
-                    HID.Functions.SetFeature(bytes, HIDDEVICE, (uint)2053, -1);
+                    HID.Functions.SetFeature(bytes, HIDDEVICE, 2053, -1);
                 }
                 Update.Start();
             }
@@ -161,7 +159,7 @@ namespace FirmwareUpdate
                 if (FwUpdateStatus[0] < block)
                 {
                     //更新率：进度条 progressBar
-                    progressBar.Value = (int)((double)(FwUpdateStatus[0] + 1) / (double)block * 100);
+                    progressBar.Value = (int)((double)(FwUpdateStatus[0] + 1) / block * 100);
                     // The report is the report ID, command, block index and checksum, followed by
                     // 2048 data bytes, 2053 bytes in total.
                     byte[] SendData = new byte[2053];
@@ -177,22 +175,22 @@ namespace FirmwareUpdate
                     // The checksum covers only the 2048 data bytes.
                     for (int d = 4; d < 2053; d++)
                     {
-                        checksum += (byte)SendData[d];
+                        checksum += SendData[d];
                     }
                     // This is a two's complement, so the data bytes plus the checksum sum to 0 mod
                     // 256. For example, a sum of 0x30 gives 0xD0. A sum of 0 stays 0.
-                    if (Convert.ToInt16((byte)checksum) != 0)
+                    if (checksum != 0)
                     {
                         checksum = Convert.ToByte(0xff - checksum + 1);
                     }
 
-                    SendData[3] = Convert.ToByte(checksum);
-                    if (!HID.Functions.SetFeature(SendData, HIDDEVICE, (uint)2053, -1))
+                    SendData[3] = checksum;
+                    if (!HID.Functions.SetFeature(SendData, HIDDEVICE, 2053, -1))
                     {
-                        // C counts every failed send in the session, not only consecutive ones. On
-                        // the hundredth failure the update is abandoned.
-                        C++;
-                        if (C == 100)
+                        // FailedSends counts every failed send in the session, not only
+                        // consecutive ones. On the hundredth failure the update is abandoned.
+                        FailedSends++;
+                        if (FailedSends == 100)
                         {
                             Update.Stop();
                             GetCommandStatus.Stop();
@@ -223,12 +221,12 @@ namespace FirmwareUpdate
                         if (MOUSEDEVICE.Contains("mi_00"))
                         {
                             byte[] HeadCmd = { 0x00, 0xC4, 0x01, 0x00, 0x00 };
-                            HID.Functions.SetFeature(HeadCmd, MOUSEDEVICE, (uint)9, -1);
+                            HID.Functions.SetFeature(HeadCmd, MOUSEDEVICE, 9, -1);
                         }
                         else
                         {
                             byte[] HeadCmd = { 0x0c, 0xc4, 0x01, 0x00, 0x00 };
-                            HID.Functions.SetFeature(HeadCmd, MOUSEDEVICE, (uint)2053, -1);
+                            HID.Functions.SetFeature(HeadCmd, MOUSEDEVICE, 2053, -1);
                         }
                     }
                     // Completion is declared 29 ticks after the finish command, about 2.9 seconds

@@ -1,9 +1,3 @@
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Threading;
-using System.Windows.Media.Effects;
-using Microsoft.Win32.SafeHandles;
-
 namespace UILib
 {
     /// <summary>
