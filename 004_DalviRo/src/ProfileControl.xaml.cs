@@ -473,23 +473,23 @@ namespace DalviRo
         }
         internal void ReNameProfile()
         {
-            // If NowProfile is outside 0–2, temp stays a new radio that is not in the panel.
-            RadioButton temp = new RadioButton();
+            // If NowProfile is outside 0–2, NowSelect stays a new radio that is not in the panel.
+            RadioButton NowSelect = new RadioButton();
             switch (NowProfile)
             {
                 case 0:
-                    temp = P0;
+                    NowSelect = P0;
                     break;
                 case 1:
-                    temp = P1;
+                    NowSelect = P1;
                     break;
                 case 2:
-                    temp = P2;
+                    NowSelect = P2;
                     break;
                 default:
                     break;
             }
-            ProfileReName dialog = new ProfileReName(temp);
+            ProfileReName dialog = new ProfileReName(NowSelect);
             dialog.Owner = Application.Current.MainWindow;
             try
             {
@@ -497,9 +497,9 @@ namespace DalviRo
             }catch (SystemException) { return; }
             if (dialog != null && dialog.DialogResult == true)
             {
-                DropDownButton.Content = temp.Content;
+                DropDownButton.Content = NowSelect.Content;
                 // The new name is written into Define.ProfileData at the selected slot.
-                DalviRo.SetProfileName(temp.Content.ToString(), Define.ProfileData, Define.NowProfile);
+                DalviRo.SetProfileName(NowSelect.Content.ToString(), Define.ProfileData, Define.NowProfile);
             }
         }
         
@@ -862,107 +862,107 @@ namespace DalviRo
             HddFileList = Directory.GetFiles(Define.ProfileFolder, "*.DalviRo", SearchOption.AllDirectories);
             for (int i = 0; HddFileList.Length > i; i++)
             {
-                Rectangle A1 = new Rectangle();
-                A1.Width = 260;
-                A1.Height = 2;
+                Rectangle MyRectangle = new Rectangle();
+                MyRectangle.Width = 260;
+                MyRectangle.Height = 2;
                 // Separators accept drops only while Drap_Tick runs a device-profile drag.
-                A1.AllowDrop = false;
-                A1.Fill = C999999;
-                A1.Stretch = Stretch.Fill;
-                A1.DragEnter += new DragEventHandler(Rectangle_DragEnter);
-                A1.DragLeave += new DragEventHandler(Rectangle_DragLeave);
-                A1.Drop += new DragEventHandler(Rectangle_Drop);
-                A1.Name = "_" + i;
-                Panel1.Children.Add(A1);
+                MyRectangle.AllowDrop = false;
+                MyRectangle.Fill = C999999;
+                MyRectangle.Stretch = Stretch.Fill;
+                MyRectangle.DragEnter += new DragEventHandler(Rectangle_DragEnter);
+                MyRectangle.DragLeave += new DragEventHandler(Rectangle_DragLeave);
+                MyRectangle.Drop += new DragEventHandler(Rectangle_Drop);
+                MyRectangle.Name = "_" + i;
+                Panel1.Children.Add(MyRectangle);
                 Panel1.Children.Add((Button)createFileListItem(HddFileList[i], ".DalviRo", i));
 
                 if (i == HddFileList.Length - 1)
                 {
-                    Rectangle A2 = new Rectangle();
-                    A2.Width = 260;
-                    A2.Height = 2;
-                    A2.AllowDrop = false;
-                    A2.Fill = C999999;
-                    A2.Stretch = Stretch.Fill;
-                    A2.DragEnter += new System.Windows.DragEventHandler(Rectangle_DragEnter);
-                    A2.DragLeave += new System.Windows.DragEventHandler(Rectangle_DragLeave);
-                    A2.Drop += new System.Windows.DragEventHandler(Rectangle_Drop);
-                    A2.Name = "_" + (i + 1);
-                    Panel1.Children.Add(A2);
+                    Rectangle MyRectangle2 = new Rectangle();
+                    MyRectangle2.Width = 260;
+                    MyRectangle2.Height = 2;
+                    MyRectangle2.AllowDrop = false;
+                    MyRectangle2.Fill = C999999;
+                    MyRectangle2.Stretch = Stretch.Fill;
+                    MyRectangle2.DragEnter += new System.Windows.DragEventHandler(Rectangle_DragEnter);
+                    MyRectangle2.DragLeave += new System.Windows.DragEventHandler(Rectangle_DragLeave);
+                    MyRectangle2.Drop += new System.Windows.DragEventHandler(Rectangle_Drop);
+                    MyRectangle2.Name = "_" + (i + 1);
+                    Panel1.Children.Add(MyRectangle2);
                 }
             }
         }
         public Button createFileListItem(String Path, String extName, int Count)
         {
-            Button A = new Button();
+            Button newButton = new Button();
             String Name=Path.Replace("\\\\", "\\").Replace(Define.ProfileFolder, "").Replace(extName, "");
-            A.Style = (Style)TryFindResource("ButtonComboBoxItem_I");
-            A.FontSize = 14;
-            A.DataContext = Name;
-            A.Content = Name;
-            A.AllowDrop = true;
-            A.Background = new SolidColorBrush(Color.FromRgb(0xda, 0xda, 0xda));
-            A.BorderBrush = new SolidColorBrush(Color.FromRgb(0xb2, 0xb2, 0xb2));
-            A.Foreground = new SolidColorBrush(Color.FromRgb(0x19, 0x19, 0x19));
-            A.MouseEnter += new MouseEventHandler(ProfileItem_MouseEnter);
-            A.MouseLeave += new MouseEventHandler(ProfileItem_MouseLeave);
+            newButton.Style = (Style)TryFindResource("ButtonComboBoxItem_I");
+            newButton.FontSize = 14;
+            newButton.DataContext = Name;
+            newButton.Content = Name;
+            newButton.AllowDrop = true;
+            newButton.Background = new SolidColorBrush(Color.FromRgb(0xda, 0xda, 0xda));
+            newButton.BorderBrush = new SolidColorBrush(Color.FromRgb(0xb2, 0xb2, 0xb2));
+            newButton.Foreground = new SolidColorBrush(Color.FromRgb(0x19, 0x19, 0x19));
+            newButton.MouseEnter += new MouseEventHandler(ProfileItem_MouseEnter);
+            newButton.MouseLeave += new MouseEventHandler(ProfileItem_MouseLeave);
             // handledEventsToo is needed here too, since Button marks MouseLeftButtonDown as
             // handled.
-            A.AddHandler(Button.MouseLeftButtonDownEvent, new MouseButtonEventHandler(ProfileItemMove), true);
-            A.ToolTip = HID.Language.LanguageArray[0][212];
-            A.GiveFeedback += new GiveFeedbackEventHandler(A_GiveFeedback);
-            return A;
+            newButton.AddHandler(Button.MouseLeftButtonDownEvent, new MouseButtonEventHandler(ProfileItemMove), true);
+            newButton.ToolTip = HID.Language.LanguageArray[0][212];
+            newButton.GiveFeedback += new GiveFeedbackEventHandler(A_GiveFeedback);
+            return newButton;
         }
         
         private void ProfileItem_MouseEnter(object sender, MouseEventArgs e)
         {
-            Button A1 = sender as Button;
+            Button btn = sender as Button;
             BG.Color = Color.FromRgb(0xb2, 0xb2, 0xb2);
-            A1.Background = new SolidColorBrush(Color.FromRgb(0xb2, 0xb2, 0xb2));
+            btn.Background = new SolidColorBrush(Color.FromRgb(0xb2, 0xb2, 0xb2));
             Line.Color = Color.FromRgb(0xc8, 0xc8, 0xc8);
-            A1.BorderBrush = new SolidColorBrush(Color.FromRgb(0xc8, 0xc8, 0xc8));
+            btn.BorderBrush = new SolidColorBrush(Color.FromRgb(0xc8, 0xc8, 0xc8));
             Text.Color = Color.FromRgb(0x19, 0x19, 0x19);
-            A1.Foreground = new SolidColorBrush(Color.FromRgb(0x19, 0x19, 0x19));
+            btn.Foreground = new SolidColorBrush(Color.FromRgb(0x19, 0x19, 0x19));
         }
         private void ProfileItem_MouseLeave(object sender, MouseEventArgs e)
         {
-            Button A1 = sender as Button;
+            Button btn = sender as Button;
             BG.Color = Color.FromRgb(0xb2, 0xb2, 0xb2);
-            A1.Background = new SolidColorBrush(Color.FromRgb(0xda, 0xda, 0xda));
+            btn.Background = new SolidColorBrush(Color.FromRgb(0xda, 0xda, 0xda));
             Line.Color = Color.FromRgb(0xc8, 0xc8, 0xc8);
-            A1.BorderBrush = new SolidColorBrush(Color.FromRgb(0xb2, 0xb2, 0xb2));
+            btn.BorderBrush = new SolidColorBrush(Color.FromRgb(0xb2, 0xb2, 0xb2));
             Text.Color = Color.FromRgb(0x19, 0x19, 0x19);
-            A1.Foreground = new SolidColorBrush(Color.FromRgb(0x19, 0x19, 0x19));
+            btn.Foreground = new SolidColorBrush(Color.FromRgb(0x19, 0x19, 0x19));
         }
         private void ProfileActiveItem_MouseEnter(object sender, MouseEventArgs e)
         {
-            RadioButton A1 = sender as RadioButton;
+            RadioButton btn = sender as RadioButton;
             BG.Color = Color.FromRgb(0xb2, 0xb2, 0xb2);
-            A1.Background = new SolidColorBrush(Color.FromRgb(0xb2, 0xb2, 0xb2));
+            btn.Background = new SolidColorBrush(Color.FromRgb(0xb2, 0xb2, 0xb2));
             Line.Color = Color.FromRgb(0xc8, 0xc8, 0xc8);
-            A1.BorderBrush = new SolidColorBrush(Color.FromRgb(0xc8, 0xc8, 0xc8));
+            btn.BorderBrush = new SolidColorBrush(Color.FromRgb(0xc8, 0xc8, 0xc8));
             Text.Color = Color.FromRgb(0x19, 0x19, 0x19);
-            A1.Foreground = new SolidColorBrush(Color.FromRgb(0x19, 0x19, 0x19));
+            btn.Foreground = new SolidColorBrush(Color.FromRgb(0x19, 0x19, 0x19));
         }
         private void ProfileActiveItem_MouseLeave(object sender, MouseEventArgs e)
         {
-            RadioButton A1 = sender as RadioButton;
+            RadioButton btn = sender as RadioButton;
             BG.Color = Color.FromRgb(0xff, 0xff, 0xff);
-            A1.Background = new SolidColorBrush(Color.FromRgb(0xff, 0xff, 0xff));
+            btn.Background = new SolidColorBrush(Color.FromRgb(0xff, 0xff, 0xff));
             Line.Color = Color.FromRgb(0xc8, 0xc8, 0xc8);
-            A1.BorderBrush = new SolidColorBrush(Color.FromRgb(0xb2, 0xb2, 0xb2));
+            btn.BorderBrush = new SolidColorBrush(Color.FromRgb(0xb2, 0xb2, 0xb2));
             Text.Color = Color.FromRgb(0x19, 0x19, 0x19);
-            A1.Foreground = new SolidColorBrush(Color.FromRgb(0x19, 0x19, 0x19));
+            btn.Foreground = new SolidColorBrush(Color.FromRgb(0x19, 0x19, 0x19));
         }
         private void A_GiveFeedback(object sender, GiveFeedbackEventArgs e)
         {
-            Button A1 = sender as Button;
+            Button btn = sender as Button;
             BG.Color = Color.FromRgb(0xb2, 0xb2, 0xb2);
-            A1.Background = new SolidColorBrush(Color.FromRgb(0x00, 0xae, 0xc7));
+            btn.Background = new SolidColorBrush(Color.FromRgb(0x00, 0xae, 0xc7));
             Line.Color = Color.FromRgb(0xc8, 0xc8, 0xc8);
-            A1.BorderBrush = new SolidColorBrush(Color.FromRgb(0xff, 0xff, 0xff));
+            btn.BorderBrush = new SolidColorBrush(Color.FromRgb(0xff, 0xff, 0xff));
             Text.Color = Color.FromRgb(0x19, 0x19, 0x19);
-            A1.Foreground = new SolidColorBrush(Color.FromRgb(0xff, 0xff, 0xff));
+            btn.Foreground = new SolidColorBrush(Color.FromRgb(0xff, 0xff, 0xff));
             DraggableAdorner.Drag_GiveFeedbackEvent(sender, e);
             e.Handled = true;
         }
@@ -982,18 +982,18 @@ namespace DalviRo
             // The MouseLeave handler that collapses the list is detached around the drag call, so
             // the list stays open while the pointer leaves the panel.
             TopPanel.MouseLeave -= new MouseEventHandler(DropDown_MouseLeave);
-            RadioButton temp2 = new RadioButton();
+            RadioButton NowSelect = new RadioButton();
             if ((bool)P1.IsChecked)
             {
-                temp2 = P1;
+                NowSelect = P1;
             }
             else if ((bool)P2.IsChecked)
             {
-                temp2 = P2;
+                NowSelect = P2;
             }
             else if ((bool)P0.IsChecked)
             {
-                temp2 = P0;
+                NowSelect = P0;
             }
             // The dragged radio cannot receive its own drop.
             DragRadio.AllowDrop = false;
@@ -1004,10 +1004,10 @@ namespace DalviRo
             DragRadio.AllowDrop = true;
             // Checked is detached while re-selecting, so P2_Checked does not switch the device.
             // Setting false and then true makes IsChecked actually change.
-            temp2.Checked -= new RoutedEventHandler(P2_Checked);
-            temp2.IsChecked = false;
-            temp2.IsChecked = true;
-            temp2.Checked += new RoutedEventHandler(P2_Checked);
+            NowSelect.Checked -= new RoutedEventHandler(P2_Checked);
+            NowSelect.IsChecked = false;
+            NowSelect.IsChecked = true;
+            NowSelect.Checked += new RoutedEventHandler(P2_Checked);
             m_draggedSource = null;
             Mouse.OverrideCursor = null;
 
@@ -1029,60 +1029,60 @@ namespace DalviRo
         /// </summary>
         private void ProfileItemMove(object sender, MouseButtonEventArgs e)
         {
-            Button A1 = sender as Button;
+            Button btn = sender as Button;
             BG.Color = Color.FromRgb(0x00, 0xae, 0xc7);
-            A1.Background = BG;
+            btn.Background = BG;
             Line.Color = Color.FromRgb(0xff, 0xff, 0xff);
-            A1.BorderBrush = Line;
+            btn.BorderBrush = Line;
             Text.Color = Color.FromRgb(0xff, 0xff, 0xff);
-            A1.Foreground = Text;
+            btn.Foreground = Text;
             e.Handled = true;
 
-            m_draggedSource = A1;
+            m_draggedSource = btn;
 
-            RadioButton temp2 = new RadioButton();
+            RadioButton NowSelect = new RadioButton();
 
             TopPanel.MouseLeave -= new MouseEventHandler(DropDown_MouseLeave);
 
             if ((bool)P1.IsChecked)
             {
-                temp2 = P1;
+                NowSelect = P1;
             }
             else if ((bool)P2.IsChecked)
             {
-                temp2 = P2;
+                NowSelect = P2;
             }
             else if ((bool)P0.IsChecked)
             {
-                temp2 = P0;
+                NowSelect = P0;
             }
             // The checked radio is cleared for the drag and re-checked afterwards with Checked
             // detached, so neither change reaches P2_Checked.
-            temp2.Checked -= new RoutedEventHandler(P2_Checked);
-            temp2.IsChecked = false;
-            DraggableAdorner.Drag_MouseDown(A1, e, this, 34, 33, 34, 33);
+            NowSelect.Checked -= new RoutedEventHandler(P2_Checked);
+            NowSelect.IsChecked = false;
+            DraggableAdorner.Drag_MouseDown(btn, e, this, 34, 33, 34, 33);
             TopPanel.MouseLeave += new MouseEventHandler(DropDown_MouseLeave);
             DraggableAdorner.removeAdornerLayer();
-            temp2.IsChecked = true;
-            temp2.Checked += new RoutedEventHandler(P2_Checked);
+            NowSelect.IsChecked = true;
+            NowSelect.Checked += new RoutedEventHandler(P2_Checked);
 
             BG.Color = Color.FromRgb(0xff, 0xff, 0xff);
-            A1.Background = BG;
+            btn.Background = BG;
             Line.Color = Color.FromRgb(0xb2, 0xb2, 0xb2);
-            A1.BorderBrush = Line;
+            btn.BorderBrush = Line;
             Text.Color = Color.FromRgb(0x19, 0x19, 0x19);
-            A1.Foreground = Text;
+            btn.Foreground = Text;
             Mouse.OverrideCursor = null;
         }
         private void ProfileItemDown(object sender, MouseButtonEventArgs e)
         {
-            RadioButton A1 = sender as RadioButton;
+            RadioButton btn = sender as RadioButton;
             BG.Color = Color.FromRgb(0x00, 0xae, 0xc7);
-            A1.Background = BG;
+            btn.Background = BG;
             Line.Color = Color.FromRgb(0xff, 0xff, 0xff);
-            A1.BorderBrush = Line;
+            btn.BorderBrush = Line;
             Text.Color = Color.FromRgb(0xff, 0xff, 0xff);
-            A1.Foreground = Text;
+            btn.Foreground = Text;
             // All radios are cleared on press. Releasing on the profile that was already selected
             // therefore still changes IsChecked and raises Checked into P2_Checked.
             P0.IsChecked = false;
@@ -1093,8 +1093,8 @@ namespace DalviRo
             // With one profile or none, no drag is armed and the press stays a plain click.
             if (ProfileONOFF <= 1) { return; }
             e.Handled = true;
-            m_draggedSource = A1;
-            DragRadio = A1;
+            m_draggedSource = btn;
+            DragRadio = btn;
             DragRadioEvent = e;
             Drap.Start();
         }
@@ -1131,22 +1131,22 @@ namespace DalviRo
                 byte SO = Convert.ToByte(sourceObject.Name.ToString().Replace("P", ""));
                 byte TO = Convert.ToByte(TargetObject.Name.ToString().Replace("_", ""));
 
-                Rectangle A1 = new Rectangle();
-                A1.Width = 260;
-                A1.Height = 2;
+                Rectangle MyRectangle = new Rectangle();
+                MyRectangle.Width = 260;
+                MyRectangle.Height = 2;
                 
-                A1.AllowDrop = false;
-                A1.Fill = C999999;
-                A1.Stretch = Stretch.Fill;
-                A1.DragEnter += new DragEventHandler(Rectangle_DragEnter);
-                A1.DragLeave += new DragEventHandler(Rectangle_DragLeave);
-                A1.Drop += new DragEventHandler(Rectangle_Drop);
+                MyRectangle.AllowDrop = false;
+                MyRectangle.Fill = C999999;
+                MyRectangle.Stretch = Stretch.Fill;
+                MyRectangle.DragEnter += new DragEventHandler(Rectangle_DragEnter);
+                MyRectangle.DragLeave += new DragEventHandler(Rectangle_DragLeave);
+                MyRectangle.Drop += new DragEventHandler(Rectangle_Drop);
 
                 // The new entry goes straight after separator "_TO", and a new separator follows
                 // it. Example: TO=1 puts the entry at 14, after "_1" at 13, and the separator at
                 // 15.
                 Panel1.Children.Insert(TO * 2 + 1 + HDDProfileShift, createFileListItem(sourceObject.Content.ToString(), ".DalviRo", 0));
-                Panel1.Children.Insert(TO * 2 + 2 + HDDProfileShift, A1);
+                Panel1.Children.Insert(TO * 2 + 2 + HDDProfileShift, MyRectangle);
 
                 int i = 0;
                 // Separators are renumbered in panel order so their names again give their
