@@ -4,10 +4,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Shapes;
-using System.Windows.Markup;
 using System.Windows.Threading;
 using HID;
-using System.Windows.Controls.Primitives;
 using System.IO;
 
 namespace DalviRo
@@ -22,7 +20,7 @@ namespace DalviRo
     {
         #region 自訂變數
         
-        private DispatcherTimer T = new DispatcherTimer();
+        private DispatcherTimer DeferredResize = new DispatcherTimer();
         private DispatcherTimer T1 = new DispatcherTimer();
         private DispatcherTimer ScrollUp = new DispatcherTimer();
         private DispatcherTimer ScrollDown = new DispatcherTimer();
@@ -551,8 +549,8 @@ namespace DalviRo
             HID.Language.SetLanguage(this.Main.Children,0x0409,HID.Language.Lan);
             // A zero interval still runs Tick on a later dispatcher pass at background priority,
             // after layout. Resize then reads Panel1.ActualHeight with the list's new visibility.
-            T.Interval = new TimeSpan(0, 0, 0, 0, 0);
-            T.Tick += new EventHandler(T_Tick);
+            DeferredResize.Interval = new TimeSpan(0, 0, 0, 0, 0);
+            DeferredResize.Tick += new EventHandler(DeferredResize_Tick);
 
             // While a drag hovers over Up or Down, the list scrolls 20 pixels every 200 ms.
             ScrollUp.Interval = new TimeSpan(0, 0, 0, 0, 200);
@@ -617,9 +615,9 @@ namespace DalviRo
             }
         }
 
-        private void T_Tick(object sender, EventArgs e)
+        private void DeferredResize_Tick(object sender, EventArgs e)
         {
-            T.Stop();
+            DeferredResize.Stop();
             Resize();
         }
         private void T1_Tick(object sender, EventArgs e)
@@ -651,8 +649,8 @@ namespace DalviRo
             { DropDown.Visibility = Visibility.Collapsed; }
             else
             { DropDown.Visibility = Visibility.Visible; }
-            // Resize is deferred to T so it runs after the visibility change has been laid out.
-            T.Start();
+            // Resize is deferred to DeferredResize so it runs after the visibility change has been laid out.
+            DeferredResize.Start();
         }
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
@@ -833,7 +831,7 @@ namespace DalviRo
 	            
                 File.WriteAllBytes(c,Data);
                 ListingHDDProfile();
-                T.Start();
+                DeferredResize.Start();
             }
         }
         #endregion
