@@ -1841,9 +1841,9 @@ namespace HID
                                 }
                                 else
                                 {
-                                    ScanCodeData = Macro.GetKeyData(LOGOLED_SP_Speed);
+                                    ScanCodeData = Macro.GetKeyData(0x70);
                                     LoadKey[i][0] = ScanCodeData[0];
-                                    LoadKey[i][3] = string.Format("{0:X2}", Macro.GetScanCode(LOGOLED_SP_Speed, ScanCodeData[0]));
+                                    LoadKey[i][3] = string.Format("{0:X2}", Macro.GetScanCode(0x70, ScanCodeData[0]));
                                 }
                                 break;
                             case 2:
@@ -1874,14 +1874,14 @@ namespace HID
                                 }
                                 else
                                 {
-                                    ScanCodeData = Macro.GetKeyData(LOGOLED_SP_Brightness);
-                                    LoadKey[i][3] = string.Format("{0:X2}", Macro.GetScanCode(LOGOLED_SP_Brightness, ScanCodeData[0]));
+                                    ScanCodeData = Macro.GetKeyData(0x73);
+                                    LoadKey[i][3] = string.Format("{0:X2}", Macro.GetScanCode(0x73, ScanCodeData[0]));
                                     LoadKey[i][0] = ScanCodeData[0];
                                 }
                                 break;
                             case 0x10:
-                                ScanCodeData = Macro.GetKeyData(LOGOLED_SP_Color);
-                                LoadKey[i][3] = string.Format("{0:X2}", Macro.GetScanCode(LOGOLED_SP_Color, ScanCodeData[0]));
+                                ScanCodeData = Macro.GetKeyData(0x74);
+                                LoadKey[i][3] = string.Format("{0:X2}", Macro.GetScanCode(0x74, ScanCodeData[0]));
                                 LoadKey[i][0] = ScanCodeData[0];
                                 break;
                             case 0x20:
