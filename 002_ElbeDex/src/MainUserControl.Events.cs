@@ -431,15 +431,15 @@ namespace ElbeDex
 
         private void Button_MouseEnter(object sender, MouseEventArgs e)
         {
-            Button Sl = (Button)sender;
-            if (Sl.Name == "B1") { }
-            else if (Sl.Name == "B2") { }
-            else if (Sl.Name == "B3") { }
-            else if (Sl.Name == "B4") { }
-            else if (Sl.Name == "B5") { }
-            else if (Sl.Name == "B6") { }
-            else if (Sl.Name == "B7") { }
-            else if (Sl.Name == "B8") { }
+            Button btn = (Button)sender;
+            if (btn.Name == "B1") { }
+            else if (btn.Name == "B2") { }
+            else if (btn.Name == "B3") { }
+            else if (btn.Name == "B4") { }
+            else if (btn.Name == "B5") { }
+            else if (btn.Name == "B6") { }
+            else if (btn.Name == "B7") { }
+            else if (btn.Name == "B8") { }
         }
 
         /// <summary>
@@ -449,50 +449,50 @@ namespace ElbeDex
         /// </summary>
         private void Button_MouseLeave(object sender, MouseEventArgs e)
         {
-            Button Sl = (Button)sender;
-            if (Sl.Name == "B1")
+            Button btn = (Button)sender;
+            if (btn.Name == "B1")
             {
                 B1Line.Stroke = C3C3C3C;
                 B1Point.Stroke = C3C3C3C;
                 B1Point.Fill = C00DFFF;
             }
-            else if (Sl.Name == "B2")
+            else if (btn.Name == "B2")
             {
                 B2Line.Stroke = C3C3C3C;
                 B2Point.Stroke = C3C3C3C;
                 B2Point.Fill = C00DFFF;
             }
-            else if (Sl.Name == "B3")
+            else if (btn.Name == "B3")
             {
                 B3Line.Stroke = C3C3C3C;
                 B3Point.Stroke = C3C3C3C;
                 B3Point.Fill = C00DFFF;
             }
-            else if (Sl.Name == "B4")
+            else if (btn.Name == "B4")
             {
                 B4Line.Stroke = C3C3C3C;
                 B4Point.Stroke = C3C3C3C;
                 B4Point.Fill = C00DFFF;
             }
-            else if (Sl.Name == "B5")
+            else if (btn.Name == "B5")
             {
                 B5Line.Stroke = C3C3C3C;
                 B5Point.Stroke = C3C3C3C;
                 B5Point.Fill = C00DFFF;
             }
-            else if (Sl.Name == "B6")
+            else if (btn.Name == "B6")
             {
                 B6Line.Stroke = C3C3C3C;
                 B6Point.Stroke = C3C3C3C;
                 B6Point.Fill = C00DFFF;
             }
-            else if (Sl.Name == "B7")
+            else if (btn.Name == "B7")
             {
                 B7Line.Stroke = C3C3C3C;
                 B7Point.Stroke = C3C3C3C;
                 B7Point.Fill = C00DFFF;
             }
-            else if (Sl.Name == "B8")
+            else if (btn.Name == "B8")
             {
                 B8Line.Stroke = C3C3C3C;
                 B8Point.Stroke = C3C3C3C;
@@ -554,38 +554,38 @@ namespace ElbeDex
         /// </summary>
         private void Button_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            Button Sl = (Button)sender;
-            if (Sl.Name == "B1")
+            Button btn = (Button)sender;
+            if (btn.Name == "B1")
             {
                 B1Line.Stroke = C00AEC7;
                 B1Point.Stroke = C00AEC7;
                 B1Point.Fill = CFFFFFF;
             }
-            else if (Sl.Name == "B2")
+            else if (btn.Name == "B2")
             {
                 B2Line.Stroke = C00AEC7;
                 B2Point.Stroke = C00AEC7;
                 B2Point.Fill = CFFFFFF;
             }
-            else if (Sl.Name == "B3")
+            else if (btn.Name == "B3")
             {
                 B3Line.Stroke = C00AEC7;
                 B3Point.Stroke = C00AEC7;
                 B3Point.Fill = CFFFFFF;
             }
-            else if (Sl.Name == "B4")
+            else if (btn.Name == "B4")
             {
                 B4Line.Stroke = C00AEC7;
                 B4Point.Stroke = C00AEC7;
                 B4Point.Fill = CFFFFFF;
             }
-            else if (Sl.Name == "B5")
+            else if (btn.Name == "B5")
             {
                 B5Line.Stroke = C00AEC7;
                 B5Point.Stroke = C00AEC7;
                 B5Point.Fill = CFFFFFF;
             }
-            else if (Sl.Name == "B6")
+            else if (btn.Name == "B6")
             {
                 B6Line.Stroke = C00AEC7;
                 B6Point.Stroke = C00AEC7;
@@ -599,50 +599,50 @@ namespace ElbeDex
         /// </summary>
         private void Button_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            Button Sl = (Button)sender;
-            if (Sl.Name == "B1")
+            Button btn = (Button)sender;
+            if (btn.Name == "B1")
             {
                 B1Line.Stroke = C3C3C3C;
                 B1Point.Stroke = C3C3C3C;
                 B1Point.Fill = C00DFFF;
             }
-            else if (Sl.Name == "B2")
+            else if (btn.Name == "B2")
             {
                 B2Line.Stroke = C3C3C3C;
                 B2Point.Stroke = C3C3C3C;
                 B2Point.Fill = C00DFFF;
             }
-            else if (Sl.Name == "B3")
+            else if (btn.Name == "B3")
             {
                 B3Line.Stroke = C3C3C3C;
                 B3Point.Stroke = C3C3C3C;
                 B3Point.Fill = C00DFFF;
             }
-            else if (Sl.Name == "B4")
+            else if (btn.Name == "B4")
             {
                 B4Line.Stroke = C3C3C3C;
                 B4Point.Stroke = C3C3C3C;
                 B4Point.Fill = C00DFFF;
             }
-            else if (Sl.Name == "B5")
+            else if (btn.Name == "B5")
             {
                 B5Line.Stroke = C3C3C3C;
                 B5Point.Stroke = C3C3C3C;
                 B5Point.Fill = C00DFFF;
             }
-            else if (Sl.Name == "B6")
+            else if (btn.Name == "B6")
             {
                 B6Line.Stroke = C3C3C3C;
                 B6Point.Stroke = C3C3C3C;
                 B6Point.Fill = C00DFFF;
             }
-            else if (Sl.Name == "B7")
+            else if (btn.Name == "B7")
             {
                 B7Line.Stroke = C3C3C3C;
                 B7Point.Stroke = C3C3C3C;
                 B7Point.Fill = C00DFFF;
             }
-            else if (Sl.Name == "B8")
+            else if (btn.Name == "B8")
             {
                 B8Line.Stroke = C3C3C3C;
                 B8Point.Stroke = C3C3C3C;
