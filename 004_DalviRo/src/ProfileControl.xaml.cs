@@ -731,22 +731,22 @@ namespace DalviRo
         }
         private void AddProfile(object sender, RoutedEventArgs e)
         {
-            int n = 0;
-            bool b;
-            String c;
+            int ProfileNumber = 0;
+            bool isExist;
+            String FilePath;
             // Picks the lowest three-digit suffix not used by a disk file or by P0–P2. Example:
             // with 001 on disk and 002 on the device, the name ends in 003. Past 999 the number
             // takes four digits.
             do
             {
-                ++n;
-                c = Define.ProfileFolder + HID.Language.LanguageArray[0][207] + String.Format("{0:000}", n) + ".DalviRo";
-                b = System.IO.File.Exists(c);
-                if (HID.Language.LanguageArray[0][207] + String.Format("{0:000}", n) == P0.Content.ToString() ||
-                    HID.Language.LanguageArray[0][207] + String.Format("{0:000}", n) == P1.Content.ToString() ||
-                    HID.Language.LanguageArray[0][207] + String.Format("{0:000}", n) == P2.Content.ToString()) { b = true; }
+                ++ProfileNumber;
+                FilePath = Define.ProfileFolder + HID.Language.LanguageArray[0][207] + String.Format("{0:000}", ProfileNumber) + ".DalviRo";
+                isExist = System.IO.File.Exists(FilePath);
+                if (HID.Language.LanguageArray[0][207] + String.Format("{0:000}", ProfileNumber) == P0.Content.ToString() ||
+                    HID.Language.LanguageArray[0][207] + String.Format("{0:000}", ProfileNumber) == P1.Content.ToString() ||
+                    HID.Language.LanguageArray[0][207] + String.Format("{0:000}", ProfileNumber) == P2.Content.ToString()) { isExist = true; }
 
-            } while (b);
+            } while (isExist);
 
             Boolean[] UIData = DalviRo.GetProfileUIData(ProfileONOFF);
             // A free device slot takes the new profile. With all three in use, the profile is
@@ -756,7 +756,7 @@ namespace DalviRo
                 byte[] Data = new byte[global::App.Properties.Resources.DefaultP1.Length];
                 for (int i = 0; Data.Length > i; i++)
                 { Data[i] = global::App.Properties.Resources.DefaultP1[i]; }
-                byte[] byteName = System.Text.Encoding.Unicode.GetBytes(HID.Language.LanguageArray[0][207] + String.Format("{0:000}", n));
+                byte[] byteName = System.Text.Encoding.Unicode.GetBytes(HID.Language.LanguageArray[0][207] + String.Format("{0:000}", ProfileNumber));
                 // The template stores the name as a byte count at 1745 followed by UTF-16 bytes
                 // from 1746. Example: a 7-character name puts 14 at 1745 and fills bytes
                 // 1746–1759.
@@ -771,7 +771,7 @@ namespace DalviRo
                     {
                         Define.ProfileData[0][i] = Data[i];
                     }
-                    P0.Content = HID.Language.LanguageArray[0][207] + String.Format("{0:000}", n);
+                    P0.Content = HID.Language.LanguageArray[0][207] + String.Format("{0:000}", ProfileNumber);
                 }
                 else if (!UIData[1])
                 {
@@ -780,7 +780,7 @@ namespace DalviRo
                     {
                         Define.ProfileData[1][i] = Data[i];
                     }
-                    P1.Content = HID.Language.LanguageArray[0][207] + String.Format("{0:000}", n);
+                    P1.Content = HID.Language.LanguageArray[0][207] + String.Format("{0:000}", ProfileNumber);
                 }
                 else if (!UIData[2])
                 {
@@ -789,7 +789,7 @@ namespace DalviRo
                     {
                         Define.ProfileData[2][i] = Data[i];
                     }
-                    P2.Content = HID.Language.LanguageArray[0][207] + String.Format("{0:000}", n);
+                    P2.Content = HID.Language.LanguageArray[0][207] + String.Format("{0:000}", ProfileNumber);
                 }
                 // The count goes up by one, capped at 3. The device is given the new count before
                 // WCB is invoked.
@@ -804,7 +804,7 @@ namespace DalviRo
                  byte[] Data = new byte[global::App.Properties.Resources.DefaultP1.Length];
                 for (int i = 0; Data.Length > i; i++)
                 { Data[i] = global::App.Properties.Resources.DefaultP1[i]; }
-                byte[] byteName = System.Text.Encoding.Unicode.GetBytes(HID.Language.LanguageArray[0][207] + String.Format("{0:000}", n));
+                byte[] byteName = System.Text.Encoding.Unicode.GetBytes(HID.Language.LanguageArray[0][207] + String.Format("{0:000}", ProfileNumber));
                 Data[1745] = (byte)byteName.Length;
                 for (int i = 0; byteName.Length > i; i++)
                 { Data[1746 + i] = byteName[i]; }
@@ -814,10 +814,10 @@ namespace DalviRo
                                        "", "", "", "",
                                        "", ""
                                       };
-            // The name is recovered from c by stripping the folder and extension. The text files
+            // The name is recovered from FilePath by stripping the folder and extension. The text files
             // are written empty, with ten and twenty lines, to match the layout read elsewhere.
             File.WriteAllLines(Define.ProfileFolder +
-                               (c.Replace("\\\\", "\\")).Replace(Define.ProfileFolder, "").Replace(".DalviRo", "")+".txt", appData);
+                               (FilePath.Replace("\\\\", "\\")).Replace(Define.ProfileFolder, "").Replace(".DalviRo", "")+".txt", appData);
 
             String[] buttonAppData = new String[20] { "", "", "", "", 
                                              "", "", "", "", "",
@@ -826,10 +826,10 @@ namespace DalviRo
                                         };
             File.WriteAllLines(
                     Define.ProfileFolder +
-                    (c.Replace("\\\\", "\\")).Replace(Define.ProfileFolder, "").Replace(".DalviRo", "") + "Button.txt", buttonAppData);
+                    (FilePath.Replace("\\\\", "\\")).Replace(Define.ProfileFolder, "").Replace(".DalviRo", "") + "Button.txt", buttonAppData);
                             #endregion
 	            
-                File.WriteAllBytes(c,Data);
+                File.WriteAllBytes(FilePath,Data);
                 ListingHDDProfile();
                 DeferredResize.Start();
             }
